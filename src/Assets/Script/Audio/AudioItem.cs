@@ -1,0 +1,39 @@
+using DG.Tweening;
+using UnityEngine;
+using AndrewBox.Pool;
+public class AudioItem : Pooled_BehaviorUnit
+{
+    public AudioSource audioSource;
+    private int time;
+
+    protected override void OnInitFirst()
+    {
+    }
+
+    protected override void OnInitSecond()
+    {
+    }
+
+    protected override void OnUpdate()
+    {
+        time++;
+        if(time/60>=5)
+        {
+            time = 0;
+            restore();
+        }
+    }
+
+
+    public override void restore()
+    {
+        base.restore();
+    }
+
+    public void Info(AudioClip clipName,bool isLoop = false)
+    {
+        audioSource.clip = clipName;
+        audioSource.Play();
+        audioSource.loop = isLoop;
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using DG.Tweening;
+
+public class CoinMove : MonoBehaviour
+{
+    public GameObject coinObj;
+    public Transform coinTarget;
+
+    void Update()
+    {
+        
+    }
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+using AndrewBox.Pool;
+
+public class Effecttem : Pooled_BehaviorUnit
+{
+    private float t;
+
+    protected override void OnInitFirst()
+    {
+    }
+
+    protected override void OnInitSecond()
+    {
+    }
+
+    protected override void OnUpdate()
+    {
+        t += Time.deltaTime;
+        if (t >= 2.0f)
+        {
+            restore();
+            t = 0;
+        }
+    }
+
+
+    public override void restore()
+    {
+        base.restore();
+    }
+
+    public void Info()
+    {
+
+    }
+}
