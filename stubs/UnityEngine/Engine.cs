@@ -299,6 +299,12 @@ namespace StandIn
             }
         }
 
+        /// <summary>The player quits: every object is disabled and destroyed, as when the engine shuts down.</summary>
+        public static void Quit()
+        {
+            foreach (var root in Roots.ToList()) DestroyNow(root);
+        }
+
         // ---------- Destroy ----------
 
         internal static void ScheduleDestroy(Object obj, float delay) => destroyQueue.Add((obj, Time.time + delay));

@@ -51,6 +51,8 @@ namespace UnityEngine.Events
         public void AddPersistentListener(Object target, string methodName, Object argument = null) =>
             m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName, argument = argument });
 
+        public int GetPersistentEventCount() => m_PersistentCalls.Count;
+
         /// <summary>Removes the listeners added from code; the persistent calls stay, as in Unity.</summary>
         public void RemoveAllListeners() => listeners.Clear();
 
