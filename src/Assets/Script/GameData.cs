@@ -128,7 +128,7 @@ public class GameData
         Save();
 
     }
-    public int GetInt(string key, int defaultValue)
+    public int GetInt(string key, int defaultValue = 0)
     {
         int result = defaultValue;
         if (_dictIntData.ContainsKey(key))
