@@ -4,8 +4,6 @@ using UnityEngine;
 
 public class DaTiaoBan : AbstractConfig
 {
-    private Dictionary<int, DaTiaoInfo> _dict;
-
     [SerializeField]
     public List<DaTiaoInfo> _daTiaoInfo;
 
@@ -26,30 +24,8 @@ public class DaTiaoBan : AbstractConfig
         }
     }
 
-    public DaTiaoInfo GetInfo(int index)
-    {
-        if (_dict == null)
-        {
-            initDict();
-        }
-        return _dict[index];
-    }
-
     protected override void initDict()
     {
-        if (_dict == null)
-        {
-            _dict = new Dictionary<int, DaTiaoInfo>();
-        }
-        else
-        {
-            _dict.Clear();
-        }
-
-        foreach (var item in _daTiaoInfo)
-        {
-            _dict[item.Index] = item;
-        }
     }
 
     protected override void generalList()
