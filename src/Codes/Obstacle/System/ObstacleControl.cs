@@ -2,8 +2,9 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
-using JalveTia.Pool;
-using JalveTia.Comp;
+using AndrewBox.Pool;
+using AndrewBox.Comp;
+using JalveTia = AndrewBox;
 
 //障碍物等类型
 public enum ObstacleType

@@ -1,10 +1,11 @@
-using JalveTia.Pool;
+using AndrewBox.Pool;
 using UnityEngine;
 using DG.Tweening;
 using Debug = UnityEngine.Debug;
 using System.Collections;
 using System.Collections.Generic;
-using JalveTia.Comp;
+using AndrewBox.Comp;
+using JalveTia = AndrewBox;
 using System.IO;
 using UnityEngine.Networking;
 using UnityEngine.UI;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
-using JalveTia.Comp;
-using JalveTia.Pool;
+using AndrewBox.Comp;
+using AndrewBox.Pool;
 
 /// <summary>
 /// 跑道系统总控制

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using LitJson;
-using MPLevelDesigner;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -4,7 +4,8 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using JalveTia.Pool;
+using AndrewBox.Pool;
+using JalveTia = AndrewBox;
 
 #endregion
 
