@@ -14,7 +14,6 @@ namespace UnityEngine
 
     public class AnimationClip : Object
     {
-        float m_Length;
         AnimationEvent[] m_Events = new AnimationEvent[0];
 
         public AnimationClip() { }
@@ -22,11 +21,11 @@ namespace UnityEngine
         public AnimationClip(string name, float length, params AnimationEvent[] events)
         {
             this.name = name;
-            m_Length = length;
+            this.length = length;
             this.events = events;
         }
 
-        public float length => m_Length;
+        public float length { get; }
         /// <summary>The clip's events, kept in time order.</summary>
         public AnimationEvent[] events
         {
@@ -45,7 +44,7 @@ namespace UnityEngine
         }
 
         [SerializeField] List<Entry> m_Clips = new List<Entry>();
-        [SerializeField] AnimationClip m_Clip;
+        public AnimationClip clip;
         public bool playAutomatically = true;
 
         // the state playing now (only one: every Play stops the others)
@@ -53,19 +52,17 @@ namespace UnityEngine
         float time;
         float eventsDoneTo;
 
-        public AnimationClip clip { get => m_Clip; set => m_Clip = value; }
-
-        public void AddClip(AnimationClip clip, string newName)
+        public void AddClip(AnimationClip newClip, string newName)
         {
             m_Clips.RemoveAll(e => e.name == newName);
-            m_Clips.Add(new Entry { name = newName, clip = clip });
+            m_Clips.Add(new Entry { name = newName, clip = newClip });
         }
 
         public bool Play()
         {
-            if (m_Clip == null) return false;
-            var entry = m_Clips.Find(e => e.clip == m_Clip);
-            return Play(entry != null ? entry.name : m_Clip.name);
+            if (clip == null) return false;
+            var entry = m_Clips.Find(e => e.clip == clip);
+            return Play(entry != null ? entry.name : clip.name);
         }
 
         /// <summary>Plays the named clip from its start, unless it is already playing (then it goes on).</summary>
@@ -96,16 +93,16 @@ namespace UnityEngine
         {
             if (playing == null) return;
             var entry = playing;
-            var clip = entry.clip;
-            time = Mathf.Min(time + Time.deltaTime, clip.length);
-            foreach (var ev in clip.events)
+            float length = entry.clip.length;
+            time = Mathf.Min(time + Time.deltaTime, length);
+            foreach (var ev in entry.clip.events)
             {
                 if (ev.time <= eventsDoneTo || ev.time > time) continue;
                 gameObject.SendMessage(ev.functionName);
                 if (playing != entry) return;
             }
             eventsDoneTo = time;
-            if (time >= clip.length) playing = null;
+            if (time >= length) playing = null;
         }
     }
 

@@ -4,16 +4,14 @@ namespace UnityEngine
 {
     public class AudioClip : Object
     {
-        float m_Length;
-
         /// <summary>Stand-in: a silent clip of that name and length in seconds.</summary>
         public AudioClip(string name, float length)
         {
             this.name = name;
-            m_Length = length;
+            this.length = length;
         }
 
-        public float length => m_Length;
+        public float length { get; }
     }
 
     public class AudioSource : Behaviour

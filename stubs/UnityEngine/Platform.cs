@@ -119,13 +119,11 @@ namespace UnityEngine
 
     public class TextAsset : Object
     {
-        readonly byte[] data;
+        public TextAsset(string text) { bytes = Encoding.UTF8.GetBytes(text ?? ""); }
+        internal TextAsset(byte[] bytes) { this.bytes = bytes; }
 
-        public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text ?? ""); }
-        internal TextAsset(byte[] bytes) { data = bytes; }
-
-        public string text => Encoding.UTF8.GetString(data).TrimStart('\uFEFF');
-        public byte[] bytes => data;
+        public string text => Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF');
+        public byte[] bytes { get; }
     }
 
     public static class Resources

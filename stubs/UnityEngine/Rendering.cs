@@ -67,10 +67,9 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        bool playing;
         public Color startColor = Color.white;
-        public bool isPlaying => playing;
-        public void Play() => playing = true;
+        public bool isPlaying { get; private set; }
+        public void Play() => isPlaying = true;
     }
 
     public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
