@@ -97,7 +97,7 @@ public class SetTip : MonoBehaviour
         Dictionary<string, UploadName> _DataDic = new Dictionary<string, UploadName>();
         _DataDic.Add("data", UpLoadInfo);
         var reqJson = JsonMapper.ToJson(_DataDic);
-        StartCoroutine(Net._Instance.Send(reqJson, UpLoadNameReciver));
+        Net._Instance.StartCoroutine(Net._Instance.Send(reqJson, UpLoadNameReciver));
     }
     public void UpLoadNameReciver(string str)
     {
