@@ -40,5 +40,12 @@ namespace UnityEngine
             worldPoint = origin + direction * distance;
             return true;
         }
+
+        public static bool ScreenPointToWorldPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector3 worldPoint)
+        {
+            if (cam == null) return RayToWorldPointInRectangle(rect, new Vector3(screenPoint.x, screenPoint.y, -100f), Vector3.forward, out worldPoint);
+            var near = cam.ScreenToWorldPoint(new Vector3(screenPoint.x, screenPoint.y, 1f));
+            return RayToWorldPointInRectangle(rect, near, (near - cam.transform.position).normalized, out worldPoint);
+        }
     }
 }

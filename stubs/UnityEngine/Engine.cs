@@ -168,14 +168,14 @@ namespace StandIn
             {
                 fixedAccumulator -= Time.fixedDeltaTime;
                 Time.fixedTime += Time.fixedDeltaTime;
-                foreach (var c in Live()) Call(c, c.msgs.FixedUpdate);
+                foreach (var c in Live()) if (!c.destroyed && c.enabledCalled) Call(c, c.msgs.FixedUpdate);
                 Physics.Simulate();
             }
 
-            foreach (var c in Live()) Call(c, c.msgs.Update);
+            foreach (var c in Live()) if (!c.destroyed && c.enabledCalled) Call(c, c.msgs.Update);
             RunInvokes();
             RunCoroutines(false);
-            foreach (var c in Live()) Call(c, c.msgs.LateUpdate);
+            foreach (var c in Live()) if (!c.destroyed && c.enabledCalled) Call(c, c.msgs.LateUpdate);
             RunCoroutines(true);
             RunDestroys();
         }

@@ -40,6 +40,7 @@ namespace UnityEngine.EventSystems
         public GameObject pointerEnter;
         public Vector2 position;
         public Vector2 delta;
+        public Camera enterEventCamera;
     }
 
     public interface IEventSystemHandler { }
@@ -57,7 +58,7 @@ namespace StandIn
     public static class Pointer
     {
         /// <summary>Where the finger is now (for Input.mousePosition).</summary>
-        public static Vector2 Position { get; private set; }
+        public static Vector2 Position { get => Input.mousePosition; private set => Input.mousePosition = value; }
 
         /// <summary>Presses and releases on target: OnPointerDown, then OnPointerClick (a Button's onClick).
         /// Returns false when nothing took the press (target inactive, behind a CanvasGroup that lets rays through, no handler).</summary>

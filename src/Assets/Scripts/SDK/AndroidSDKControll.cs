@@ -306,7 +306,7 @@ namespace SDK
                 UnityEngine.Debug.Log("控制器为空....");
                 return;
             }
-            jc.CallStatic("getIsNetwork", type);
+            jc.CallStatic("jumpShop", type);
         }
 
         public void JumpApk(string url)

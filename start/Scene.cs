@@ -1,0 +1,220 @@
+// The start's scene building (the engine's part, not a Unity API): objects are built from the game's real
+// classes, and each serialized field that the designer wires in Unity's inspector gets, in its plainest
+// working form, what the code looks up: a child object named after the field with the component asked for,
+// a blank placeholder asset, a prefab, or the scene's one instance of that class. Buttons are wired to the
+// handler the code names (onBtnLisenter(Button), BtnClickList(GameObject)), one per name the handler compares.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using StandIn;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+namespace Start
+{
+    public static class Scene
+    {
+        static readonly Assembly game = Assembly.Load("Game");
+        public static readonly Dictionary<Type, Component> Singletons = new Dictionary<Type, Component>();
+        /// <summary>"Class.field" -> how many elements a list field holds.</summary>
+        public static readonly Dictionary<string, int> Counts = new Dictionary<string, int>();
+        /// <summary>"Class.field" -> the names of a list field's elements (the code compares them).</summary>
+        public static readonly Dictionary<string, string[]> Names = new Dictionary<string, string[]>();
+        /// <summary>"Class.field" -> the component classes of the prefab that field holds.</summary>
+        public static readonly Dictionary<string, string[]> Prefabs = new Dictionary<string, string[]>();
+        /// <summary>"Class.field" -> the object starts hidden.</summary>
+        public static readonly HashSet<string> Hidden = new HashSet<string>();
+        static readonly HashSet<Component> wired = new HashSet<Component>();
+
+        public static void Reset() { Singletons.Clear(); wired.Clear(); }
+
+        public static Type Class(string name) => game.GetType(name) ?? typeof(GameObject).Assembly.GetType(name);
+
+        /// <summary>The object at that path, made with its parents where missing.</summary>
+        public static GameObject At(string path, bool active = true)
+        {
+            var parts = path.Split('/');
+            var t = Engine.Roots.FirstOrDefault(r => r.name == parts[0])?.transform ?? new GameObject(parts[0]).transform;
+            foreach (var part in parts.Skip(1))
+                t = t.Find(part) ?? Child(t, part).transform;
+            t.gameObject.SetActive(active);
+            return t.gameObject;
+        }
+
+        public static GameObject Child(Transform parent, string name)
+        {
+            var g = new GameObject(name);
+            g.transform.SetParent(parent, false);
+            return g;
+        }
+
+        /// <summary>Adds the game's class by name (nothing when that class is not in the build yet).</summary>
+        public static Component Add(GameObject g, string className)
+        {
+            var type = Class(className);
+            if (type == null) return null;
+            var c = g.GetComponent(type) ?? g.AddComponent(type);
+            if (type.Assembly == game && !Singletons.ContainsKey(type)) Singletons[type] = c;
+            return c;
+        }
+        public static Component Add(string path, string className, bool active = true) => Add(At(path, active), className);
+
+        /// <summary>A prefab (an asset never in the scene) holding these classes, wired.</summary>
+        public static GameObject Prefab(string name, params string[] classes)
+        {
+            var g = Engine.MakeAsset(new GameObject(name));
+            foreach (var c in classes)
+            {
+                var type = Class(c);
+                if (type != null) g.AddComponent(type);
+            }
+            foreach (var c in g.GetComponents<Component>().ToList()) Wire(c);
+            return g;
+        }
+
+        /// <summary>Fills every unwired serialized field of the scene's game components.</summary>
+        public static void WireAll()
+        {
+            for (int pass = 0; pass < 4; pass++)
+                foreach (var c in Engine.AllObjects.SelectMany(g => g.GetComponents<Component>()).ToList())
+                    if (c.GetType().Assembly == game) Wire(c);
+        }
+
+        public static void Wire(Component c)
+        {
+            if (c.GetType().Assembly != game || !wired.Add(c)) return;
+            WireButtons(c);
+            WireFields(c, c, c.transform, 0);
+        }
+
+        static void WireFields(Component owner, object target, Transform holder, int depth)
+        {
+            var type = target.GetType();
+            for (var k = type; k != null && k.Assembly == game; k = k.BaseType)
+                foreach (var f in k.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                {
+                    if (f.IsInitOnly || f.IsNotSerialized || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)) continue;
+                    var key = owner.GetType().Name + "." + f.Name;
+                    var value = f.GetValue(target);
+                    var ft = f.FieldType;
+                    if (ft == typeof(string)) { if (value == null) f.SetValue(target, ""); continue; }
+                    if (ft.IsArray || (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)))
+                    {
+                        var et = ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments()[0];
+                        if (value is ICollection col && col.Count > 0) continue;
+                        var items = new ArrayList();
+                        Counts.TryGetValue(key, out int n);
+                        Names.TryGetValue(key, out var names);
+                        if (names != null) n = names.Length;
+                        for (int i = 0; i < n; i++)
+                            items.Add(Make(owner, et, names != null ? names[i] : f.Name + i, key, holder, depth));
+                        if (ft.IsArray) { var a = Array.CreateInstance(et, n); items.CopyTo(a); f.SetValue(target, a); }
+                        else { var l = (IList)Activator.CreateInstance(ft); foreach (var x in items) l.Add(x); f.SetValue(target, l); }
+                        continue;
+                    }
+                    if (value is Object o && o) continue;
+                    if (typeof(Object).IsAssignableFrom(ft)) { f.SetValue(target, Make(owner, ft, f.Name, key, holder, depth)); continue; }
+                    if (value == null && ft.IsClass && ft.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(ft))
+                    {
+                        value = Activator.CreateInstance(ft, true);
+                        f.SetValue(target, value);
+                    }
+                    if (value != null && ft.IsClass && ft.Assembly == game && depth < 3) WireFields(owner, value, holder, depth + 1);
+                }
+        }
+
+        static object Make(Component owner, Type type, string name, string key, Transform holder, int depth)
+        {
+            if (type.IsValueType) return Activator.CreateInstance(type);
+            if (type == typeof(string)) return name;
+            if (!typeof(Object).IsAssignableFrom(type))
+                return type.IsDefined(typeof(SerializableAttribute), false) ? Activator.CreateInstance(type, true) : null;
+
+            if (type.Assembly == game && Singletons.TryGetValue(type, out var single) && !Prefabs.ContainsKey(key)) return single;
+            if (Prefabs.TryGetValue(key, out var classes))
+            {
+                var p = Prefab(name, classes);
+                return type == typeof(GameObject) ? p : (object)p.GetComponent(type);
+            }
+            if (!typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject))
+            {
+                if (type.IsAbstract) return null;
+                var asset = (Object)Activator.CreateInstance(type, true);
+                asset.name = name;
+                return asset;
+            }
+            var g = Find(holder, name) ?? Child(holder, name).gameObject;
+            if (Hidden.Contains(key)) g.SetActive(false);
+            if (type == typeof(GameObject)) return g;
+            if (type == typeof(Transform) || type == typeof(RectTransform)) return g.transform;
+            if (type.IsAbstract || type == typeof(Component) || type == typeof(MonoBehaviour) || type == typeof(Behaviour)) return null;
+            var c = g.GetComponent(type) ?? g.AddComponent(type);
+            if (c is Button b) Handle(owner, b);
+            if (depth < 2) Wire(c);
+            return c;
+        }
+
+        /// <summary>An object of that name under the holder, searched through its children.</summary>
+        public static GameObject Find(Transform holder, string name) =>
+            Engine.Walk(holder.gameObject).FirstOrDefault(g => g.name == name && g != holder.gameObject);
+
+        // ---------- buttons ----------
+
+        static void WireButtons(Component c)
+        {
+            foreach (var handler in new[] { "onBtnLisenter", "BtnClickList" })
+            {
+                var m = c.GetType().GetMethod(handler, BindingFlags.Public | BindingFlags.Instance);
+                if (m == null) continue;
+                foreach (var name in ComparedNames(m))
+                {
+                    var g = Find(c.transform, name) ?? Child(c.transform, name).gameObject;
+                    Handle(c, g.GetComponent<Button>() ?? g.AddComponent<Button>());
+                }
+            }
+        }
+
+        /// <summary>Points a button at the handler the owner's code names for it.</summary>
+        public static void Handle(Component owner, Button b)
+        {
+            if (b.onClick.GetPersistentEventCount() > 0) return;
+            var t = owner.GetType();
+            if (t.GetMethod("onBtnLisenter", new[] { typeof(Button) }) != null) b.onClick.AddPersistentListener(owner, "onBtnLisenter", b);
+            else if (t.GetMethod("BtnClickList", new[] { typeof(GameObject) }) != null) b.onClick.AddPersistentListener(owner, "BtnClickList", b.gameObject);
+        }
+
+        /// <summary>A public method of the owner, pressed by a button of that name.</summary>
+        public static Button Method(Component owner, string method, string path = null)
+        {
+            if (owner == null) return null;
+            var g = path == null ? (Find(owner.transform, method) ?? Child(owner.transform, method).gameObject) : At(path);
+            var b = g.GetComponent<Button>() ?? g.AddComponent<Button>();
+            b.onClick.AddPersistentListener(owner, method);
+            return b;
+        }
+
+        /// <summary>The strings a handler compares a name with (the button names its switch or ifs test).</summary>
+        static IEnumerable<string> ComparedNames(MethodInfo m)
+        {
+            var il = m.GetMethodBody()?.GetILAsByteArray();
+            if (il == null) yield break;
+            for (int i = 0; i + 10 <= il.Length; i++)
+            {
+                if (il[i] != 0x72 || il[i + 4] != 0x70 || il[i + 5] != 0x28) continue;
+                string s = null; MethodBase callee = null;
+                try
+                {
+                    s = m.Module.ResolveString(BitConverter.ToInt32(il, i + 1));
+                    callee = m.Module.ResolveMethod(BitConverter.ToInt32(il, i + 6));
+                }
+                catch (ArgumentException) { }
+                if (s != null && callee != null && callee.DeclaringType == typeof(string) && (callee.Name == "op_Equality" || callee.Name == "Equals"))
+                    yield return s;
+            }
+        }
+    }
+}
