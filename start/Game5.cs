@@ -34,6 +34,7 @@ namespace Start
 
         public static void BuildLoading()
         {
+            Built = false;
             Engine.BeginLoad();
             Scene.Add("Canvas", "Loading");
             Scene.WireAll();
