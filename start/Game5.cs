@@ -92,8 +92,18 @@ namespace Start
 
             Scene.WireAll();
             Engine.EndLoad();
+            // LocalData keeps the same level table that ConfigList holds
+            var local = Single("LocalData");
+            var configs = Single("ConfigList");
+            if (local != null && configs != null) Set(local, "_levelConfig", Field(configs, "LevelConfig"));
             Built = true;
         }
+
+        /// <summary>The scene's one object of that game class (null while the class is not in the build).</summary>
+        public static Component Single(string className) =>
+            Scene.Class(className) is System.Type t && Scene.Singletons.TryGetValue(t, out var c) ? c : null;
+
+        public static object Field(object o, string name) => o.GetType().GetField(name).GetValue(o);
 
         /// <summary>Sets a field of a game component by name (the inspector's part).</summary>
         public static void Set(Component c, string field, object value)

@@ -6,8 +6,10 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using Newtonsoft.Json.Linq;
 using StandIn;
 using UnityEngine;
 using UnityEngine.Events;
@@ -20,17 +22,23 @@ namespace Start
     {
         static readonly Assembly game = Assembly.Load("Game");
         public static readonly Dictionary<Type, Component> Singletons = new Dictionary<Type, Component>();
-        /// <summary>"Class.field" -> how many elements a list field holds.</summary>
-        public static readonly Dictionary<string, int> Counts = new Dictionary<string, int>();
-        /// <summary>"Class.field" -> the names of a list field's elements (the code compares them).</summary>
-        public static readonly Dictionary<string, string[]> Names = new Dictionary<string, string[]>();
-        /// <summary>"Class.field" -> the component classes of the prefab that field holds.</summary>
-        public static readonly Dictionary<string, string[]> Prefabs = new Dictionary<string, string[]>();
-        /// <summary>"Class.field" -> the object starts hidden.</summary>
-        public static readonly HashSet<string> Hidden = new HashSet<string>();
+        /// <summary>Prefabs that need more than components (children, tags, colliders), made by name.</summary>
+        public static readonly Dictionary<string, Func<string, GameObject>> Builders = new Dictionary<string, Func<string, GameObject>>();
+        /// <summary>The designer's inspector values, Game5.json: class -> field -> a value; for a list of objects a
+        /// count or the names of its elements; for an object a path to a shared object, or {"prefab": [...]},
+        /// {"prefab": "builder"}, {"hidden": true}, with "count" for a list of prefabs.</summary>
+        static JObject inspector = new JObject();
         static readonly HashSet<Component> wired = new HashSet<Component>();
 
-        public static void Reset() { Singletons.Clear(); wired.Clear(); }
+        public static void Reset()
+        {
+            Singletons.Clear();
+            wired.Clear();
+            var file = Path.Combine(AppContext.BaseDirectory, "Game5.json");
+            inspector = File.Exists(file) ? JObject.Parse(File.ReadAllText(file)) : new JObject();
+        }
+
+        static JToken Spec(Component owner, string field) => inspector[owner.GetType().Name]?[field];
 
         public static Type Class(string name) => game.GetType(name) ?? typeof(GameObject).Assembly.GetType(name);
 
@@ -98,26 +106,27 @@ namespace Start
                 foreach (var f in k.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 {
                     if (f.IsInitOnly || f.IsNotSerialized || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)) continue;
-                    var key = owner.GetType().Name + "." + f.Name;
+                    var spec = depth == 0 ? Spec(owner, f.Name) : null;
                     var value = f.GetValue(target);
                     var ft = f.FieldType;
+                    bool isList = ft.IsArray || (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>));
+                    var et = !isList ? ft : ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments()[0];
+                    if (spec != null && !typeof(Object).IsAssignableFrom(et)) { f.SetValue(target, spec.ToObject(ft)); continue; }
                     if (ft == typeof(string)) { if (value == null) f.SetValue(target, ""); continue; }
-                    if (ft.IsArray || (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)))
+                    if (isList)
                     {
-                        var et = ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments()[0];
                         if (value is ICollection col && col.Count > 0) continue;
+                        var names = spec is JArray array ? array.Select(x => (string)x).ToArray() : null;
+                        int n = names?.Length ?? (spec?.Type == JTokenType.Integer ? (int)spec : (int?)spec?["count"] ?? 0);
                         var items = new ArrayList();
-                        Counts.TryGetValue(key, out int n);
-                        Names.TryGetValue(key, out var names);
-                        if (names != null) n = names.Length;
                         for (int i = 0; i < n; i++)
-                            items.Add(Make(owner, et, names != null ? names[i] : f.Name + i, key, holder, depth));
+                            items.Add(Make(owner, et, names != null ? names[i] : f.Name + i, spec is JObject ? spec : null, holder, depth));
                         if (ft.IsArray) { var a = Array.CreateInstance(et, n); items.CopyTo(a); f.SetValue(target, a); }
                         else { var l = (IList)Activator.CreateInstance(ft); foreach (var x in items) l.Add(x); f.SetValue(target, l); }
                         continue;
                     }
                     if (value is Object o && o) continue;
-                    if (typeof(Object).IsAssignableFrom(ft)) { f.SetValue(target, Make(owner, ft, f.Name, key, holder, depth)); continue; }
+                    if (typeof(Object).IsAssignableFrom(ft)) { f.SetValue(target, Make(owner, ft, f.Name, spec, holder, depth)); continue; }
                     if (value == null && ft.IsClass && ft.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(ft))
                     {
                         value = Activator.CreateInstance(ft, true);
@@ -127,19 +136,21 @@ namespace Start
                 }
         }
 
-        static object Make(Component owner, Type type, string name, string key, Transform holder, int depth)
+        static object Make(Component owner, Type type, string name, JToken spec, Transform holder, int depth)
         {
             if (type.IsValueType) return Activator.CreateInstance(type);
             if (type == typeof(string)) return name;
             if (!typeof(Object).IsAssignableFrom(type))
                 return type.IsDefined(typeof(SerializableAttribute), false) ? Activator.CreateInstance(type, true) : null;
 
-            if (type.Assembly == game && Singletons.TryGetValue(type, out var single) && !Prefabs.ContainsKey(key)) return single;
-            if (Prefabs.TryGetValue(key, out var classes))
+            if (spec?.Type == JTokenType.String) return Pick(At((string)spec), type);
+            var prefab = spec?["prefab"];
+            if (prefab != null)
             {
-                var p = Prefab(name, classes);
-                return type == typeof(GameObject) ? p : (object)p.GetComponent(type);
+                var p = prefab.Type == JTokenType.String ? Builders[(string)prefab](name) : Prefab(name, prefab.Select(x => (string)x).ToArray());
+                return Pick(p, type);
             }
+            if (type.Assembly == game && Singletons.TryGetValue(type, out var single)) return single;
             if (!typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject))
             {
                 if (type.IsAbstract) return null;
@@ -148,14 +159,20 @@ namespace Start
                 return asset;
             }
             var g = Find(holder, name) ?? Child(holder, name).gameObject;
-            if (Hidden.Contains(key)) g.SetActive(false);
-            if (type == typeof(GameObject)) return g;
-            if (type == typeof(Transform) || type == typeof(RectTransform)) return g.transform;
-            if (type.IsAbstract || type == typeof(Component) || type == typeof(MonoBehaviour) || type == typeof(Behaviour)) return null;
-            var c = g.GetComponent(type) ?? g.AddComponent(type);
+            if ((bool?)spec?["hidden"] == true) g.SetActive(false);
+            var c = Pick(g, type);
             if (c is Button b) Handle(owner, b);
-            if (depth < 2) Wire(c);
+            if (c is Component made && depth < 2) Wire(made);
             return c;
+        }
+
+        /// <summary>The object itself, its transform, or its component of that type (added when missing).</summary>
+        static object Pick(GameObject g, Type type)
+        {
+            if (type == typeof(GameObject) || type == typeof(Object)) return g;
+            if (type == typeof(Transform) || type == typeof(RectTransform)) return g.transform;
+            if (type.IsAbstract || type == typeof(Component) || type == typeof(MonoBehaviour) || type == typeof(Behaviour)) return g.GetComponent(type);
+            return g.GetComponent(type) ?? g.AddComponent(type);
         }
 
         /// <summary>An object of that name under the holder, searched through its children.</summary>
