@@ -24,7 +24,7 @@ namespace Start
         public static readonly Dictionary<Type, Component> Singletons = new Dictionary<Type, Component>();
         /// <summary>Prefabs that need more than components (children, tags, colliders), made by name.</summary>
         public static readonly Dictionary<string, Func<string, GameObject>> Builders = new Dictionary<string, Func<string, GameObject>>();
-        /// <summary>The designer's inspector values, Game5.json: class -> field -> a value; for a list of objects a
+        /// <summary>The designer's inspector values, Game5*.json: class -> field -> a value; for a list of objects a
         /// count or the names of its elements; for an object a path to a shared object, or {"prefab": [...]},
         /// {"prefab": "builder"}, {"hidden": true}, with "count" for a list of prefabs.</summary>
         static JObject inspector = new JObject();
@@ -34,8 +34,9 @@ namespace Start
         {
             Singletons.Clear();
             wired.Clear();
-            var file = Path.Combine(AppContext.BaseDirectory, "Game5.json");
-            inspector = File.Exists(file) ? JObject.Parse(File.ReadAllText(file)) : new JObject();
+            inspector = new JObject();
+            foreach (var file in Directory.GetFiles(AppContext.BaseDirectory, "Game5*.json"))
+                inspector.Merge(JObject.Parse(File.ReadAllText(file)));
         }
 
         static JToken Spec(Component owner, string field) => inspector[owner.GetType().Name]?[field];
