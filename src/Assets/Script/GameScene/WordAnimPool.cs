@@ -58,7 +58,7 @@ public class WordAnimPool : BaseBehavior
     public void Create(string str,Vector3 v3)
     {
         m_compPool = Singletons.Get<Pool_Comp>("Pool_WordsMove");
-        m_compPool.getList<WordsMove>().setTemplate(wordsMove);
+        m_compPool.getList<WordsMove>().setTemplate(this.wordsMove);
         m_compPool.transform.parent = transform;
 
 

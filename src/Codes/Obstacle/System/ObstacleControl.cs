@@ -100,7 +100,7 @@ public class ObstacleControl : BaseBehavior
     /// <summary>
     /// 根据不同的障碍物类型生成不同类型的对象池
     /// </summary>
-    public Obstem CreateObs(Transform target, ObstacleType type,float speed,float distance,float timer,float downSpeed)
+    public Obstem CreateObs(Transform target, ObstacleType type,float speed = 0,float distance = 0,float timer = 0,float downSpeed = 0)
     {
         switch (type)
         {
