@@ -9,7 +9,7 @@ using UnityEngine.UI;
 
 namespace Start
 {
-    public static class Game5
+    public static partial class Game5
     {
         public static bool Built { get; private set; }
 
@@ -29,6 +29,7 @@ namespace Start
             "RewardTip", "NoMatchTip", "NoRankTip", "NoRandomTip", "NoticeTip", "RedeemCodeTip", "NewRewardTip", "BuyTip",
             "Tips2", "AdvancedDlg",
         };
+        public static readonly string[] Screens = Dialogs.Concat(Tips).Concat(Pages).Concat(Panels).ToArray();
         /// <summary>The main dialog's buttons, handled by UIControl.</summary>
         static readonly string[] ModeButtons = { "CheckpointBtn", "JumpBtn", "WarBtn", "SameBallBtn", "WordBtn", "EndlessBtn", "RankBtn", "MergeBtn" };
 
@@ -51,6 +52,7 @@ namespace Start
             foreach (var m in new[] { "ConfigList", "UserData", "LocalData", "SDKTool", "AudioManager", "Net", "EffectControl",
                                       "AudioManagerPool", "OtherPool", "WordAnimPool", "GroundPool", "ThemeWallPool" })
                 Scene.Add(m, m);
+            Scene.At("AudioManager").AddComponent<AudioSource>();
 
             // the world: camera, the run rigs, the roads
             var camera = Scene.At("Main Camera");
@@ -90,6 +92,7 @@ namespace Start
                 foreach (var b in ModeButtons) Scene.Handle(ui, Scene.At("Canvas_UI/MainDlg/" + b).AddComponent<Button>());
             }
 
+            Merge(); Checkpoint(); War(); Modes(); Server(); Device(); Shops(); Rewards();
             Scene.WireAll();
             Engine.EndLoad();
             // LocalData keeps the same level table that ConfigList holds
@@ -98,6 +101,16 @@ namespace Start
             if (local != null && configs != null) Set(local, "_levelConfig", Field(configs, "LevelConfig"));
             Built = true;
         }
+
+        // each part of the game adds what its jobs look up (Game5.<Part>.cs)
+        static partial void Merge();
+        static partial void Checkpoint();
+        static partial void War();
+        static partial void Modes();
+        static partial void Server();
+        static partial void Device();
+        static partial void Shops();
+        static partial void Rewards();
 
         /// <summary>The scene's one object of that game class (null while the class is not in the build).</summary>
         public static Component Single(string className) =>

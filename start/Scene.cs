@@ -44,13 +44,13 @@ namespace Start
         public static Type Class(string name) => game.GetType(name) ?? typeof(GameObject).Assembly.GetType(name);
 
         /// <summary>The object at that path, made with its parents where missing.</summary>
-        public static GameObject At(string path, bool active = true)
+        public static GameObject At(string path, bool? active = null)
         {
-            var parts = path.Split('/');
+            var parts = path.TrimStart('/').Split('/');
             var t = Engine.Roots.FirstOrDefault(r => r.name == parts[0])?.transform ?? new GameObject(parts[0]).transform;
             foreach (var part in parts.Skip(1))
                 t = t.Find(part) ?? Child(t, part).transform;
-            t.gameObject.SetActive(active);
+            if (active.HasValue) t.gameObject.SetActive(active.Value);
             return t.gameObject;
         }
 
@@ -70,10 +70,12 @@ namespace Start
             if (type.Assembly == game && !Singletons.ContainsKey(type)) Singletons[type] = c;
             return c;
         }
-        public static Component Add(string path, string className, bool active = true) => Add(At(path, active), className);
+        public static Component Add(string path, string className, bool? active = null) => Add(At(path, active), className);
 
         /// <summary>A prefab (an asset never in the scene) holding these classes, wired.</summary>
-        public static GameObject Prefab(string name, params string[] classes)
+        public static GameObject Prefab(string name, params string[] classes) => Prefab(name, classes, null);
+
+        static GameObject Prefab(string name, string[] classes, JObject spec)
         {
             var g = Engine.MakeAsset(new GameObject(name));
             foreach (var c in classes)
@@ -81,8 +83,36 @@ namespace Start
                 var type = Class(c);
                 if (type != null) g.AddComponent(type);
             }
+            if (spec != null) Apply(g, spec);
             foreach (var c in g.GetComponents<Component>().ToList()) Wire(c);
             return g;
+        }
+
+        /// <summary>The designer's settings of an object: hidden, tag, layer, more components, children, animation clips.</summary>
+        public static void Apply(GameObject g, JObject spec)
+        {
+            if ((bool?)spec["hidden"] == true) g.SetActive(false);
+            if (spec["tag"] != null) g.tag = (string)spec["tag"];
+            if (spec["layer"] != null) g.layer = (int)spec["layer"];
+            foreach (var c in spec["components"] ?? new JArray())
+            {
+                var type = Class((string)c);
+                if (type != null && g.GetComponent(type) == null) g.AddComponent(type);
+            }
+            if (spec["clips"] is JObject clips)
+            {
+                var anim = g.GetComponent<Animation>() ?? g.AddComponent<Animation>();
+                foreach (var clip in clips.Properties())
+                {
+                    var events = (spec["events"]?[clip.Name] as JObject)?.Properties()
+                        .Select(e => new AnimationEvent { time = float.Parse(e.Name, System.Globalization.CultureInfo.InvariantCulture), functionName = (string)e.Value }).ToArray();
+                    anim.AddClip(new AnimationClip(clip.Name, (float)clip.Value, events ?? new AnimationEvent[0]), clip.Name);
+                }
+                if (spec["clip"] != null) anim.clip = anim.GetClip((string)spec["clip"]);
+            }
+            if (spec["children"] is JObject children)
+                foreach (var child in children.Properties())
+                    Apply(Find(g.transform, child.Name) ?? Child(g.transform, child.Name), (JObject)child.Value);
         }
 
         /// <summary>Fills every unwired serialized field of the scene's game components.</summary>
@@ -117,8 +147,8 @@ namespace Start
                     if (isList)
                     {
                         if (value is ICollection col && col.Count > 0) continue;
-                        var names = spec is JArray array ? array.Select(x => (string)x).ToArray() : null;
-                        int n = names?.Length ?? (spec?.Type == JTokenType.Integer ? (int)spec : (int?)spec?["count"] ?? 0);
+                        var names = (spec as JArray ?? (spec as JObject)?["names"] as JArray)?.Select(x => (string)x).ToArray();
+                        int n = names?.Length ?? (spec?.Type == JTokenType.Integer ? (int)spec : (int?)(spec as JObject)?["count"] ?? 0);
                         var items = new ArrayList();
                         for (int i = 0; i < n; i++)
                             items.Add(Make(owner, et, names != null ? names[i] : f.Name + i, spec is JObject ? spec : null, holder, depth));
@@ -145,23 +175,24 @@ namespace Start
                 return type.IsDefined(typeof(SerializableAttribute), false) ? Activator.CreateInstance(type, true) : null;
 
             if (spec?.Type == JTokenType.String) return Pick(At((string)spec), type);
-            var prefab = spec?["prefab"];
+            if (name.StartsWith("/")) return Pick(At(name), type);
+            var prefab = (spec as JObject)?["prefab"];
             if (prefab != null)
             {
-                var p = prefab.Type == JTokenType.String ? Builders[(string)prefab](name) : Prefab(name, prefab.Select(x => (string)x).ToArray());
+                var p = prefab.Type == JTokenType.String ? Builders[(string)prefab](name) : Prefab(name, prefab.Select(x => (string)x).ToArray(), (JObject)spec);
                 return Pick(p, type);
             }
             if (type.Assembly == game && Singletons.TryGetValue(type, out var single)) return single;
             if (!typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject))
             {
                 if (type.IsAbstract) return null;
-                var asset = (Object)Activator.CreateInstance(type, true);
+                var asset = type == typeof(AudioClip) ? new AudioClip(name, (float?)(spec as JObject)?["length"] ?? 1f) : (Object)Activator.CreateInstance(type, true);
                 asset.name = name;
                 return asset;
             }
             var g = Find(holder, name) ?? Child(holder, name).gameObject;
-            if ((bool?)spec?["hidden"] == true) g.SetActive(false);
             var c = Pick(g, type);
+            if (spec is JObject o) Apply(g, o);
             if (c is Button b) Handle(owner, b);
             if (c is Component made && depth < 2) Wire(made);
             return c;

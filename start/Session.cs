@@ -114,7 +114,7 @@ namespace Start
         {
             var canvas = Canvas;
             if (canvas == null) return "screen: " + string.Join(", ", Engine.Roots.Where(r => r.activeSelf).Select(r => r.name));
-            return "screen: " + string.Join(", ", canvas.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name));
+            return "screen: " + string.Join(", ", OnScreen(canvas).Select(t => t.name));
         }
 
         /// <summary>The dialogs and tips on screen, each with the texts it shows.</summary>
@@ -123,9 +123,8 @@ namespace Start
             var canvas = Canvas;
             if (canvas == null) return Screen();
             var w = new StringWriter();
-            foreach (Transform dlg in canvas.transform)
+            foreach (var dlg in OnScreen(canvas))
             {
-                if (!dlg.gameObject.activeSelf) continue;
                 w.WriteLine($"[{dlg.name}]");
                 foreach (var text in dlg.GetComponentsInChildren<Text>())
                     if (!string.IsNullOrEmpty(text.text))
@@ -133,6 +132,10 @@ namespace Start
             }
             return w.ToString().TrimEnd();
         }
+
+        /// <summary>The dialogs, tips and panels of Canvas_UI that are showing.</summary>
+        static Transform[] OnScreen(GameObject canvas) =>
+            canvas.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf && Game5.Screens.Contains(t.name)).ToArray();
 
         static string Relative(Transform t, Transform root) => t == root || t.parent == null ? t.name : (t.parent == root ? t.name : Relative(t.parent, root) + "/" + t.name);
     }

@@ -58,6 +58,8 @@ namespace UnityEngine
             m_Clips.Add(new Entry { name = newName, clip = newClip });
         }
 
+        public AnimationClip GetClip(string name) => m_Clips.Find(e => e.name == name)?.clip;
+
         public bool Play()
         {
             if (clip == null) return false;
