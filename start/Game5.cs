@@ -31,7 +31,9 @@ namespace Start
         };
         public static readonly string[] Screens = Dialogs.Concat(Tips).Concat(Pages).Concat(Panels).ToArray();
         /// <summary>The main dialog's buttons, handled by UIControl.</summary>
-        static readonly string[] ModeButtons = { "CheckpointBtn", "JumpBtn", "WarBtn", "SameBallBtn", "WordBtn", "EndlessBtn", "RankBtn", "MergeBtn" };
+        static readonly string[] ModeButtons = { "CheckpointBtn", "JumpBtn", "WarBtn", "SameBallBtn", "WordBtn", "EndlessBtn", "RankBtn" };
+        /// <summary>The bottom bar's buttons between the two home screens, handled by UIControl.</summary>
+        static readonly string[] HomeButtons = { "MainBtn", "MergeBtn" };
 
         public static void BuildLoading()
         {
@@ -90,6 +92,7 @@ namespace Start
                 }
                 Set(ui, "Toggles", toggles);
                 foreach (var b in ModeButtons) Scene.Handle(ui, Scene.At("Canvas_UI/MainDlg/" + b).AddComponent<Button>());
+                foreach (var b in HomeButtons) Scene.Handle(ui, Scene.At("Canvas_UI/Info/" + b).AddComponent<Button>());
             }
 
             Merge(); Checkpoint(); War(); Modes(); Server(); Device(); Shops(); Rewards();
