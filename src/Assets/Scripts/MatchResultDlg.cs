@@ -668,7 +668,7 @@ public class MatchResultDlg : MonoBehaviour
                     }
                     else
                     {
-                        UserData._instance.CoinNum += 100d * AppData.Instance.getSpeed / 2d;
+                        UserData._instance.CoinNum -= 100d * AppData.Instance.getSpeed / 2d;
                         AppData.Instance.CoinNum = UserData._instance.CoinNum;
 
                     }
@@ -687,7 +687,7 @@ public class MatchResultDlg : MonoBehaviour
                     }
                     else
                     {
-                        UserData._instance.CoinNum += 200d * AppData.Instance.getSpeed / 2d;
+                        UserData._instance.CoinNum -= 200d * AppData.Instance.getSpeed / 2d;
                         AppData.Instance.CoinNum = UserData._instance.CoinNum;
 
                     }
@@ -761,7 +761,7 @@ public class MatchResultDlg : MonoBehaviour
                     UIControl._instance.ShowTips(TipsId.CoinTip);
                     return;
                 }
-                UserData._instance.CoinNum += 200d * AppData.Instance.getSpeed / 2d;
+                UserData._instance.CoinNum -= 200d * AppData.Instance.getSpeed / 2d;
                 AppData.Instance.CoinNum = UserData._instance.CoinNum;
                 UIControl._instance.Init();
                 RoadControl._instance.DesObjAll();
@@ -791,7 +791,7 @@ public class MatchResultDlg : MonoBehaviour
                 AgainBtn.enabled = false;
                 if (AI1.isAgain && AI2.isAgain)
                 {
-                    UserData._instance.CoinNum += 200d * AppData.Instance.getSpeed / 2d;
+                    UserData._instance.CoinNum -= 200d * AppData.Instance.getSpeed / 2d;
                     AppData.Instance.CoinNum = UserData._instance.CoinNum;
                     UIControl._instance.Init();
                     UIControl._instance.gameMode = GameMode.WarMode;
@@ -809,7 +809,7 @@ public class MatchResultDlg : MonoBehaviour
                 }
                 else if (AI1.isAgain == true && AI2.isAgain == false)
                 {
-                    UserData._instance.CoinNum += 200d * AppData.Instance.getSpeed / 2d;
+                    UserData._instance.CoinNum -= 200d * AppData.Instance.getSpeed / 2d;
                     AppData.Instance.CoinNum = UserData._instance.CoinNum;
                     UIControl._instance.Init();
                     UIControl._instance.gameMode = GameMode.WarMode;
@@ -820,7 +820,7 @@ public class MatchResultDlg : MonoBehaviour
                 }
                 else if (AI1.isAgain == false && AI2.isAgain == true)
                 {
-                    UserData._instance.CoinNum += 200d * AppData.Instance.getSpeed / 2d;
+                    UserData._instance.CoinNum -= 200d * AppData.Instance.getSpeed / 2d;
                     AppData.Instance.CoinNum = UserData._instance.CoinNum;
                     UIControl._instance.Init();
                     UIControl._instance.gameMode = GameMode.WarMode;
@@ -870,7 +870,7 @@ public class MatchResultDlg : MonoBehaviour
                 AI2.AI_replyText.text = "再战";
                 AI2.isAgain = true;
                 yield return new WaitForSeconds(1f);
-                UserData._instance.CoinNum += 200d * AppData.Instance.getSpeed / 2d;
+                UserData._instance.CoinNum -= 200d * AppData.Instance.getSpeed / 2d;
                 AppData.Instance.CoinNum = UserData._instance.CoinNum;
                 UIControl._instance.Init();
                 UIControl._instance.gameMode = GameMode.WarMode;
@@ -895,7 +895,7 @@ public class MatchResultDlg : MonoBehaviour
                 AI2.isAgain = false;
                 yield return new WaitForSeconds(1f);
 
-                UserData._instance.CoinNum += 200d * AppData.Instance.getSpeed / 2d;
+                UserData._instance.CoinNum -= 200d * AppData.Instance.getSpeed / 2d;
                 AppData.Instance.CoinNum = UserData._instance.CoinNum;
                 UIControl._instance.Init();
                 UIControl._instance.gameMode = GameMode.WarMode;
@@ -921,7 +921,7 @@ public class MatchResultDlg : MonoBehaviour
                 AI2.AI_replyText.text = "再战";
                 AI2.isAgain = true;
                 yield return new WaitForSeconds(1f);
-                UserData._instance.CoinNum += 200d * AppData.Instance.getSpeed / 2d;
+                UserData._instance.CoinNum -= 200d * AppData.Instance.getSpeed / 2d;
                 AppData.Instance.CoinNum = UserData._instance.CoinNum;
                 UIControl._instance.Init();
                 UIControl._instance.gameMode = GameMode.WarMode;

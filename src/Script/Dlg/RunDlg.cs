@@ -681,7 +681,7 @@ public class RunDlg : MonoBehaviour
                 myText.text = UserData._instance.wordList[index];
                 isChangeMy = true;
             }
-            Myword.SetActive(false);
+            Myword.SetActive(true);
             myTimer += Time.deltaTime;
             if(myTimer >= 1.5f)
             {

@@ -45,7 +45,7 @@ public class LevelUpTip : MonoBehaviour
         {
             case "CloseBtn":
                 this.gameObject.SetActive(false);
-                int wargameTimes = GameData._instance.GetInt(string.Empty, 0);
+                int wargameTimes = GameData._instance.GetInt("wargameTimes", 0);
                 if (wargameTimes == 0)
                 {
                     wargameTimes++;
