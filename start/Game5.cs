@@ -29,7 +29,8 @@ namespace Start
             "RewardTip", "NoMatchTip", "NoRankTip", "NoRandomTip", "NoticeTip", "RedeemCodeTip", "NewRewardTip", "BuyTip",
             "Tips2", "AdvancedDlg",
         };
-        public static readonly string[] Screens = Dialogs.Concat(Tips).Concat(Pages).Concat(Panels).ToArray();
+        /// <summary>What `show` prints: the top bar, then the dialogs, tips and panels.</summary>
+        public static readonly string[] Screens = new[] { "CoinObj" }.Concat(Dialogs).Concat(Tips).Concat(Pages).Concat(Panels).ToArray();
         /// <summary>The main dialog's buttons, handled by UIControl.</summary>
         static readonly string[] ModeButtons = { "CheckpointBtn", "JumpBtn", "WarBtn", "SameBallBtn", "WordBtn", "EndlessBtn", "RankBtn" };
         /// <summary>The bottom bar's buttons between the two home screens, handled by UIControl.</summary>
@@ -95,6 +96,9 @@ namespace Start
                 foreach (var b in HomeButtons) Scene.Handle(ui, Scene.At("Canvas_UI/Info/" + b).AddComponent<Button>());
             }
 
+            // the level chooser's buttons call its public methods
+            Scene.Method(Single("ChoosePointDlg"), "Return");
+            Scene.Method(Single("ChoosePointDlg"), "Close");
             Merge(); Checkpoint(); War(); Modes(); Server(); Device(); Shops(); Rewards();
             Scene.WireAll();
             Engine.EndLoad();

@@ -242,7 +242,7 @@ namespace Start
             if (owner == null) return null;
             var g = path == null ? (Find(owner.transform, method) ?? Child(owner.transform, method).gameObject) : At(path);
             var b = g.GetComponent<Button>() ?? g.AddComponent<Button>();
-            b.onClick.AddPersistentListener(owner, method);
+            if (b.onClick.GetPersistentEventCount() == 0) b.onClick.AddPersistentListener(owner, method);
             return b;
         }
 
