@@ -25,11 +25,12 @@ namespace Start
                 Scene.At(dlg + "LvUpUI/" + c);
             Scene.At(dlg + "LvUpUI", false);
 
-            // a gift box opens when pressed (or by itself after 5 s)
+            // a gift box opens when pressed (or by itself after 5 s); its closed lid shows a label
             Scene.Builders["GiftBox"] = name =>
             {
                 var g = Scene.Prefab(name, "GiftBox", "Image");
                 g.AddComponent<Button>().onClick.AddPersistentListener(g.GetComponent<GiftBox>(), "CreateBall");
+                Scene.Child(g.transform.Find("ballImage"), "label").AddComponent<Text>().text = "礼物";
                 return g;
             };
         }

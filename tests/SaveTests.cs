@@ -10,7 +10,7 @@ namespace Tests
         {
             using var game = new Game();
             GameData._instance.SetInt("MaxPointID", 7);
-            AppData.Instance.DiamondNum = 4321;
+            AppData.Instance.DiamondNum = UserData._instance.DiamondNum = 4321;
             AppData.Instance.SaveData();
 
             game.Restart();

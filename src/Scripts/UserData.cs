@@ -387,6 +387,7 @@ public class UserData : MonoBehaviour
 
         }
         _endTimer = AppData.Instance._endTimer;
+        F_cointimer = AppData.Instance.F_cointimer;
 
         if (AppData.Instance._endTimer > 0)
         {
