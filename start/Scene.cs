@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using StandIn;
 using UnityEngine;
@@ -36,7 +37,7 @@ namespace Start
             wired.Clear();
             inspector = new JObject();
             foreach (var file in Directory.GetFiles(AppContext.BaseDirectory, "Game5*.json"))
-                inspector.Merge(JObject.Parse(File.ReadAllText(file)));
+                inspector.Merge(JObject.Parse(File.ReadAllText(file)), new JsonMergeSettings { MergeArrayHandling = MergeArrayHandling.Replace });
         }
 
         static JToken Spec(Component owner, string field) => inspector[owner.GetType().Name]?[field];
