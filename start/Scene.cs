@@ -41,7 +41,8 @@ namespace Start
 
         static JToken Spec(Component owner, string field) => inspector[owner.GetType().Name]?[field];
 
-        public static Type Class(string name) => game.GetType(name) ?? typeof(GameObject).Assembly.GetType(name);
+        public static Type Class(string name) => game.GetType(name) ?? typeof(GameObject).Assembly.GetType(name)
+            ?? typeof(GameObject).Assembly.GetType("UnityEngine." + name) ?? typeof(GameObject).Assembly.GetType("UnityEngine.UI." + name);
 
         /// <summary>The object at that path, made with its parents where missing.</summary>
         public static GameObject At(string path, bool? active = null)
