@@ -63,6 +63,20 @@ namespace Start
                     c.name = "Point" + i;
                     choose.pointList.Add(c);
                 }
+                // the older carousel of levels (21 pages and its two ends), dragged a page at a time
+                var scroll = Scene.At("Canvas_UI/ChoosePointDlg/PointScroll");
+                var pages = (RectTransform)Scene.Child(scroll.transform, "listItem").transform;
+                pages.sizeDelta = new Vector2(2300f, 100f);
+                scroll.AddComponent<ScrollRect>().content = pages;
+                var carousel = scroll.AddComponent<ScrollRectPointControl>();
+                carousel.listItem = pages.gameObject;
+                for (int i = 0; i < 23; i++)
+                {
+                    var page = Scene.Child(pages, "Page" + i).AddComponent<PointInfoControl>();
+                    page.transform.localPosition = new Vector3(i * 100f - 1100f, 0f, 0f);
+                    page.myPoint = i;
+                    page.currentPoint = carousel;
+                }
                 Scene.Method(choose, "Return");
                 Scene.Method(choose, "Close", "Canvas_UI/ChoosePointDlg/pointTip/CloseBtn");
             }

@@ -94,6 +94,7 @@ public class ObstacleControl : BaseBehavior
             dianchi.SetActive(false);
         }
         isShow = true;
+        t = -1; //从第0个电池开始重新逐个显示
     }
 
     int index;

@@ -1,0 +1,115 @@
+using StandIn;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+    // The checkpoint run ("ball rush"): every level piece blocks its middle lane and keeps its left lane free.
+    public class CheckpointTests
+    {
+        const string Choose = "Canvas_UI/ChoosePointDlg";
+
+        /// <summary>A game where level 1 is open, at the level chooser of the checkpoint mode.</summary>
+        static Game AtTheChooser()
+        {
+            var game = new Game();
+            GameData._instance.SetInt("Jiesuo2", 1);
+            GameData._instance.SetInt("MaxPointID", 1);
+            game.Do("press Canvas_UI/Info/MainBtn", "press Canvas_UI/MainDlg/CheckpointBtn");
+            Engine.Errors.Clear();
+            return game;
+        }
+
+        static void StartLevelOne(Game game) =>
+            game.Do($"press {Choose}/content/Point1", "press Canvas_UI/CheckpointRunDlg/passCondition");
+
+        static bool Showing(string dlg) => GameObject.Find("Canvas_UI/" + dlg) != null;
+
+        [Fact]
+        public void LevelOneRunsAfterTheCountdownAndTheBallFollowsTheFinger()
+        {
+            using var game = AtTheChooser();
+            game.Do($"press {Choose}/content/Point2");
+            Assert.True(Showing("ChoosePointDlg"));
+            Assert.Contains("Point2 is not a button", game.Log.ToString());
+
+            StartLevelOne(game);
+            game.Do("wait 2");
+            Assert.False(UIControl._instance.isGame);
+            game.Do("wait 2");
+            Assert.True(UIControl._instance.isGame);
+            var ball = Player._instance.player;
+            Assert.Equal(0f, ball._slideControlObj.localPosition.x);
+            game.Do("swipe left", "wait 0.5");
+            Assert.Equal(-4f, ball._slideControlObj.localPosition.x);
+            game.Do("hold 1");
+            Assert.True(Player._instance.moveSpeed > Player._instance.startSpeed);
+            game.Do("wait 3");
+            Assert.True(Player._instance.GetCoinNum > 0);
+            Assert.True(ball.dianchiNum > 0);
+            var hud = CheckpointRunDlg._instance;
+            Assert.NotEqual("00:00", hud.gameTime.text);
+            Assert.True(hud.slider.value > 0.2f);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void ReachingTheEndPaysTheRewardAndUnlocksTheNextLevel()
+        {
+            using var game = AtTheChooser();
+            StartLevelOne(game);
+            game.Do("wait 4", "swipe left", "wait 25");
+            Assert.True(Showing("ResultDlg2"));
+            double reward = Player._instance.GetCoinNum;
+            Assert.True(reward > 0);
+            Assert.Equal("金币：+" + reward, Game.Get<Text>("Canvas_UI/ResultDlg2/reward").text);
+            Assert.Equal(2, GameData._instance.GetInt("MaxPointID", 0));
+            Assert.Empty(Engine.Errors);
+
+            double coins = UserData._instance.CoinNum;
+            game.Do("wait 2", "press Canvas_UI/ResultDlg2/GetBtn", "wait 2");
+            Assert.Equal(coins + reward, UserData._instance.CoinNum);
+            Assert.True(Showing("ChoosePointDlg"));
+
+            game.Restart();
+            Assert.Equal(2, GameData._instance.GetInt("MaxPointID", 0));
+            Assert.Equal(coins + reward, AppData.Instance.CoinNum);
+        }
+
+        [Fact]
+        public void ACrashOffersAReliveThatSpendsAHeartAndRunsOn()
+        {
+            using var game = AtTheChooser();
+            StartLevelOne(game);
+            game.Do("wait 13");
+            Assert.True(Showing("ReliveDlg"));
+            double hearts = UserData._instance._xinNum;
+            game.Do("press Canvas_UI/ReliveDlg/ReliveBtn");
+            Assert.Equal(hearts - 1, UserData._instance._xinNum);
+            Assert.True(Showing("CheckpointRunDlg"));
+            game.Do("wait 3.5");
+            float z = Player._instance.transform.position.z;
+            game.Do("wait 1");
+            Assert.True(Player._instance.transform.position.z > z + 20f);
+            Assert.Empty(Engine.Errors);
+
+            // the second crash of the run ends it: no second relive, no level unlocked
+            game.Do("wait 6");
+            Assert.True(Showing("ResultDlg2"));
+            Assert.Equal(1, GameData._instance.GetInt("MaxPointID", 0));
+        }
+
+        [Fact]
+        public void SkippingTheReliveEndsTheRunUnpassed()
+        {
+            using var game = AtTheChooser();
+            StartLevelOne(game);
+            game.Do("wait 13", "wait 2.5", "press Canvas_UI/ReliveDlg/SkipBtn");
+            Assert.True(Showing("ResultDlg2"));
+            Assert.True(Showing("ResultDlg2/noInfo"));
+            Assert.True(Showing("ResultDlg2/BackMain"));
+            Assert.Equal(1, GameData._instance.GetInt("MaxPointID", 0));
+        }
+    }
+}
