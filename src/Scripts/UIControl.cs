@@ -180,7 +180,10 @@ public class UIControl : MonoBehaviour
                 break;
             case "WarBtn":
                 if (IsLock("Jiesuo3")) return;
+                //对战从空跑道开始（同ResultDlg、RankingsDlg的MatchBtn）
+                Init();
                 gameMode = GameMode.WarMode;
+                RoadControl._instance.DesObjAll();
                 ShowDlg(DlgId.readyDlg);
                 break;
             case "SameBallBtn":

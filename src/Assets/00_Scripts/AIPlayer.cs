@@ -21,16 +21,14 @@ public class AIPlayer : MonoBehaviour
 {
     [Header("球球皮肤组")]
     public List<GameObject> _players;
-    [Header("AI昵称的下标")]
-    public int AIPlayerID;
-    [Header("AI头像的下标")]
-    public int AITouxiangID;
-    [Header("AI球的皮肤ID")]
-    public int AIreallyBallID;
-    [Header("AI的段位，段位越高越常加速")]
-    public int _dIndex;
     [Header("AI的信息，再战时保留")]
     public AIInfo _AIInfo = new AIInfo();
+    //昵称、头像、皮肤、段位都读写_AIInfo：再战时接受邀请的AI换到1号位，它的信息跟着过去
+    public int AIPlayerID { get => _AIInfo._IDIndex; set => _AIInfo._IDIndex = value; }
+    public int AITouxiangID { get => _AIInfo._TouxiangIndex; set => _AIInfo._TouxiangIndex = value; }
+    public int AIreallyBallID { get => _AIInfo._BallID; set => _AIInfo._BallID = value; }
+    //段位越高越常加速
+    public int _dIndex { get => _AIInfo._LevelIndex; set => _AIInfo._LevelIndex = value; }
     [Header("AI的球")]
     public PlayerTrigger AIplayer;
     [Header("AI被泥巴打中时显示的画面")]
@@ -109,6 +107,12 @@ public class AIPlayer : MonoBehaviour
         if (endList.Count > 0 && transform.position.z >= endList[endList.Count - 1].position.z)
         {
             AIplayer.isFnish = true;
+            //第一个到达终点的球开始终点倒计时，玩家没到也会结算
+            if (!UIControl._instance.isEnd)
+            {
+                UIControl._instance.isEnd = true;
+                StartCoroutine(Player._instance.player.LoadEnd());
+            }
         }
         if (cameraTimer > 0)
         {

@@ -788,6 +788,8 @@ public class RunDlg : MonoBehaviour
                             {
                                 Debug.LogError("升一段...");
                                 UserData._instance.currentScore = 0;
+                                UserData._instance.maxScore = UserData._instance._LevelInfoList[UserData._instance.currentLevel + 2].Score;
+                                UserData._instance.maxStarNum = UserData._instance._LevelInfoList[UserData._instance.currentLevel + 2].StartNum;
                                 myScoreText.text = UserData._instance.currentScore.ToString() + "/"
                                 + UserData._instance.maxScore.ToString();
                                 myScoreSlider.value = (float)UserData._instance.currentScore / UserData._instance.maxScore;
@@ -899,6 +901,8 @@ public class RunDlg : MonoBehaviour
                                 UserData._instance.CoinNum += 500d * AppData.Instance.getSpeed / 2d;
                                 AppData.Instance.CoinNum = UserData._instance.CoinNum;
                                 UserData._instance.currentScore = 0;
+                                UserData._instance.maxScore = UserData._instance._LevelInfoList[UserData._instance.currentLevel + 2].Score;
+                                UserData._instance.maxStarNum = UserData._instance._LevelInfoList[UserData._instance.currentLevel + 2].StartNum;
                                 myScoreText.text = UserData._instance.currentScore.ToString() + "/"
                                 + UserData._instance.maxScore.ToString();
                                 myScoreSlider.value = (float)UserData._instance.currentScore / UserData._instance.maxScore;
