@@ -34,7 +34,13 @@ namespace Start
                 Scene.At(run + "resultUI/" + c);
             foreach (var c in new[] { "BgmBtnOff", "BgmBtnOn", "SoundBtnOff", "SoundBtnOn", "ShockBtnOff", "ShockBtnOn", "GoOnBtn", "ReturnBtn" })
                 Scene.At(run + "PauseUI/" + c);
-            foreach (var c in new[] { "teachUI/CloseBtn", "useTime/rankImage", "useTime/useTimes", "Myword/myText", "AI1word/AI1_touxiang", "AI1word/AI1text",
+            // the held prop's icon uses it, the egg button lays one behind the ball
+            if (Single("Player") is Player player && player.player != null)
+            {
+                Scene.Method(player.player, "UseProp", run + "PropObj");
+                Scene.Method(player.player, "LayEggs", run + "EggBtn");
+            }
+            foreach (var c in new[] { "teachUI/CloseBtn", "EggBtn/EggsNum", "EggBtn/maskImage", "useTime/rankImage", "useTime/useTimes", "Myword/myText", "AI1word/AI1_touxiang", "AI1word/AI1text",
                                       "AI2word/AI2_touxiang", "AI2word/AI2text", "PropObj/propImage", "AI1/AI1name", "AI1/toAI1distance", "AI2/AI2name", "AI2/toAI2distance" })
                 Scene.At(run + c);
 

@@ -1,0 +1,186 @@
+using System;
+using System.Linq;
+using StandIn;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+    // The race against two AI players: the lobby's ticket, the matchmaking, the race and its result.
+    public class WarTests
+    {
+        const string Result = "Canvas_UI/MatchResultDlg/";
+
+        static double Fee => 200d * AppData.Instance.getSpeed / 2d;
+
+        static bool Showing(string screen) => GameObject.Find("Canvas_UI/" + screen) != null;
+
+        static void SetCoins(double coins) => AppData.Instance.CoinNum = UserData._instance.CoinNum = coins;
+
+        /// <summary>A game with the race unlocked and the player at that tier, in the lobby.</summary>
+        static Game InTheLobby(int level = 0, int stars = 0, int score = 0)
+        {
+            var game = new Game();
+            GameData._instance.SetInt("Jiesuo3", 1);
+            var tier = UserData._instance.MyLevelInfo;
+            tier.LevelIndex = level;
+            tier.Name = UserData._instance._LevelInfoList[level + 1].Name;
+            tier.StartNum = stars;
+            tier.Score = score;
+            game.Do("press Canvas_UI/Info/MainBtn", "press Canvas_UI/MainDlg/WarBtn");
+            Engine.Errors.Clear();
+            return game;
+        }
+
+        static void WaitFor(Game game, Func<bool> done)
+        {
+            for (int i = 0; i < 60 && !done(); i++) game.Do("wait 0.5");
+            Assert.True(done());
+        }
+
+        /// <summary>Pays the ticket and races until the race stops: the winner keeps to the free left lane with a finger
+        /// held down, the idle ball runs into the middle lane's blocks. Returns whether the player's taunt showed.</summary>
+        static bool Race(Game game, bool toWin)
+        {
+            game.Do("press Canvas_UI/ReadyDlg/startRankBtn");
+            WaitFor(game, () => UIControl._instance.isGame);
+            if (toWin) game.Do("swipe left");
+            bool taunted = false;
+            for (int i = 0; i < 100 && UIControl._instance.isGame; i++)
+            {
+                // once a ball is home, the end countdown is watched closely: the race stops before the result shows
+                game.Do(UIControl._instance.isEnd ? "wait 0.25" : toWin ? "hold 2" : "wait 2");
+                taunted |= RunDlg._instance.Myword.activeSelf;
+            }
+            return taunted;
+        }
+
+        [Fact]
+        public void TheTicketIsPaidAndTheMatchFindsTwoNamedAIsForTheRace()
+        {
+            using var game = InTheLobby(stars: 2, score: 20);
+            Assert.True(Showing("ReadyDlg"));
+            Assert.Equal("青铜", Game.Get<Text>("Canvas_UI/ReadyDlg/myLevel").text);
+            Assert.Equal("20/50", Game.Get<Text>("Canvas_UI/ReadyDlg/myScore").text);
+            Assert.Equal(UserData._instance.SetNumGUI(Fee), Game.Get<Text>("Canvas_UI/ReadyDlg/UseCoin").text);
+            var stars = UserData._instance.levelItemList[0]._levelStarList;
+            Assert.Equal(new[] { true, true, false }, stars.ConvertAll(s => s.activeSelf));
+
+            SetCoins(Fee - 1);
+            game.Do("press Canvas_UI/ReadyDlg/startRankBtn");
+            Assert.True(Showing("CoinTip"));
+            Assert.False(Showing("MatchDlg"));
+            Assert.Equal(Fee - 1, UserData._instance.CoinNum);
+
+            SetCoins(Fee + 50);
+            game.Do("press Canvas_UI/ReadyDlg/startRankBtn");
+            Assert.True(Showing("MatchDlg"));
+            Assert.Equal(50, AppData.Instance.CoinNum);
+            WaitFor(game, () => Showing("RunDlg"));
+
+            var run = RunDlg._instance;
+            var user = UserData._instance;
+            AIPlayer ai1 = UIControl._instance.AIPlayers[0], ai2 = UIControl._instance.AIPlayers[1];
+            Assert.True(ai1.gameObject.activeSelf && ai2.gameObject.activeSelf);
+            Assert.Equal(user._rankingNameInfoList[ai1.AIPlayerID].Name, run.AI1Name.text);
+            Assert.Equal(user._rankingNameInfoList[ai2.AIPlayerID].Name, run.AI2Name.text);
+            Assert.NotEqual(run.AI1Name.text, run.AI2Name.text);
+            Assert.Same(user._touxiangSprites[ai1.AITouxiangID], run.AI1Touxiang.sprite);
+            Assert.Same(user._touxiangSprites[ai2.AITouxiangID], run.AI2Touxiang.sprite);
+            Assert.Equal(3, new[] { Player._instance.TouxiangID, ai1.AITouxiangID, ai2.AITouxiangID }.Distinct().Count());
+
+            WaitFor(game, () => UIControl._instance.isGame);
+            game.Do("wait 4");
+            foreach (var bar in new[] { run.MyValue, run.AI1value, run.AI2value })
+                Assert.InRange(bar.slider.value, 0.05f, 0.9f);
+            Assert.Equal(ai1.transform.localPosition.z / run.Distance, run.AI1value.slider.value, 3);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void TheFastestBallWinsAndTheWinnerIsPaid()
+        {
+            using var game = InTheLobby();
+            SetCoins(5000);
+            Assert.True(Race(game, toWin: true));
+            AIPlayer ai1 = UIControl._instance.AIPlayers[0], ai2 = UIControl._instance.AIPlayers[1];
+            Assert.True(Player._instance.player.isFnish);
+            Assert.True(Player._instance.MySpeed >= Math.Max(ai1.AISpeed, ai2.AISpeed));
+
+            game.Do("wait 3");
+            Assert.Equal("对战第一名+30积分", RunDlg._instance.myRewardText.text);
+            Assert.True(Showing("LevelUpTip"));     // the tiers are shown after the first race
+            game.Do("press Canvas_UI/LevelUpTip/CloseBtn", "press Canvas_UI/RunDlg/resultUI/ToResultBtn", "wait 2.5");
+            Assert.Equal(1, MatchResultDlg._instance.MyRankNum);
+            Assert.Contains("(我自己)", Game.Get<Text>(Result + "FirstImage/FirstID").text);
+
+            double coins = UserData._instance.CoinNum;
+            game.Do($"press {Result}ResultUI/ButtonSuccess/GetSuccessBtn");
+            Assert.Equal(coins + 300d * AppData.Instance.getSpeed / 2d, UserData._instance.CoinNum);
+            Assert.Equal(Player._instance.lastScore, UserData._instance.MyLevelInfo.Score);
+            Assert.Equal(1, GameData._instance.GetInt("wargameTimes", 0));
+            Assert.Empty(Engine.Errors);
+
+            game.Do($"press {Result}RestartBtn");
+            Assert.Equal(coins + 300d * AppData.Instance.getSpeed / 2d - Fee, UserData._instance.CoinNum);
+            Assert.True(Showing("MatchDlg"));
+        }
+
+        [Fact]
+        public void WhenTheAIsGetHomeFirstTheRaceEndsAndTheLoserPays()
+        {
+            using var game = InTheLobby(level: 1, stars: 1, score: 40);
+            SetCoins(5000);
+            Race(game, toWin: false);
+            Assert.False(Player._instance.player.isFnish);
+            Assert.True(UIControl._instance.AIPlayers[0].AIplayer.isFnish || UIControl._instance.AIPlayers[1].AIplayer.isFnish);
+
+            game.Do("wait 3");
+            var run = RunDlg._instance;
+            Assert.Equal("未完成-10积分", run.isFnishText.text);
+            Assert.Equal("对战第三名-20积分", run.myRewardText.text);
+            Assert.Equal("10/60", run.myScoreText.text);
+            game.Do("press Canvas_UI/LevelUpTip/CloseBtn", "press Canvas_UI/RunDlg/resultUI/ToResultBtn", "wait 2.5");
+            Assert.Equal(3, MatchResultDlg._instance.MyRankNum);
+
+            double coins = UserData._instance.CoinNum;
+            game.Do($"press {Result}ResultUI/ButtonFailed/PayFailedBtn");
+            Assert.Equal(coins - Fee, UserData._instance.CoinNum);
+            Assert.Equal(10, UserData._instance.MyLevelInfo.Score);
+            Assert.Empty(Engine.Errors);
+
+            game.Do($"press {Result}ReturnBtn");
+            Assert.True(Showing("MainDlg"));
+            Assert.False(UIControl._instance.AIPlayers[0].gameObject.activeSelf);
+            game.Do("press Canvas_UI/MainDlg/WarBtn");
+            Assert.Empty(RoadControl._instance.createRoadList);
+            Assert.Equal("10/60", Game.Get<Text>("Canvas_UI/ReadyDlg/myScore").text);
+        }
+
+        [Fact]
+        public void APromotionOpensLevelUpTipAndItsCloseGivesASkinShard()
+        {
+            using var game = InTheLobby(stars: 3, score: 40);
+            GameData._instance.SetInt("wargameTimes", 1);
+            SetCoins(5000);
+            Race(game, toWin: true);
+            double coins = UserData._instance.CoinNum;
+            game.Do("wait 3");
+
+            Assert.True(Showing("LevelUpTip"));
+            Assert.Equal("白银", LevelUpTip._instance.levelName.text);
+            Assert.Equal(1, UserData._instance.currentLevel);
+            Assert.EndsWith("/60", RunDlg._instance.myScoreText.text);
+            Assert.Equal(coins + 500d * AppData.Instance.getSpeed / 2d, UserData._instance.CoinNum);
+            game.Do("press Canvas_UI/LevelUpTip/CloseBtn");
+            Assert.True(Showing("OpenBoxTip"));
+            Assert.Equal("皮肤碎片1", OpenBoxTip._instance.RewardT.text);
+
+            game.Do("press Canvas_UI/RunDlg/resultUI/ToResultBtn", "wait 2.5", $"press {Result}ResultUI/ButtonSuccess/GetSuccessBtn");
+            Assert.Equal(1, UserData._instance.MyLevelInfo.LevelIndex);
+            Assert.Equal("白银", UserData._instance.MyLevelInfo.Name);
+            Assert.Equal(1, LocalData.instance.localLevelInfoData[0].LevelIndex);
+        }
+    }
+}
