@@ -40,20 +40,23 @@ namespace Tests
         }
 
         /// <summary>Pays the ticket and races until the race stops: the winner keeps to the free left lane with a finger
-        /// held down, the idle ball runs into the middle lane's blocks. Returns whether the player's taunt showed.</summary>
-        static bool Race(Game game, bool toWin)
+        /// held down, the idle ball runs into the middle lane's blocks. Tells whether the player's taunt showed and
+        /// whether the race clock ever went back.</summary>
+        static (bool taunted, bool clockWentBack) Race(Game game, bool toWin)
         {
             game.Do("press Canvas_UI/ReadyDlg/startRankBtn");
             WaitFor(game, () => UIControl._instance.isGame);
             if (toWin) game.Do("swipe left");
-            bool taunted = false;
+            bool taunted = false, clockWentBack = false;
             for (int i = 0; i < 100 && UIControl._instance.isGame; i++)
             {
+                float clock = RunDlg._instance.timer;
                 // once a ball is home, the end countdown is watched closely: the race stops before the result shows
                 game.Do(UIControl._instance.isEnd ? "wait 0.25" : toWin ? "hold 2" : "wait 2");
                 taunted |= RunDlg._instance.Myword.activeSelf;
+                clockWentBack |= RunDlg._instance.timer < clock;
             }
-            return taunted;
+            return (taunted, clockWentBack);
         }
 
         [Fact]
@@ -103,7 +106,7 @@ namespace Tests
         {
             using var game = InTheLobby();
             SetCoins(5000);
-            Assert.True(Race(game, toWin: true));
+            Assert.True(Race(game, toWin: true).taunted);
             AIPlayer ai1 = UIControl._instance.AIPlayers[0], ai2 = UIControl._instance.AIPlayers[1];
             Assert.True(Player._instance.player.isFnish);
             Assert.True(Player._instance.MySpeed >= Math.Max(ai1.AISpeed, ai2.AISpeed));
@@ -132,7 +135,9 @@ namespace Tests
         {
             using var game = InTheLobby(level: 1, stars: 1, score: 40);
             SetCoins(5000);
-            Race(game, toWin: false);
+            // the crashed ball comes back after a countdown, on the same race screen and clock
+            Assert.False(Race(game, toWin: false).clockWentBack);
+            Assert.Contains("死亡...", game.Log.ToString());
             Assert.False(Player._instance.player.isFnish);
             Assert.True(UIControl._instance.AIPlayers[0].AIplayer.isFnish || UIControl._instance.AIPlayers[1].AIplayer.isFnish);
 

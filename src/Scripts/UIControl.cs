@@ -120,6 +120,8 @@ public class UIControl : MonoBehaviour
     /// </summary>
     public void ShowDlg(DlgId id)
     {
+        //已经显示的界面不重新打开（对战中复活的倒计时会再要一次对战界面，重开会清掉计时和结算）
+        if (id == nowDlg && dlgList[(int)id].activeSelf) return;
         dlgList[(int)nowDlg].SetActive(false);
         nowDlg = id;
         dlgList[(int)id].SetActive(true);
