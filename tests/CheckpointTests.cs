@@ -101,6 +101,21 @@ namespace Tests
         }
 
         [Fact]
+        public void TheChosenLevelsTimeLimitEndsTheRun()
+        {
+            using var game = AtTheChooser();
+            UserData._instance.TimeLimits[1] = 10;
+            StartLevelOne(game);
+            game.Do("wait 4", "swipe left", "wait 5");
+            Assert.True(UIControl._instance.lastTime.activeSelf);
+            game.Do("wait 5");
+            Assert.True(Player._instance.des);
+            game.Do("wait 2");
+            Assert.True(Showing("ResultDlg2/noInfo"));
+            Assert.Equal(1, GameData._instance.GetInt("MaxPointID", 0));
+        }
+
+        [Fact]
         public void SkippingTheReliveEndsTheRunUnpassed()
         {
             using var game = AtTheChooser();

@@ -384,7 +384,7 @@ public class PlayerTrigger : MonoBehaviour
         }
         if ((int)UIControl._instance.gameMode == 0)
         {
-            if (!isEndShow && Player._instance.myUseTimes >= UserData._instance.TimeLimits[UserData._instance.currentPointID] - 5)
+            if (!isEndShow && Player._instance.myUseTimes >= UserData._instance.TimeLimits[GameData._instance.GetInt("currentPointID", 0)] - 5)
             {
                 isEndShow = true;
                 UIControl._instance.lastTime.SetActive(true);
