@@ -89,7 +89,8 @@ namespace UnityEngine.Networking
 
         IEnumerator Finish(Task<(long code, byte[] body, string error)> task, UnityWebRequestAsyncOperation op)
         {
-            while (!task.IsCompleted) yield return null;
+            // each frame waits up to 50 ms of real time for the reply: frames run faster than real time here
+            while (!task.Wait(50)) yield return null;
             var (code, body, failure) = task.Result;
             responseCode = code;
             error = failure;
