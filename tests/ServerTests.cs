@@ -1,0 +1,113 @@
+using System.Linq;
+using StandIn;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The server's jobs: nickname, feedback, rankings, redeem code, a stopped server.</summary>
+    public class ServerTests
+    {
+        static string Text(string path) => Game.Get<Text>(path).text;
+        static bool Shown(string path) => GameObject.Find(path) != null;
+
+        [Fact]
+        public void ANicknameChangedInSettingsShowsInTheRankings()
+        {
+            using var game = new Game();
+            Engine.Errors.Clear();
+            game.Do("wait 1", "press Canvas_UI/Info/SetDlgToggle", "type Canvas_UI/SetDlg/InputField Lucky", "press Canvas_UI/SetDlg/UploadNameBtn", "wait 1");
+            Assert.Equal("修改成功！", Text("Canvas_UI/SetDlg/Tip/tipMsg"));
+
+            Net._Instance.UploadTime(1234); // an endless run's new record, as ResultDlg2 sends it
+            game.Do("wait 1", "press Canvas_UI/SetDlg/ReturnBtn", "press Canvas_UI/Info/MainBtn", "press Canvas_UI/MainDlg/RankBtn", "wait 1");
+
+            Assert.Equal("Lucky", Text("Canvas_UI/RankingsDlg/pointRankObj/myPointName"));
+            var row = GameObject.Find("Canvas_UI/RankingsDlg/pointRankView/pointRankParent").GetComponentInChildren<PointRankInfo>();
+            Assert.Equal("Lucky", row.rankName.text);
+            Assert.Equal("1234M", row.rankScore.text);
+            Assert.Equal("1", row.rankT.text);
+            Assert.Empty(Engine.Errors);
+        }
+
+        // also the JSON round trip: RankingsDlg reads the server's reply through LitJson
+        [Fact]
+        public void AFinishedRaceShowsInTheWarRanking()
+        {
+            using var game = new Game();
+            Engine.Errors.Clear();
+            game.Do("wait 1"); // the start's login has reached the server
+            GameData._instance.SetInt("TouxiangID", 5);
+            Net._Instance.UploadTouxiang();
+            // the race's result, as MatchResultDlg keeps it and sends it
+            var me = UserData._instance.MyLevelInfo;
+            me.StartNum = 2;
+            me.Score = 40;
+            Net._Instance.UploadScore();
+            game.Do("wait 1", "press Canvas_UI/Info/MainBtn", "press Canvas_UI/MainDlg/RankBtn", "wait 1", "press Canvas_UI/RankingsDlg/warRankBtn");
+
+            var mine = RankingsDlg._instance._WarRankList.Single();
+            Assert.Equal((GameData._instance.GetString("PlayerID", ""), 5, 40f, me.LevelIndex, 2, 1),
+                (mine.nickName, mine.avatarID, mine.score, mine.level, mine.starsNum, mine.rankIndex));
+            var row = GameObject.Find("Canvas_UI/RankingsDlg/warRankView/warRankParent").GetComponentInChildren<WarRankInfo>();
+            Assert.Equal("2", row.starsNum.text);
+            Assert.Same(UserData._instance._touxiangSprites[5], row.rankTouxiang.sprite);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void AnEmptyOrTooLongNicknameOrFeedbackIsRefusedWithItsMessage()
+        {
+            using var game = new Game();
+            string name = GameData._instance.GetString("PlayerID", "");
+            string tip = "Canvas_UI/SetDlg/Tip/tipMsg";
+            game.Do("press Canvas_UI/Info/SetDlgToggle", "press Canvas_UI/SetDlg/UploadNameBtn");
+            Assert.Equal("昵称不能为空!", Text(tip));
+            game.Do("type Canvas_UI/SetDlg/InputField ABCDEFGHIJ", "press Canvas_UI/SetDlg/UploadNameBtn", "wait 1");
+            Assert.Equal("昵称过长!", Text(tip));
+            game.Do("press Canvas_UI/SetDlg/UploadProposalBtn");
+            Assert.Equal("输入不能为空!", Text(tip));
+            game.Do("type Canvas_UI/SetDlg/proposalInput " + new string('x', 100), "press Canvas_UI/SetDlg/UploadProposalBtn", "wait 1");
+            Assert.Equal("字数过多!", Text(tip));
+
+            Assert.Equal(name, GameData._instance.GetString("PlayerID", ""));
+            Assert.Empty(game.Server.Proposals);
+        }
+
+        [Fact]
+        public void FeedbackIsTakenAtMostOnceInThreeHours()
+        {
+            using var game = new Game();
+            game.Do("press Canvas_UI/Info/SetDlgToggle", "type Canvas_UI/SetDlg/proposalInput more balls", "press Canvas_UI/SetDlg/UploadProposalBtn", "wait 1");
+            Assert.Equal("反馈成功！", Text("Canvas_UI/SetDlg/Tip/tipMsg"));
+            game.Do("press Canvas_UI/SetDlg/UploadProposalBtn", "wait 1");
+            Assert.Equal("请不要频繁发送！", Text("Canvas_UI/SetDlg/Tip/tipMsg"));
+            Assert.Equal(GameData._instance.GetString("PlayerID", "") + ": more balls", Assert.Single(game.Server.Proposals));
+        }
+
+        [Fact]
+        public void ARedeemCodeIsRefused()
+        {
+            using var game = new Game();
+            game.Do("press Canvas_UI/Info/SetDlgToggle", "press Canvas_UI/SetDlg/NoticeBtn", "press Canvas_UI/NoticeTip/OKBtn");
+            Assert.Equal("请输入兑换码!", Text("Canvas_UI/NoticeTip/tip/text2"));
+            game.Do("type Canvas_UI/NoticeTip/inputField GIFT2024", "press Canvas_UI/NoticeTip/OKBtn", "wait 1");
+            Assert.Equal("兑换码无效!", Text("Canvas_UI/NoticeTip/tip/text2"));
+        }
+
+        [Fact]
+        public void WithTheServerStoppedTheRankingsOpenAndTheGameGoesOn()
+        {
+            using var game = new Game();
+            game.Server.Stop();
+            Engine.Errors.Clear();
+            game.Do("press Canvas_UI/Info/MainBtn", "press Canvas_UI/MainDlg/RankBtn", "wait 1");
+            Assert.True(Shown("Canvas_UI/RankingsDlg"));
+            Assert.Contains("Net: Cannot connect", game.Log.ToString());
+            game.Do("press Canvas_UI/RankingsDlg/ReturnBtn");
+            Assert.True(Shown("Canvas_UI/MainDlg"));
+            Assert.Empty(Engine.Errors);
+        }
+    }
+}
