@@ -1,8 +1,7 @@
 // The rewards' part of scene Game5: the 7-day sign-in RewardTip, shown at start as the designer leaves it (its
 // OnEnable checks the day and offers that day's diamonds), the avatar pickers of the settings page and of SetTip
-// (CheckTouxiang takes the avatar's index), the redeem-code tip RedeemCodeTip opened from the settings page, the
-// top bar's video buttons (ShowCoinInfo) and the FPS counter.
-using UnityEngine;
+// (CheckTouxiang takes the avatar's index) and the labels of its switches, the redeem-code tip RedeemCodeTip (no
+// code opens it: a settings button does), the top bar's video buttons (ShowCoinInfo) and the FPS counter.
 using UnityEngine.UI;
 
 namespace Start
@@ -22,6 +21,12 @@ namespace Start
             Scene.At("Canvas_UI/RewardTip/GetBtn/GetReward/Text").AddComponent<Text>().text = "领取";
             Scene.At("Canvas_UI/RewardTip/GetBtn/WatchGet/Text").AddComponent<Text>().text = "看视频领取";
 
+            // the settings switches show the state they are in: the "Off" button is up while the music is on
+            foreach (var (name, label) in new[] { ("Bgm", "音乐"), ("Sound", "音效"), ("Shock", "震动") })
+            {
+                Scene.At($"Canvas_UI/SetDlg/{name}BtnOff/Text").AddComponent<Text>().text = label + " 开";
+                Scene.At($"Canvas_UI/SetDlg/{name}BtnOn/Text").AddComponent<Text>().text = label + " 关";
+            }
             var setDlg = (SetDlg)Single("SetDlg");
             var setTip = (SetTip)Single("SetTip");
             for (int i = 0; i < 8; i++)
