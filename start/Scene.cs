@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using StandIn;
 using UnityEngine;
@@ -36,13 +37,12 @@ namespace Start
             wired.Clear();
             inspector = new JObject();
             foreach (var file in Directory.GetFiles(AppContext.BaseDirectory, "Game5*.json"))
-                inspector.Merge(JObject.Parse(File.ReadAllText(file)));
+                inspector.Merge(JObject.Parse(File.ReadAllText(file)), new JsonMergeSettings { MergeArrayHandling = MergeArrayHandling.Replace });
         }
 
         static JToken Spec(Component owner, string field) => inspector[owner.GetType().Name]?[field];
 
-        public static Type Class(string name) => game.GetType(name) ?? typeof(GameObject).Assembly.GetType(name)
-            ?? typeof(GameObject).Assembly.GetType("UnityEngine." + name) ?? typeof(GameObject).Assembly.GetType("UnityEngine.UI." + name);
+        public static Type Class(string name) => game.GetType(name) ?? typeof(GameObject).Assembly.GetTypes().FirstOrDefault(t => t.Name == name && t.Namespace?.StartsWith("UnityEngine") == true);
 
         /// <summary>The object at that path, made with its parents where missing.</summary>
         public static GameObject At(string path, bool? active = null)
@@ -243,7 +243,7 @@ namespace Start
             if (owner == null) return null;
             var g = path == null ? (Find(owner.transform, method) ?? Child(owner.transform, method).gameObject) : At(path);
             var b = g.GetComponent<Button>() ?? g.AddComponent<Button>();
-            b.onClick.AddPersistentListener(owner, method);
+            if (b.onClick.GetPersistentEventCount() == 0) b.onClick.AddPersistentListener(owner, method);
             return b;
         }
 
