@@ -77,8 +77,6 @@ namespace Start
                     page.myPoint = i;
                     page.currentPoint = carousel;
                 }
-                Scene.Method(choose, "Return");
-                Scene.Method(choose, "Close", "Canvas_UI/ChoosePointDlg/pointTip/CloseBtn");
             }
 
             Scene.Builders["Road"] = Road;
