@@ -3,7 +3,6 @@
 // Lanes are x = -4, 0, 4; roads lie at y = -0.85, so a collider centred 0.85 above its road point meets the ball.
 // Every checkpoint piece keeps its left lane free of obstacles (coins and batteries there) and blocks the middle lane.
 using System.Collections.Generic;
-using AndrewBox.Pool;
 using StandIn;
 using UnityEngine;
 using UnityEngine.UI;
