@@ -13,7 +13,7 @@ namespace Start
     {
         /// <summary>Length of a road piece by its prefab name (the start, end and tutorial pieces differ).</summary>
         static float RoadLength(string name) =>
-            name.StartsWith("roadtemStart") ? 40f : name == "roadtemEnd" ? 60f : name == "teachRoadtem" ? 220f : 100f;
+            name.StartsWith("roadtemStart") ? 40f : name == "roadtemEnd" ? 60f : name == "teachRoadtem" ? 200f : 100f;
 
         static partial void Checkpoint()
         {
