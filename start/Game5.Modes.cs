@@ -12,17 +12,44 @@ namespace Start
 {
     public static partial class Game5
     {
+        static partial void Modes() => ModesScene.Build();
+    }
+
+    static class ModesScene
+    {
         static readonly string[] LetterNames = { "A", "B", "C", "D", "E", "F", "G", "H", "I", "L", "O", "P", "S", "T", "Y" };
 
-        static partial void Modes()
+        public static void Build()
         {
             // script execution order: UIControl wakes first, as Road's Awake and PlayerControl's OnEnable read it
-            UIControl._instance = (UIControl)Single("UIControl");
+            UIControl._instance = (UIControl)Game5.Single("UIControl");
             var player = PlayerRig();
             JumpRig(player);
             RunScreen(player);
             Pools();
             Roads();
+            LevelCards();
+        }
+
+        /// <summary>Until the checkpoint part's level cards are on main: the same cards, "Point0".."Point49", made only when
+        /// that part has not made them.</summary>
+        static void LevelCards()
+        {
+            if (!(Game5.Single("ChoosePointDlg") is ChoosePointDlg choose) || choose.PointInfo != null) return;
+            var card = Scene.Prefab("PointInfo", "PointInfo", "Image");
+            card.AddComponent<Button>().onClick.AddPersistentListener(card.GetComponent<PointInfo>(), "ChoosePoint");
+            AddClip(card.GetComponent<PointInfo>().suo, "JiesuoPointAnima", 1f);
+            var all = Scene.At("Canvas_UI/ChoosePointDlg/AllTrans");
+            choose.AllTrans = all.transform;
+            choose.PointInfo = card;
+            choose.Sprites = new List<Sprite> { new Sprite(), new Sprite(), new Sprite() };
+            choose.pointList = new List<GameObject>();
+            for (int i = 0; i < 50; i++)
+            {
+                var c = Object.Instantiate(card, all.transform);
+                c.name = "Point" + i;
+                choose.pointList.Add(c);
+            }
         }
 
         static PlayerControl PlayerRig()
@@ -51,7 +78,7 @@ namespace Start
                 themeColorNum = new List<Color> { Grey(1f), Grey(0.5f), Color.white, Grey(0.3f) },
                 color3 = Color.red,
             };
-            ((InSituReviveDlg)Single("InSituReviveDlg")).playerCollision = ball.GetComponent<PlayerCollision>();
+            ((InSituReviveDlg)Game5.Single("InSituReviveDlg")).playerCollision = ball.GetComponent<PlayerCollision>();
             return player;
         }
 
@@ -70,7 +97,7 @@ namespace Start
 
         static void RunScreen(PlayerControl player)
         {
-            var dlg = (RunIngDlg2)Single("RunIngDlg2");
+            var dlg = (RunIngDlg2)Game5.Single("RunIngDlg2");
             const string root = "Canvas_UI/RunIngDlg2/";
             Scene.At(root + "PauseUI/GoOnBtn");
             Scene.At(root + "PauseUI/ReturnBtn");
@@ -126,7 +153,7 @@ namespace Start
                 Other("Other5"), Other("EggEffect"), egg, Other("JumpEggEffect"),
             };
             foreach (var p in prefabs) WireTree(p);
-            Set(Single("OtherPool"), "otherPrefabList", prefabs);
+            Game5.Set(Game5.Single("OtherPool"), "otherPrefabList", prefabs);
 
             var words = Asset("WordsMove");
             var move = words.AddComponent<WordsMove>();
@@ -134,10 +161,10 @@ namespace Start
             item.transform.SetParent(words.transform, false);
             move.wordItem = item.GetComponent<WordItem>();
             WireTree(words);
-            Set(Single("WordAnimPool"), "wordsMove", words);
+            Game5.Set(Game5.Single("WordAnimPool"), "wordsMove", words);
 
             // until the merge board's scene data (EffectControl.effectList, the same six) is on main
-            var effects = (EffectControl)Single("EffectControl");
+            var effects = (EffectControl)Game5.Single("EffectControl");
             if (effects != null && (effects.effectList == null || effects.effectList.Count == 0))
                 effects.effectList = Enumerable.Range(0, 6).Select(i => { var e = Asset("effect" + i); e.AddComponent<Effecttem>(); return e; }).ToList();
         }
@@ -154,7 +181,7 @@ namespace Start
 
         static void Roads()
         {
-            var road = (Road)Single("Road");
+            var road = (Road)Game5.Single("Road");
             road.jumpObj = JumpObjPrefab();
 
             // endless: five start pieces of 50 m, then pieces of 100 m; a big-jump piece every 600 m, then a reward piece

@@ -199,6 +199,8 @@ public class UIControl : MonoBehaviour
                 RoadControl._instance.DesObjAll();
                 GameInfo._instance.ShowGameTypeInfn();
                 UserData._instance.ReviveTime = 1;
+                UserData._instance.getCoinNumOnce = 0;
+                playerControl.InvincibleTime = 0;
                 playerControl.Info();
                 playerControl.death = true;
                 playerControl.ShowJumpInfo(false);
