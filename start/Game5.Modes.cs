@@ -163,10 +163,6 @@ namespace Start
             WireTree(words);
             Game5.Set(Game5.Single("WordAnimPool"), "wordsMove", words);
 
-            // until the merge board's scene data (EffectControl.effectList, the same six) is on main
-            var effects = (EffectControl)Game5.Single("EffectControl");
-            if (effects != null && (effects.effectList == null || effects.effectList.Count == 0))
-                effects.effectList = Enumerable.Range(0, 6).Select(i => { var e = Asset("effect" + i); e.AddComponent<Effecttem>(); return e; }).ToList();
         }
 
         static GameObject Other(string name, string tag = null)
