@@ -25,7 +25,7 @@ namespace Start
             UIControl._instance = (UIControl)Game5.Single("UIControl");
             var player = PlayerRig();
             JumpRig(player);
-            RunScreen(player);
+            RunScreen();
             Pools();
             Roads();
             LevelCards();
@@ -95,7 +95,7 @@ namespace Start
             player.jumpBall = jump;
         }
 
-        static void RunScreen(PlayerControl player)
+        static void RunScreen()
         {
             var dlg = (RunIngDlg2)Game5.Single("RunIngDlg2");
             const string root = "Canvas_UI/RunIngDlg2/";
@@ -139,7 +139,7 @@ namespace Start
             return g;
         }
 
-        /// <summary>OtherPool's prefabs by id, the flying letter of WordAnimPool, and the effects.</summary>
+        /// <summary>OtherPool's prefabs by id (pickups and their effects) and the flying letter of WordAnimPool.</summary>
         static void Pools()
         {
             var sameBall = Other("SameBall", "SamePlayerObj");             // 0: a ball of the player's colour to collect
