@@ -21,35 +21,11 @@ namespace Start
 
         public static void Build()
         {
-            // script execution order: UIControl wakes first, as Road's Awake and PlayerControl's OnEnable read it
-            UIControl._instance = (UIControl)Game5.Single("UIControl");
             var player = PlayerRig();
             JumpRig(player);
             RunScreen();
             Pools();
             Roads();
-            LevelCards();
-        }
-
-        /// <summary>Until the checkpoint part's level cards are on main: the same cards, "Point0".."Point49", made only when
-        /// that part has not made them.</summary>
-        static void LevelCards()
-        {
-            if (!(Game5.Single("ChoosePointDlg") is ChoosePointDlg choose) || choose.PointInfo != null) return;
-            var card = Scene.Prefab("PointInfo", "PointInfo", "Image");
-            card.AddComponent<Button>().onClick.AddPersistentListener(card.GetComponent<PointInfo>(), "ChoosePoint");
-            AddClip(card.GetComponent<PointInfo>().suo, "JiesuoPointAnima", 1f);
-            var all = Scene.At("Canvas_UI/ChoosePointDlg/AllTrans");
-            choose.AllTrans = all.transform;
-            choose.PointInfo = card;
-            choose.Sprites = new List<Sprite> { new Sprite(), new Sprite(), new Sprite() };
-            choose.pointList = new List<GameObject>();
-            for (int i = 0; i < 50; i++)
-            {
-                var c = Object.Instantiate(card, all.transform);
-                c.name = "Point" + i;
-                choose.pointList.Add(c);
-            }
         }
 
         static PlayerControl PlayerRig()

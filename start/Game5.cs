@@ -57,17 +57,7 @@ namespace Start
                 Scene.Add(m, m);
             Scene.At("AudioManager").AddComponent<AudioSource>();
 
-            // the world: camera, the run rigs, the roads
-            var camera = Scene.At("Main Camera");
-            camera.tag = "MainCamera";
-            camera.AddComponent<Camera>();
-            Scene.Add(camera, "CameraMove");
-            foreach (var r in new[] { "GameInfo", "MaterialControl", "RoadControl", "ObstacleControl", "Road", "Player", "PlayerControl" })
-                Scene.Add(r, r);
-            foreach (var ai in new[] { "AIPlayer1", "AIPlayer2" })
-                Scene.Add(ai, "AIPlayer");
-
-            // the screen
+            // the screen, awake before the world, whose scripts read UIControl as they wake
             var canvas = Scene.At("Canvas_UI");
             canvas.AddComponent<Canvas>();
             var ui = Scene.Add(canvas, "UIControl");
@@ -95,6 +85,16 @@ namespace Start
                 foreach (var b in ModeButtons) Scene.Handle(ui, Scene.At("Canvas_UI/MainDlg/" + b).AddComponent<Button>());
                 foreach (var b in HomeButtons) Scene.Handle(ui, Scene.At("Canvas_UI/Info/" + b).AddComponent<Button>());
             }
+
+            // the world: camera, the run rigs, the roads
+            var camera = Scene.At("Main Camera");
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>();
+            Scene.Add(camera, "CameraMove");
+            foreach (var r in new[] { "GameInfo", "MaterialControl", "RoadControl", "ObstacleControl", "Road", "Player", "PlayerControl" })
+                Scene.Add(r, r);
+            foreach (var ai in new[] { "AIPlayer1", "AIPlayer2" })
+                Scene.Add(ai, "AIPlayer");
 
             // the level chooser's buttons call its public methods
             Scene.Method(Single("ChoosePointDlg"), "Return");
