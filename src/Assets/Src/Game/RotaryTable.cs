@@ -101,7 +101,7 @@ public class RotaryTable : MonoBehaviour
 
         UserData._instance.CoinNum += (1800d * AppData.Instance.getSpeed)/2d;
         AppData.Instance.CoinNum = UserData._instance.CoinNum;
-        ConfigList._instance.RoleConfig.GetInfo(id).Have = 1;
+        GameData._instance.SetBool("Player" + id, true);
         UserData._instance.chooseBallID = id;
         UserData._instance.reallyBallID = id;
         UserData._instance.currentBallID = id;

@@ -317,7 +317,7 @@ public class NewRewardShow : MonoBehaviour
 
         }
 
-        if (UserData._instance.DiamondNum < 0)
+        if (UserData._instance.DiamondNum < 100)
         {
             showParent.gameObject.SetActive(false);
             NoDiamondUI.SetActive(true);
@@ -326,7 +326,7 @@ public class NewRewardShow : MonoBehaviour
         }
         else
         {
-            UserData._instance.DiamondNum += 100;
+            UserData._instance.DiamondNum -= 100;
             AppData.Instance.DiamondNum = UserData._instance.DiamondNum;
             AppData.Instance._tailIndex = _index;
             AppData.Instance._gotTailIndex[_index] = 1;
