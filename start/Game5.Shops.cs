@@ -1,6 +1,6 @@
-// The shops (issue 13): the skin and prop page TypeDlg — a pager of four pages of ball cells (the random ball
-// first) and a props page, the shared buy buttons, the roulette —, the lucky wheel TableTip (all from its fields),
-// and the trail shop NewRewardShow inside SkinTip.
+// The shops (issue 13): the skin and prop page TypeDlg (a pager of four pages of ball cells, the random ball first,
+// and a props page; the shared buy buttons; the roulette), the lucky wheel TableTip, and the trail shop
+// NewRewardShow inside SkinTip.
 using UnityEngine;
 using UnityEngine.UI;
 

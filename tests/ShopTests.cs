@@ -152,20 +152,26 @@ namespace Tests
         }
 
         [Fact]
-        public void TheRouletteAddsABallThatCountsAsOwned()
+        public void TheRouletteAddsTheBallItStopsOnAndItCountsAsOwned()
         {
             using var game = new Game();
             game.Do("press Canvas_UI/Info/TypeDlgToggle", "press " + Shop + "Roulette/RouletteBtn", "wait 6");
-            int won = RotaryTable.Instance.Index;
+            int first = UserData._instance.reallyBallID;
             Assert.False(RotaryTable.Instance.operation);
-            Assert.Equal(GameObject.Find(Cell(won)).GetComponent<TypeBallBtn>().current.transform.position, RotaryTable.Instance.Marquee.position);
-            Assert.True(Owned(won));
-            Assert.Equal(won, UserData._instance.reallyBallID);
+            Assert.Equal(GameObject.Find(Cell(first)).GetComponent<TypeBallBtn>().current.transform.position, RotaryTable.Instance.Marquee.position);
+            Assert.True(Owned(first));
             Assert.Equal(1800, AppData.Instance.CoinNum);
+
+            // on the second page the marquee runs over that page's balls
+            game.Do("drag " + Shop + "Scroll/Content/Page1 " + Shop + "Scroll/Content/Page0", "wait 1", "press " + Shop + "Roulette/RouletteBtn", "wait 6");
+            int second = UserData._instance.reallyBallID;
+            Assert.InRange(second, 11, 22);
+            Assert.Equal(GameObject.Find(Cell(second)).GetComponent<TypeBallBtn>().current.transform.position, RotaryTable.Instance.Marquee.position);
             AssertShopsClean();
 
             game.Restart();
-            Assert.True(Owned(won));
+            Assert.True(Owned(first));
+            Assert.True(Owned(second));
         }
     }
 }

@@ -90,7 +90,7 @@ public class RotaryTable : MonoBehaviour
         Twinkle.Play("Twinkle");
         StartCoroutine(AnimListener(Twinkle, "Twinkle", () =>
         {
-            AddPlayer(Index);
+            AddPlayer(GoodsTransform[Index].GetComponentInParent<TypeBallBtn>().ballID);
             Marquee.gameObject.SetActive(false);
             operation = false;
         }));
