@@ -95,7 +95,8 @@ namespace Tests
             Assert.Equal(0, UserData._instance.FeidieNum);
 
             game.Do("press Canvas_UI/CoinTip/ReturnBtn");
-            UserData._instance.CoinNum = 1200;
+            double price = 500 * AppData.Instance.getSpeed / 2;
+            UserData._instance.CoinNum = 2 * price + 200;
             game.Do("press " + Shop + "PayFeidieBtn", "press " + Shop + "Scroll/Content/Page4/HuzhaoBtn", "press " + Shop + "PayHuzhaoBtn");
             Assert.Equal(200, AppData.Instance.CoinNum);
             Assert.Equal(1, GameData._instance.GetInt("Feidie", 0));
@@ -160,7 +161,7 @@ namespace Tests
             Assert.False(RotaryTable.Instance.operation);
             Assert.Equal(GameObject.Find(Cell(first)).GetComponent<TypeBallBtn>().current.transform.position, RotaryTable.Instance.Marquee.position);
             Assert.True(Owned(first));
-            Assert.Equal(1800, AppData.Instance.CoinNum);
+            Assert.Equal(1800 * AppData.Instance.getSpeed / 2, AppData.Instance.CoinNum);
 
             // on the second page the marquee runs over that page's balls
             game.Do("drag " + Shop + "Scroll/Content/Page1 " + Shop + "Scroll/Content/Page0", "wait 1", "press " + Shop + "Roulette/RouletteBtn", "wait 6");
