@@ -50,7 +50,6 @@ namespace Start
             Scene.Method(dlg, "PayHuzhao", root + "PayHuzhaoBtn");
             Scene.Method(dlg, "WatchForFeidie", root + "WatchFeidieBtn");
             Scene.Method(dlg, "WatchForHuzhao", root + "WatchHuzhaoBtn");
-            Scene.Method(dlg, "WatchedForSkin", root + "GetSkinBtn1");
             Scene.At(root + "ShowPlayer").AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard"));
 
             // the roulette runs its marquee over the cells of the page in view and lands where it stops
