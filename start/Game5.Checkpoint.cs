@@ -3,7 +3,6 @@
 // Lanes are x = -4, 0, 4; roads lie at y = -0.85, so a collider centred 0.85 above its road point meets the ball.
 // Every checkpoint piece keeps its left lane free of obstacles (coins and batteries there) and blocks the middle lane.
 using System.Collections.Generic;
-using AndrewBox.Pool;
 using StandIn;
 using UnityEngine;
 using UnityEngine.UI;
@@ -14,7 +13,7 @@ namespace Start
     {
         /// <summary>Length of a road piece by its prefab name (the start, end and tutorial pieces differ).</summary>
         static float RoadLength(string name) =>
-            name.StartsWith("roadtemStart") ? 40f : name == "roadtemEnd" ? 60f : name == "teachRoadtem" ? 220f : 100f;
+            name.StartsWith("roadtemStart") ? 40f : name == "roadtemEnd" ? 60f : name == "teachRoadtem" ? 200f : 100f;
 
         static partial void Checkpoint()
         {
@@ -77,8 +76,6 @@ namespace Start
                     page.myPoint = i;
                     page.currentPoint = carousel;
                 }
-                Scene.Method(choose, "Return");
-                Scene.Method(choose, "Close", "Canvas_UI/ChoosePointDlg/pointTip/CloseBtn");
             }
 
             Scene.Builders["Road"] = Road;
