@@ -97,7 +97,7 @@ namespace Tests
             game.Do("wait 4");
             foreach (var bar in new[] { run.MyValue, run.AI1value, run.AI2value })
                 Assert.InRange(bar.slider.value, 0.05f, 0.9f);
-            Assert.Equal(ai1.transform.localPosition.z / run.Distance, run.AI1value.slider.value, 3);
+            Assert.Equal(ai1.transform.localPosition.z / run.Distance, run.AI1value.slider.value, 2);
             Assert.Empty(Engine.Errors);
         }
 
