@@ -186,6 +186,8 @@ namespace Tests
             Assert.Equal(1, UserData._instance.MyLevelInfo.LevelIndex);
             Assert.Equal("白银", UserData._instance.MyLevelInfo.Name);
             Assert.Equal(1, LocalData.instance.localLevelInfoData[0].LevelIndex);
+            game.Restart();
+            Assert.Equal("白银", UserData._instance.MyLevelInfo.Name);
         }
     }
 }

@@ -28,6 +28,8 @@ public class ConfigList : MonoBehaviour
         CollectRoadNameConfig = Load(new CollectRoadNameConfig(), "CollectRoadNameConfig");
         IncreaseSpeedConfig = Load(new IncreaseSpeedConfig(), "IncreaseSpeedConfig");
         DaTiaoBan = Load(new DaTiaoBan(), "DaTiaoBan");
+        //表已存档，以后启动时读取存档
+        GameData._instance.SetInt("first", 0);
     }
 
     /// <summary>
