@@ -72,8 +72,8 @@ namespace Tests
             game.Do("press Canvas_UI/ExitTip/ReturnBtn");
             Assert.False(Shown("Canvas_UI/ExitTip"));
 
-            UIControl._instance.ShowDlg(DlgId.RunIngDlg2); // a run is on screen
-            game.Do("back");
+            game.Do("press Canvas_UI/MainDlg/EndlessBtn", "tap", "wait 1", "back");
+            Assert.True(Shown("Canvas_UI/RunIngDlg2"));
             Assert.False(Shown("Canvas_UI/ExitTip"));
         }
     }

@@ -35,23 +35,22 @@ namespace Tests
         [Fact]
         public void AFinishedRaceShowsInTheWarRanking()
         {
-            using var game = new Game();
-            Engine.Errors.Clear();
-            game.Do("wait 1"); // the start's login has reached the server
+            using var game = WarTests.InTheLobby();
             GameData._instance.SetInt("TouxiangID", 5);
             Net._Instance.UploadTouxiang();
-            // the race's result, as MatchResultDlg keeps it and sends it
-            var me = UserData._instance.MyLevelInfo;
-            me.StartNum = 2;
-            me.Score = 40;
-            Net._Instance.UploadScore();
-            game.Do("wait 1", "press Canvas_UI/Info/MainBtn", "press Canvas_UI/MainDlg/RankBtn", "wait 1", "press Canvas_UI/RankingsDlg/warRankBtn");
+            WarTests.SetCoins(5000);
+            WarTests.Race(game, toWin: true);
+            game.Do("wait 3", "press Canvas_UI/LevelUpTip/CloseBtn", "press Canvas_UI/RunDlg/resultUI/ToResultBtn", "wait 2.5",
+                $"press {WarTests.Result}ResultUI/ButtonSuccess/GetSuccessBtn", "wait 1", $"press {WarTests.Result}ReturnBtn",
+                "press Canvas_UI/MainDlg/RankBtn", "wait 1", "press Canvas_UI/RankingsDlg/warRankBtn");
 
+            var me = UserData._instance.MyLevelInfo;
             var mine = RankingsDlg._instance._WarRankList.Single();
-            Assert.Equal((GameData._instance.GetString("PlayerID", ""), 5, 40f, me.LevelIndex, 2, 1),
+            Assert.Equal((GameData._instance.GetString("PlayerID", ""), 5, (float)me.Score, me.LevelIndex, me.StartNum, 1),
                 (mine.nickName, mine.avatarID, mine.score, mine.level, mine.starsNum, mine.rankIndex));
+            Assert.True(me.Score > 0);
             var row = GameObject.Find("Canvas_UI/RankingsDlg/warRankView/warRankParent").GetComponentInChildren<WarRankInfo>();
-            Assert.Equal("2", row.starsNum.text);
+            Assert.Equal(me.StartNum.ToString(), row.starsNum.text);
             Assert.Same(UserData._instance._touxiangSprites[5], row.rankTouxiang.sprite);
             Assert.Empty(Engine.Errors);
         }

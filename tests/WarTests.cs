@@ -10,16 +10,16 @@ namespace Tests
     // The race against two AI players: the lobby's ticket, the matchmaking, the race and its result.
     public class WarTests
     {
-        const string Result = "Canvas_UI/MatchResultDlg/";
+        internal const string Result = "Canvas_UI/MatchResultDlg/";
 
         static double Fee => 200d * AppData.Instance.getSpeed / 2d;
 
         static bool Showing(string screen) => GameObject.Find("Canvas_UI/" + screen) != null;
 
-        static void SetCoins(double coins) => AppData.Instance.CoinNum = UserData._instance.CoinNum = coins;
+        internal static void SetCoins(double coins) => AppData.Instance.CoinNum = UserData._instance.CoinNum = coins;
 
         /// <summary>A game with the race unlocked and the player at that tier, in the lobby.</summary>
-        static Game InTheLobby(int level = 0, int stars = 0, int score = 0)
+        internal static Game InTheLobby(int level = 0, int stars = 0, int score = 0)
         {
             var game = new Game();
             GameData._instance.SetInt("Jiesuo3", 1);
@@ -42,7 +42,7 @@ namespace Tests
         /// <summary>Pays the ticket and races until the race stops: the winner keeps to the free left lane with a finger
         /// held down, the idle ball runs into the middle lane's blocks. Tells whether the player's taunt showed and
         /// whether the race clock ever went back.</summary>
-        static (bool taunted, bool clockWentBack) Race(Game game, bool toWin)
+        internal static (bool taunted, bool clockWentBack) Race(Game game, bool toWin)
         {
             game.Do("press Canvas_UI/ReadyDlg/startRankBtn");
             WaitFor(game, () => UIControl._instance.isGame);

@@ -171,14 +171,10 @@ public class UIControl : MonoBehaviour
         switch (btn.name)
         {
             case "CheckpointBtn":
-                if (IsLock("Jiesuo2")) return;
-                gameMode = GameMode.Checkpoint;
-                ShowDlg(DlgId.ChoosePointDlg);
+                ChoosePoint(GameMode.Checkpoint, "Jiesuo2");
                 break;
             case "JumpBtn":
-                if (IsLock("Jiesuo1")) return;
-                gameMode = GameMode.JumpGame;
-                ShowDlg(DlgId.ChoosePointDlg);
+                ChoosePoint(GameMode.JumpGame, "Jiesuo1");
                 break;
             case "WarBtn":
                 if (IsLock("Jiesuo3")) return;
@@ -189,14 +185,10 @@ public class UIControl : MonoBehaviour
                 ShowDlg(DlgId.readyDlg);
                 break;
             case "SameBallBtn":
-                if (IsLock("Jiesuo4")) return;
-                gameMode = GameMode.SameBallGame;
-                ShowDlg(DlgId.ChoosePointDlg);
+                ChoosePoint(GameMode.SameBallGame, "Jiesuo4");
                 break;
             case "WordBtn":
-                if (IsLock("Jiesuo5")) return;
-                gameMode = GameMode.WordGame;
-                ShowDlg(DlgId.ChoosePointDlg);
+                ChoosePoint(GameMode.WordGame, "Jiesuo5");
                 break;
             case "EndlessBtn":
                 gameMode = GameMode.EndlessGame;
@@ -230,6 +222,14 @@ public class UIControl : MonoBehaviour
     bool IsLock(string key)
     {
         return GameData._instance.GetInt(key, 0) == 0;
+    }
+
+    //已解锁的玩法进入选择关卡
+    void ChoosePoint(GameMode mode, string key)
+    {
+        if (IsLock(key)) return;
+        gameMode = mode;
+        ShowDlg(DlgId.ChoosePointDlg);
     }
 
     /// <summary>
