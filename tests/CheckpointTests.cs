@@ -24,14 +24,13 @@ namespace Tests
         static void StartLevelOne(Game game) =>
             game.Do($"press {Choose}/content/Point1", "press Canvas_UI/CheckpointRunDlg/passCondition");
 
-        static bool Showing(string dlg) => GameObject.Find("Canvas_UI/" + dlg) != null;
 
         [Fact]
         public void LevelOneRunsAfterTheCountdownAndTheBallFollowsTheFinger()
         {
             using var game = AtTheChooser();
             game.Do($"press {Choose}/content/Point2");
-            Assert.True(Showing("ChoosePointDlg"));
+            Assert.True(Game.Shown("ChoosePointDlg"));
             Assert.Contains("Point2 is not a button", game.Log.ToString());
 
             StartLevelOne(game);
@@ -60,7 +59,7 @@ namespace Tests
             using var game = AtTheChooser();
             StartLevelOne(game);
             game.Do("wait 4", "swipe left", "wait 25");
-            Assert.True(Showing("ResultDlg2"));
+            Assert.True(Game.Shown("ResultDlg2"));
             double reward = Player._instance.GetCoinNum;
             Assert.True(reward > 0);
             Assert.Equal("金币：+" + reward, Game.Get<Text>("Canvas_UI/ResultDlg2/reward").text);
@@ -70,7 +69,7 @@ namespace Tests
             double coins = UserData._instance.CoinNum;
             game.Do("wait 2", "press Canvas_UI/ResultDlg2/GetBtn", "wait 2");
             Assert.Equal(coins + reward, UserData._instance.CoinNum);
-            Assert.True(Showing("ChoosePointDlg"));
+            Assert.True(Game.Shown("ChoosePointDlg"));
 
             game.Restart();
             Assert.Equal(2, GameData._instance.GetInt("MaxPointID", 0));
@@ -83,11 +82,11 @@ namespace Tests
             using var game = AtTheChooser();
             StartLevelOne(game);
             game.Do("wait 13");
-            Assert.True(Showing("ReliveDlg"));
+            Assert.True(Game.Shown("ReliveDlg"));
             double hearts = UserData._instance._xinNum;
             game.Do("press Canvas_UI/ReliveDlg/ReliveBtn");
             Assert.Equal(hearts - 1, UserData._instance._xinNum);
-            Assert.True(Showing("CheckpointRunDlg"));
+            Assert.True(Game.Shown("CheckpointRunDlg"));
             game.Do("wait 3.5");
             float z = Player._instance.transform.position.z;
             game.Do("wait 1");
@@ -96,7 +95,7 @@ namespace Tests
 
             // the second crash of the run ends it: no second relive, no level unlocked
             game.Do("wait 6");
-            Assert.True(Showing("ResultDlg2"));
+            Assert.True(Game.Shown("ResultDlg2"));
             Assert.Equal(1, GameData._instance.GetInt("MaxPointID", 0));
         }
 
@@ -111,7 +110,7 @@ namespace Tests
             game.Do("wait 5");
             Assert.True(Player._instance.des);
             game.Do("wait 2");
-            Assert.True(Showing("ResultDlg2/noInfo"));
+            Assert.True(Game.Shown("Canvas_UI/ResultDlg2/noInfo"));
             Assert.Equal(1, GameData._instance.GetInt("MaxPointID", 0));
         }
 
@@ -121,9 +120,9 @@ namespace Tests
             using var game = AtTheChooser();
             StartLevelOne(game);
             game.Do("wait 13", "wait 2.5", "press Canvas_UI/ReliveDlg/SkipBtn");
-            Assert.True(Showing("ResultDlg2"));
-            Assert.True(Showing("ResultDlg2/noInfo"));
-            Assert.True(Showing("ResultDlg2/BackMain"));
+            Assert.True(Game.Shown("ResultDlg2"));
+            Assert.True(Game.Shown("Canvas_UI/ResultDlg2/noInfo"));
+            Assert.True(Game.Shown("Canvas_UI/ResultDlg2/BackMain"));
             Assert.Equal(1, GameData._instance.GetInt("MaxPointID", 0));
         }
     }

@@ -8,7 +8,6 @@ namespace Tests
     /// <summary>The device's jobs: ad-gated rewards, the purchase, the back key.</summary>
     public class DeviceTests
     {
-        static bool Shown(string path) => GameObject.Find(path) != null;
 
         [Fact]
         public void TheMainDialogsVideoButtonUnlocksItsMode()
@@ -16,15 +15,15 @@ namespace Tests
             using var game = new Game();
             Engine.Errors.Clear();
             game.Do("press Canvas_UI/Info/MainBtn", "press Canvas_UI/MainDlg/JumpBtn");
-            Assert.True(Shown("Canvas_UI/MainDlg")); // locked: the jump mode does not open
+            Assert.True(Game.Shown("Canvas_UI/MainDlg")); // locked: the jump mode does not open
 
             game.Do("press Canvas_UI/MainDlg/AdBtn1", "wait 2");
             Assert.Equal(1, GameData._instance.GetInt("Jiesuo1", 0));
-            Assert.False(Shown("Canvas_UI/MainDlg/AdBtn1"));
+            Assert.False(Game.Shown("Canvas_UI/MainDlg/AdBtn1"));
             Assert.Equal(0, GameData._instance.GetInt("Jiesuo2", 0));
             Assert.Empty(Engine.Errors);
             game.Do("press Canvas_UI/MainDlg/JumpBtn");
-            Assert.True(Shown("Canvas_UI/ChoosePointDlg"));
+            Assert.True(Game.Shown("Canvas_UI/ChoosePointDlg"));
         }
 
         [Fact]
@@ -46,7 +45,7 @@ namespace Tests
             Assert.Equal("无敌大招1", Game.Get<Text>("Canvas_UI/OpenBoxTip/RewardT").text);
             game.Do("press Canvas_UI/OpenBoxTip/WatchForBtn", "wait 2");
             Assert.Equal(props + 3, AppData.Instance.R_propNum);
-            Assert.False(Shown("Canvas_UI/OpenBoxTip"));
+            Assert.False(Game.Shown("Canvas_UI/OpenBoxTip"));
         }
 
         [Fact]
@@ -60,7 +59,7 @@ namespace Tests
             Assert.False(GameData._instance.GetBool("Patch1"));
             Assert.False(GameData._instance.GetBool("Player5"));
             game.Do("wait 3");
-            Assert.False(Shown("Canvas_UI/BuyTip"));
+            Assert.False(Game.Shown("Canvas_UI/BuyTip"));
         }
 
         [Fact]
@@ -68,13 +67,13 @@ namespace Tests
         {
             using var game = new Game();
             game.Do("press Canvas_UI/Info/MainBtn", "back");
-            Assert.True(Shown("Canvas_UI/ExitTip"));
+            Assert.True(Game.Shown("Canvas_UI/ExitTip"));
             game.Do("press Canvas_UI/ExitTip/ReturnBtn");
-            Assert.False(Shown("Canvas_UI/ExitTip"));
+            Assert.False(Game.Shown("Canvas_UI/ExitTip"));
 
             game.Do("press Canvas_UI/MainDlg/EndlessBtn", "tap", "wait 1", "back");
-            Assert.True(Shown("Canvas_UI/RunIngDlg2"));
-            Assert.False(Shown("Canvas_UI/ExitTip"));
+            Assert.True(Game.Shown("Canvas_UI/RunIngDlg2"));
+            Assert.False(Game.Shown("Canvas_UI/ExitTip"));
         }
     }
 }

@@ -55,6 +55,9 @@ namespace Tests
 
         public static T Get<T>(string path) where T : Component => GameObject.Find(path)?.GetComponent<T>();
 
+        /// <summary>Whether the object at that path (or the dialog of that name under Canvas_UI) is on screen.</summary>
+        public static bool Shown(string path) => GameObject.Find(path.Contains('/') ? path : "Canvas_UI/" + path) != null;
+
         public void Dispose()
         {
             Session.Quit();

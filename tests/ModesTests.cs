@@ -8,7 +8,6 @@ namespace Tests
     /// <summary>The endless, jump, same-ball and word modes, played through the start from the main screen.</summary>
     public class ModesTests
     {
-        static bool Shown(string dlg) => GameObject.Find("Canvas_UI/" + dlg) != null;
 
         /// <summary>A new game on the main screen with the mode unlocked, its first level chosen.</summary>
         static Game Level(string unlock, string button)
@@ -18,7 +17,7 @@ namespace Tests
             game.Do("press Canvas_UI/Info/MainBtn");
             Engine.Errors.Clear();
             game.Do("press Canvas_UI/MainDlg/" + button, "press Canvas_UI/ChoosePointDlg/content/Point0");
-            Assert.True(Shown("RunIngDlg2"));
+            Assert.True(Game.Shown("RunIngDlg2"));
             return game;
         }
 
@@ -36,7 +35,7 @@ namespace Tests
             game.Do("press Canvas_UI/RunIngDlg2/endlessInfo/R_propBtn", "wait 10");
             Assert.True(PlayerControl._instance.score > 400);
             game.Do("swipe right", "wait 20");   // into the obstacles beside the line; the revive countdown runs out
-            Assert.True(Shown("ResultDlg2"));
+            Assert.True(Game.Shown("ResultDlg2"));
             int score = PlayerControl._instance.score;
             Assert.Equal(score, GameData._instance.GetInt("EndlessMaxScore"));
             Assert.Equal(score + "M", Game.Get<UnityEngine.UI.Text>("Canvas_UI/ResultDlg2/endlessInfo/currentScore").text);
@@ -52,7 +51,7 @@ namespace Tests
             game.Do("press Canvas_UI/Info/MainBtn", "press Canvas_UI/MainDlg/EndlessBtn", "tap", "wait 22", "swipe right", "wait 20");
             Assert.True(UserData._instance.getCoinNumOnce > 0);
             game.Do("wait 2", "press Canvas_UI/ResultDlg2/GetBtn", "wait 2");
-            Assert.True(Shown("MainDlg"));
+            Assert.True(Game.Shown("MainDlg"));
             Assert.Equal(5000, GameData._instance.GetInt("EndlessMaxScore"));
 
             game.Do("press Canvas_UI/MainDlg/EndlessBtn", "tap", "wait 2");
@@ -69,7 +68,7 @@ namespace Tests
             int hops = RunIngDlg2._instance.RunIngCheckpointInfo.jumpNum;
             Assert.InRange(hops, 2, 9);
             game.Do("wait 8");
-            Assert.True(Shown("ResultDlg2"));
+            Assert.True(Game.Shown("ResultDlg2"));
             Assert.True(UserData._instance.isPass);
             Assert.Equal(10, RunIngDlg2._instance.RunIngCheckpointInfo.jumpNum);
             Assert.Equal(1, GameData._instance.GetInt("JumpMaxID"));
@@ -85,7 +84,7 @@ namespace Tests
             Assert.InRange(RunIngDlg2._instance.collectHaveNum, 1, 9);
             Assert.Equal(RunIngDlg2._instance.collectHaveNum.ToString(), RunIngDlg2._instance.RunIngCheckpointInfo.collectHaveNum.text);
             game.Do("wait 12");
-            Assert.True(Shown("ResultDlg2"));
+            Assert.True(Game.Shown("ResultDlg2"));
             Assert.Equal(10, RunIngDlg2._instance.collectHaveNum);
             Assert.Equal(1, GameData._instance.GetInt("SameBallMaxID"));
             Assert.Empty(Engine.Errors);
@@ -104,7 +103,7 @@ namespace Tests
             game.Do("wait 20");
             Assert.Equal("CAT", RunIngDlg2._instance.allWord);
             Assert.Equal(new[] { "C", "A", "T" }, slots.Select(s => s.Img.sprite.name));
-            Assert.True(Shown("ResultDlg2"));
+            Assert.True(Game.Shown("ResultDlg2"));
             Assert.Equal(1, GameData._instance.GetInt("WordGameMaxID"));
             Assert.Empty(Engine.Errors);
         }
@@ -116,15 +115,15 @@ namespace Tests
             double hearts = UserData._instance._xinNum;
             game.Do("tap", "wait 3", "swipe right", "wait 4");
             Assert.True(PlayerControl._instance.death);
-            Assert.True(Shown("InSituReviveDlg"));
+            Assert.True(Game.Shown("InSituReviveDlg"));
             game.Do("press Canvas_UI/InSituReviveDlg/AdRebornBtn", "wait 4");
-            Assert.False(Shown("InSituReviveDlg"));
+            Assert.False(Game.Shown("InSituReviveDlg"));
             Assert.False(PlayerControl._instance.death);
             Assert.Equal(hearts - 1, UserData._instance._xinNum);
             Assert.Equal(hearts - 1, AppData.Instance._xinNum);
             game.Do("wait 6");   // still beside the line: the next ball of another colour ends the run, with no second revive
-            Assert.False(Shown("InSituReviveDlg"));
-            Assert.True(Shown("ResultDlg2"));
+            Assert.False(Game.Shown("InSituReviveDlg"));
+            Assert.True(Game.Shown("ResultDlg2"));
             Assert.False(UserData._instance.isPass);
             Assert.Equal(0, GameData._instance.GetInt("SameBallMaxID"));
             Assert.Empty(Engine.Errors);

@@ -10,7 +10,6 @@ namespace Tests
     /// <summary>The rewards' jobs: sign-in, the reward popup, settings, audio, the redeem-code tip, exit.</summary>
     public class RewardTests
     {
-        static bool Shown(string path) => GameObject.Find(path) != null;
 
         [Fact]
         public void TheFirstDaysSignInCreditsItsDiamondsOnceAndMarksTheDay()
@@ -18,7 +17,7 @@ namespace Tests
             using var game = new Game();
             Engine.Errors.Clear();
             double diamonds = AppData.Instance.DiamondNum;
-            Assert.True(Shown("Canvas_UI/RewardTip/GetBtn"));
+            Assert.True(Game.Shown("Canvas_UI/RewardTip/GetBtn"));
             Assert.Equal("第1天 钻石20", Game.Get<Text>("Canvas_UI/RewardTip/current0/Text").text);
             game.Do("press Canvas_UI/RewardTip/GetBtn/GetReward", "wait 3", "press Canvas_UI/OpenBoxTip/CloseBtn", "wait 2");
             Assert.Equal(diamonds + 20, AppData.Instance.DiamondNum);
@@ -26,7 +25,7 @@ namespace Tests
 
             game.Restart();
             Assert.Equal(diamonds + 20, AppData.Instance.DiamondNum);
-            Assert.False(Shown("Canvas_UI/RewardTip/GetBtn"));
+            Assert.False(Game.Shown("Canvas_UI/RewardTip/GetBtn"));
             Assert.Equal(DateTime.Now.ToString("yyyyMMdd"), GameData._instance.GetString("LastLogIn", ""));
             Assert.Equal(1, GameData._instance.GetInt("logInNum"));
         }
@@ -38,9 +37,9 @@ namespace Tests
             game.Do("press Canvas_UI/RewardTip/GetBtn/GetReward");
             GameData._instance.SetString("LastLogIn", DateTime.Now.AddDays(-1).ToString("yyyyMMdd"));
             game.Restart();
-            Assert.True(Shown("Canvas_UI/RewardTip/GetBtn"));
-            Assert.True(Shown("Canvas_UI/RewardTip/yiling0"));
-            Assert.True(Shown("Canvas_UI/RewardTip/current1"));
+            Assert.True(Game.Shown("Canvas_UI/RewardTip/GetBtn"));
+            Assert.True(Game.Shown("Canvas_UI/RewardTip/yiling0"));
+            Assert.True(Game.Shown("Canvas_UI/RewardTip/current1"));
             game.Do("press Canvas_UI/RewardTip/GetBtn/GetReward");
             Assert.Equal(30, OpenBoxTip._instance.addNum);
         }
@@ -55,7 +54,7 @@ namespace Tests
             Assert.Equal("钻石20", Game.Get<Text>("Canvas_UI/OpenBoxTip/RewardT").text);
             game.Do("press Canvas_UI/OpenBoxTip/CloseBtn", "press Canvas_UI/OpenBoxTip/CloseBtn", "wait 2");
             Assert.Equal(diamonds + 20, AppData.Instance.DiamondNum);
-            Assert.False(Shown("Canvas_UI/OpenBoxTip"));
+            Assert.False(Game.Shown("Canvas_UI/OpenBoxTip"));
             Assert.Empty(Engine.Errors);
         }
 
@@ -75,8 +74,8 @@ namespace Tests
             game.Restart();
             Assert.Equal((1, 1), (GameData._instance.GetInt("Music"), GameData._instance.GetInt("Sound")));
             game.Do("wait 0.1", "press Canvas_UI/Info/SetDlgToggle");
-            Assert.True(Shown("Canvas_UI/SetDlg/BgmBtnOn"));
-            Assert.True(Shown("Canvas_UI/SetDlg/SoundBtnOn"));
+            Assert.True(Game.Shown("Canvas_UI/SetDlg/BgmBtnOn"));
+            Assert.True(Game.Shown("Canvas_UI/SetDlg/SoundBtnOn"));
             Assert.False(AudioManager._instance.GetComponent<AudioSource>().isPlaying);
             Assert.Equal(0, Clips());
         }
@@ -99,7 +98,7 @@ namespace Tests
             game.Do("press Canvas_UI/Info/SetDlgToggle", "press Canvas_UI/SetDlg/RedeemCodeBtn", "press Canvas_UI/RedeemCodeTip/OKBtn");
             Assert.Equal("请输入兑换码!", Game.Get<Text>("Canvas_UI/RedeemCodeTip/tip/Text").text);
             game.Do("wait 2.5");
-            Assert.False(Shown("Canvas_UI/RedeemCodeTip/tip"));
+            Assert.False(Game.Shown("Canvas_UI/RedeemCodeTip/tip"));
         }
 
         [Fact]

@@ -10,7 +10,6 @@ namespace Tests
     public class ServerTests
     {
         static string Text(string path) => Game.Get<Text>(path).text;
-        static bool Shown(string path) => GameObject.Find(path) != null;
 
         [Fact]
         public void ANicknameChangedInSettingsShowsInTheRankings()
@@ -102,10 +101,10 @@ namespace Tests
             game.Server.Stop();
             Engine.Errors.Clear();
             game.Do("press Canvas_UI/Info/MainBtn", "press Canvas_UI/MainDlg/RankBtn", "wait 1");
-            Assert.True(Shown("Canvas_UI/RankingsDlg"));
+            Assert.True(Game.Shown("Canvas_UI/RankingsDlg"));
             Assert.Contains("Net: Cannot connect", game.Log.ToString());
             game.Do("press Canvas_UI/RankingsDlg/ReturnBtn");
-            Assert.True(Shown("Canvas_UI/MainDlg"));
+            Assert.True(Game.Shown("Canvas_UI/MainDlg"));
             Assert.Empty(Engine.Errors);
         }
     }

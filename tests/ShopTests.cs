@@ -16,7 +16,6 @@ namespace Tests
 
         static bool Owned(int id) => GameData._instance.GetBool("Player" + id, false);
 
-        static bool Shown(string path) => GameObject.Find(path) != null;
 
         /// <summary>No exception went through the shops' scripts (other parts' errors are theirs).</summary>
         static void AssertShopsClean()
@@ -38,7 +37,7 @@ namespace Tests
                 Assert.Equal(role.Price.ToString(), Game.Get<Text>(Shop + "PayJiesuoBtn/payPriceText").text);
             }
             game.Do("press " + Cell(0));
-            Assert.False(Shown(Shop + "PayJiesuoBtn"));
+            Assert.False(Game.Shown(Shop + "PayJiesuoBtn"));
             AssertShopsClean();
         }
 
@@ -47,7 +46,7 @@ namespace Tests
         {
             using var game = new Game();
             game.Do("press Canvas_UI/Info/TypeDlgToggle", "press " + Cell(1), "press " + Shop + "PayJiesuoBtn");
-            Assert.True(Shown("Canvas_UI/CoinTip"));
+            Assert.True(Game.Shown("Canvas_UI/CoinTip"));
             Assert.False(Owned(1));
 
             game.Do("press Canvas_UI/CoinTip/ReturnBtn");
@@ -91,7 +90,7 @@ namespace Tests
         {
             using var game = new Game();
             game.Do("press Canvas_UI/Info/TypeDlgToggle", "press " + Shop + "Scroll/Content/Page4/FeidieBtn", "press " + Shop + "PayFeidieBtn");
-            Assert.True(Shown("Canvas_UI/CoinTip"));
+            Assert.True(Game.Shown("Canvas_UI/CoinTip"));
             Assert.Equal(0, UserData._instance.FeidieNum);
 
             game.Do("press Canvas_UI/CoinTip/ReturnBtn");
@@ -102,7 +101,7 @@ namespace Tests
             Assert.Equal(1, GameData._instance.GetInt("Feidie", 0));
             Assert.Equal(1, GameData._instance.GetInt("Huzhao", 0));
             Assert.Equal("1", Game.Get<Text>(Shop + "myHuzhaoNumT").text);
-            Assert.False(Shown(Shop + "PayFeidieBtn"));
+            Assert.False(Game.Shown(Shop + "PayFeidieBtn"));
             AssertShopsClean();
         }
 
@@ -113,7 +112,7 @@ namespace Tests
             const string trails = "Canvas_UI/SkinTip/NewRewardShow/";
             game.Do("press Canvas_UI/Info/MainBtn");
             game.Do("press Canvas_UI/MainDlg/SkyBtn", "press " + trails + "NextBtn", "press " + trails + "PayBtn");
-            Assert.True(Shown(trails + "NoDiamondUI"));
+            Assert.True(Game.Shown(trails + "NoDiamondUI"));
             Assert.Equal(0, AppData.Instance._gotTailIndex[1]);
             Assert.Equal(0, UserData._instance.DiamondNum);
 
@@ -139,16 +138,16 @@ namespace Tests
                             + Enumerable.Range(0, 47).Count(Owned);
             int before = Wealth();
             game.Do("press Canvas_UI/Info/TableTipToggle", "press Canvas_UI/TableTip/LuckBtn", "wait 7");
-            Assert.False(Shown("Canvas_UI/TableTip"));
+            Assert.False(Game.Shown("Canvas_UI/TableTip"));
             Assert.Equal(prizes[TableTip._intance._index], OpenBoxTip._instance.RewardT.text);
             game.Do("wait 3", "press Canvas_UI/OpenBoxTip/CloseBtn", "wait 3");
             Assert.True(Wealth() > before);
 
             game.Do("press Canvas_UI/Info/TableTipToggle");
-            Assert.False(Shown("Canvas_UI/TableTip/LuckBtn"));
-            Assert.True(Shown("Canvas_UI/TableTip/WatchBtn"));
+            Assert.False(Game.Shown("Canvas_UI/TableTip/LuckBtn"));
+            Assert.True(Game.Shown("Canvas_UI/TableTip/WatchBtn"));
             game.Do("press Canvas_UI/TableTip/CloseBtn", "wait 900", "press Canvas_UI/Info/TableTipToggle");
-            Assert.True(Shown("Canvas_UI/TableTip/LuckBtn"));
+            Assert.True(Game.Shown("Canvas_UI/TableTip/LuckBtn"));
             AssertShopsClean();
         }
 

@@ -14,7 +14,6 @@ namespace Tests
 
         static double Fee => 200d * AppData.Instance.getSpeed / 2d;
 
-        static bool Showing(string screen) => GameObject.Find("Canvas_UI/" + screen) != null;
 
         internal static void SetCoins(double coins) => AppData.Instance.CoinNum = UserData._instance.CoinNum = coins;
 
@@ -63,7 +62,7 @@ namespace Tests
         public void TheTicketIsPaidAndTheMatchFindsTwoNamedAIsForTheRace()
         {
             using var game = InTheLobby(stars: 2, score: 20);
-            Assert.True(Showing("ReadyDlg"));
+            Assert.True(Game.Shown("ReadyDlg"));
             Assert.Equal("青铜", Game.Get<Text>("Canvas_UI/ReadyDlg/myLevel").text);
             Assert.Equal("20/50", Game.Get<Text>("Canvas_UI/ReadyDlg/myScore").text);
             Assert.Equal(UserData._instance.SetNumGUI(Fee), Game.Get<Text>("Canvas_UI/ReadyDlg/UseCoin").text);
@@ -72,15 +71,15 @@ namespace Tests
 
             SetCoins(Fee - 1);
             game.Do("press Canvas_UI/ReadyDlg/startRankBtn");
-            Assert.True(Showing("CoinTip"));
-            Assert.False(Showing("MatchDlg"));
+            Assert.True(Game.Shown("CoinTip"));
+            Assert.False(Game.Shown("MatchDlg"));
             Assert.Equal(Fee - 1, UserData._instance.CoinNum);
 
             SetCoins(Fee + 50);
             game.Do("press Canvas_UI/ReadyDlg/startRankBtn");
-            Assert.True(Showing("MatchDlg"));
+            Assert.True(Game.Shown("MatchDlg"));
             Assert.Equal(50, AppData.Instance.CoinNum);
-            WaitFor(game, () => Showing("RunDlg"));
+            WaitFor(game, () => Game.Shown("RunDlg"));
 
             var run = RunDlg._instance;
             var user = UserData._instance;
@@ -113,7 +112,7 @@ namespace Tests
 
             game.Do("wait 3");
             Assert.Equal("对战第一名+30积分", RunDlg._instance.myRewardText.text);
-            Assert.True(Showing("LevelUpTip"));     // the tiers are shown after the first race
+            Assert.True(Game.Shown("LevelUpTip"));     // the tiers are shown after the first race
             game.Do("press Canvas_UI/LevelUpTip/CloseBtn", "press Canvas_UI/RunDlg/resultUI/ToResultBtn", "wait 2.5");
             Assert.Equal(1, MatchResultDlg._instance.MyRankNum);
             Assert.Contains("(我自己)", Game.Get<Text>(Result + "FirstImage/FirstID").text);
@@ -127,7 +126,7 @@ namespace Tests
 
             game.Do($"press {Result}RestartBtn");
             Assert.Equal(coins + 300d * AppData.Instance.getSpeed / 2d - Fee, UserData._instance.CoinNum);
-            Assert.True(Showing("MatchDlg"));
+            Assert.True(Game.Shown("MatchDlg"));
         }
 
         [Fact]
@@ -156,7 +155,7 @@ namespace Tests
             Assert.Empty(Engine.Errors);
 
             game.Do($"press {Result}ReturnBtn");
-            Assert.True(Showing("MainDlg"));
+            Assert.True(Game.Shown("MainDlg"));
             Assert.False(UIControl._instance.AIPlayers[0].gameObject.activeSelf);
             game.Do("press Canvas_UI/MainDlg/WarBtn");
             Assert.Empty(RoadControl._instance.createRoadList);
@@ -173,13 +172,13 @@ namespace Tests
             double coins = UserData._instance.CoinNum;
             game.Do("wait 3");
 
-            Assert.True(Showing("LevelUpTip"));
+            Assert.True(Game.Shown("LevelUpTip"));
             Assert.Equal("白银", LevelUpTip._instance.levelName.text);
             Assert.Equal(1, UserData._instance.currentLevel);
             Assert.EndsWith("/60", RunDlg._instance.myScoreText.text);
             Assert.Equal(coins + 500d * AppData.Instance.getSpeed / 2d, UserData._instance.CoinNum);
             game.Do("press Canvas_UI/LevelUpTip/CloseBtn");
-            Assert.True(Showing("OpenBoxTip"));
+            Assert.True(Game.Shown("OpenBoxTip"));
             Assert.Equal("皮肤碎片1", OpenBoxTip._instance.RewardT.text);
 
             game.Do("press Canvas_UI/RunDlg/resultUI/ToResultBtn", "wait 2.5", $"press {Result}ResultUI/ButtonSuccess/GetSuccessBtn");
