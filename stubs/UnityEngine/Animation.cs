@@ -114,9 +114,6 @@ namespace UnityEngine
 
         public float speed = 1f;
         public void SetTrigger(string name) => triggers.Add(name);
-
-        /// <summary>Stand-in: every trigger set on this animator, oldest first.</summary>
-        public IReadOnlyList<string> TriggersSet => triggers;
     }
 }
 

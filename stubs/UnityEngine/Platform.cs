@@ -96,25 +96,19 @@ namespace UnityEngine
     public static class Input
     {
         static Touch[] touches = new Touch[0];
-        static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
 
         public static int touchCount => touches.Length;
         public static Touch GetTouch(int index) => touches[index];
-        public static bool GetKey(KeyCode key) => pressed.Contains(key);
-        public static bool GetKeyDown(KeyCode key) => pressed.Contains(key);
+        // a phone has no keyboard: the keys the game also reads are never down
+        public static bool GetKey(KeyCode key) => false;
+        public static bool GetKeyDown(KeyCode key) => false;
         /// <summary>Stand-in: settable by the start; it stays where it was put.</summary>
         public static Vector3 mousePosition { get; set; }
 
         /// <summary>Stand-in: the touches of the coming frame.</summary>
         public static void SetTouches(params Touch[] frameTouches) => touches = frameTouches ?? new Touch[0];
-        /// <summary>Stand-in: the key goes down (GetKeyDown and GetKey) in the coming frame.</summary>
-        public static void PressKey(KeyCode key) => pressed.Add(key);
-        /// <summary>Stand-in: the start calls it after each Engine.Step; touches and keys last one frame.</summary>
-        public static void EndFrame()
-        {
-            touches = new Touch[0];
-            pressed.Clear();
-        }
+        /// <summary>Stand-in: the start calls it after each Engine.Step; touches last one frame.</summary>
+        public static void EndFrame() => touches = new Touch[0];
     }
 
     public class TextAsset : Object
