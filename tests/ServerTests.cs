@@ -35,6 +35,7 @@ namespace Tests
         public void AFinishedRaceShowsInTheWarRanking()
         {
             using var game = WarTests.InTheLobby();
+            game.Do("wait 1"); // the start's login (avatar 0) reaches the server first
             GameData._instance.SetInt("TouxiangID", 5);
             Net._Instance.UploadTouxiang();
             WarTests.SetCoins(5000);
