@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The server's jobs: nickname, feedback, rankings, redeem code, a stopped server.</summary>
+    /// <summary>The server's jobs: nickname, feedback, rankings, redeem code, cross-promotion, a stopped server.</summary>
     public class ServerTests
     {
         static string Text(string path) => Game.Get<Text>(path).text;
@@ -93,6 +93,18 @@ namespace Tests
             Assert.Equal("请输入兑换码!", Text("Canvas_UI/NoticeTip/tip/text2"));
             game.Do("type Canvas_UI/NoticeTip/inputField GIFT2024", "press Canvas_UI/NoticeTip/OKBtn", "wait 1");
             Assert.Equal("兑换码无效!", Text("Canvas_UI/NoticeTip/tip/text2"));
+        }
+
+        [Fact]
+        public void TheMainDialogShowsTheServersGamesInTurnAndATileOpensItsPage()
+        {
+            using var game = new Game();
+            game.Do("wait 1", "press Canvas_UI/Info/MainBtn", "press Canvas_UI/MainDlg/RecommendInfo/mParent/item(Clone)");
+            Assert.True(Game.Shown("Canvas_UI/MainDlg/RecommendInfo/obj"));
+            Assert.Contains("device: opens https://games.example/jump-ball", game.Log.ToString());
+            game.Do("wait 4.1");
+            var shown = Game.Get<RecommendInfo>("Canvas_UI/MainDlg/RecommendInfo").recItemList.Single(t => t.gameObject.activeSelf);
+            Assert.Equal("https://games.example/word-ball", shown.gameURL);
         }
 
         [Fact]

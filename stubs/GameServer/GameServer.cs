@@ -1,8 +1,10 @@
 // Stand-in for the game's server, which is not here: a small HTTP server on a loopback port. It takes the game's
 // posts ({"data":{"rpc":..,...}}, rpc numbers as Net and the dialogs send them), keeps in memory what it is sent
 // (names, avatars, war scores, endless records, feedback) and answers from that alone; a redeem code is always refused.
+// The cross-promotion list is the operator's: GameLists.json beside this file, read when the server starts.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -23,6 +25,7 @@ namespace StandIn
         // board type -> one entry per device, in the order first sent; type 0 is the war board
         readonly Dictionary<int, List<Entry>> boards = new Dictionary<int, List<Entry>>();
         readonly List<string> proposals = new List<string>();
+        JArray gameLists;
         TcpListener listener;
         Task loop;
 
@@ -35,6 +38,7 @@ namespace StandIn
         /// <summary>Listens on 127.0.0.1:port (0 picks a free port; see Url).</summary>
         public void Start(int port)
         {
+            gameLists = JArray.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameServer", "GameLists.json")));
             listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
             Url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/";
@@ -114,8 +118,8 @@ namespace StandIn
                         return Result(0, "兑换码无效!");
                     case 105:
                         return Rankings((int?)data["type"] ?? 0, (int?)data["rankStart"] ?? 0, (int?)data["rankCount"] ?? 0, device);
-                    case 106: // cross-promotion list: nobody has sent one
-                        return new JObject { ["msgs"] = new JObject { ["gameLists"] = new JArray() } };
+                    case 106: // cross-promotion list
+                        return new JObject { ["msgs"] = new JObject { ["gameLists"] = gameLists } };
                     case 107: // nickname
                         names[device] = (string)data["nickName"] ?? "";
                         return Result(1, null);
