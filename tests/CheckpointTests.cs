@@ -91,6 +91,7 @@ namespace Tests
             float z = Player._instance.transform.position.z;
             game.Do("wait 1");
             Assert.True(Player._instance.transform.position.z > z + 20f);
+            Assert.All(UIControl._instance.AIPlayers, ai => Assert.Equal(0f, ai.moveSpeed));   // the war mode's AIs don't race here
             Assert.Empty(Engine.Errors);
 
             // the second crash of the run ends it: no second relive, no level unlocked

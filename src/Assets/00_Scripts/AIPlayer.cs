@@ -89,7 +89,7 @@ public class AIPlayer : MonoBehaviour
             return;
         }
         isReady = false;
-        if (des || isDie || !UIControl._instance.isGame || AIplayer.isFnish)
+        if (des || isDie || !UIControl._instance.isGame || UIControl._instance.gameMode != GameMode.WarMode || AIplayer.isFnish)
             return;
 
         useTimes += Time.deltaTime;
