@@ -47,8 +47,8 @@ namespace Tests
         {
             using var game = new Game();
             GameData._instance.SetInt("EndlessMaxScore", 5000);
-            AppData.Instance._RteachTimes = 1;
-            game.Do("press Canvas_UI/Info/MainBtn", "press Canvas_UI/MainDlg/EndlessBtn", "tap", "wait 22", "swipe right", "wait 20");
+            // the ultimate used before 100 m: the player knows it, no tutorial stops the run later
+            game.Do("press Canvas_UI/Info/MainBtn", "press Canvas_UI/MainDlg/EndlessBtn", "tap", "wait 1", "press Canvas_UI/RunIngDlg2/endlessInfo/R_propBtn", "wait 21", "swipe right", "wait 20");
             Assert.True(UserData._instance.getCoinNumOnce > 0);
             game.Do("wait 2", "press Canvas_UI/ResultDlg2/GetBtn", "wait 2");
             Assert.True(Game.Shown("MainDlg"));

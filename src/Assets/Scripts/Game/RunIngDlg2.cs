@@ -233,6 +233,7 @@ public class RunIngDlg2 : MonoBehaviour
             R_propAnima.Stop();
             R_propAnima.gameObject.SetActive(false);
         }));
+        AppData.Instance._RteachTimes++;
         PlayerControl player = PlayerControl._instance;
         player.playerSpeed = 50;
         player._isR = true;
@@ -326,7 +327,6 @@ public class RunIngDlg2 : MonoBehaviour
                 {
                     //大招教学：免费释放一次
                     UserData._instance.isR_teach = false;
-                    AppData.Instance._RteachTimes++;
                     foreach (GameObject item in R_teachObjs)
                     {
                         item.SetActive(false);
