@@ -111,21 +111,21 @@ namespace Tests
         [Fact]
         public void AFallOpensTheReviveDialogAHeartRelivesOnceThenTheResultFollows()
         {
-            using var game = Level("Jiesuo4", "SameBallBtn");
+            using var game = Level("Jiesuo5", "WordBtn");
             double hearts = UserData._instance._xinNum;
-            game.Do("tap", "wait 3", "swipe right", "wait 4");
+            game.Do("tap", "wait 8", "swipe right", "wait 4");   // after 1 of the 3 letters
             Assert.True(PlayerControl._instance.death);
-            Assert.True(Game.Shown("InSituReviveDlg"));
+            Assert.Equal("还差67%到达终点", Game.Get<UnityEngine.UI.Text>("Canvas_UI/InSituReviveDlg/toEnd").text);
             game.Do("press Canvas_UI/InSituReviveDlg/AdRebornBtn", "wait 4");
             Assert.False(Game.Shown("InSituReviveDlg"));
             Assert.False(PlayerControl._instance.death);
             Assert.Equal(hearts - 1, UserData._instance._xinNum);
             Assert.Equal(hearts - 1, AppData.Instance._xinNum);
-            game.Do("wait 6");   // still beside the line: the next ball of another colour ends the run, with no second revive
+            game.Do("wait 6");   // still beside the line: the next obstacle ends the run, with no second revive
             Assert.False(Game.Shown("InSituReviveDlg"));
             Assert.True(Game.Shown("ResultDlg2"));
             Assert.False(UserData._instance.isPass);
-            Assert.Equal(0, GameData._instance.GetInt("SameBallMaxID"));
+            Assert.Equal(0, GameData._instance.GetInt("WordGameMaxID"));
             Assert.Empty(Engine.Errors);
         }
     }

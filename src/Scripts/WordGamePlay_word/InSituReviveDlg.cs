@@ -56,7 +56,7 @@ public class InSituReviveDlg : MonoBehaviour
                 SDKTool._instan.UMStatistics(164, "滑球记单词复活界面展示次数");
                 num = (int)(((float)(RunIngDlg2._instance.allWord.Length) / (float)(RunIngDlg2._instance.words.Count)) * 100);
                 Debug.LogError(num);
-                toEnd.text = "还差" + num + "%到达终点";
+                toEnd.text = "还差" + (100 - num) + "%到达终点";
                 break;
         }
         CloseBtn.SetActive(false);
