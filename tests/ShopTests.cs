@@ -82,7 +82,13 @@ namespace Tests
             Assert.Equal(47, UserData._instance.chooseBallID);
             Assert.Subset(new HashSet<int> { 0, 9, 30 }, picked);
             Assert.True(picked.Count > 1);
+            game.Do("press " + Cell(1));
             AssertShopsClean();
+
+            // the random ball stays chosen and the next start boots with it
+            game.Restart();
+            Assert.Equal(47, UserData._instance.chooseBallID);
+            Assert.DoesNotContain(Engine.Errors, e => e.StackTrace.Contains("PlayerTrigger."));
         }
 
         [Fact]
