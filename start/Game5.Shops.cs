@@ -52,8 +52,10 @@ namespace Start
             Scene.Method(dlg, "WatchForHuzhao", root + "WatchHuzhaoBtn");
             Scene.At(root + "ShowPlayer").AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard"));
 
-            // the roulette runs its marquee over the cells of the page in view and lands where it stops
+            // the roulette runs its marquee over the cells of the page in view and lands where it stops;
+            // the pager shows it on the ball pages only, so its singleton is set here as the pager's is
             var rotary = (RotaryTable)Scene.Add(root + "Roulette", "RotaryTable");
+            RotaryTable.Instance = rotary;
             var spin = Scene.Method(helper, "AddPos", root + "Roulette/RouletteBtn");
             spin.onClick.AddListener(() => rotary.Move_Marquee(Random.Range(0, 12)));
 

@@ -173,6 +173,10 @@ namespace Tests
             int second = UserData._instance.reallyBallID;
             Assert.InRange(second, 11, 22);
             Assert.Equal(GameObject.Find(Cell(second)).GetComponent<TypeBallBtn>().current.transform.position, RotaryTable.Instance.Marquee.position);
+
+            // the props page has no ball cells to turn over
+            game.Do("drag " + Shop + "Scroll/Content/Page4 " + Shop + "Scroll/Content/Page0", "wait 1");
+            Assert.False(Game.Shown(Shop + "Roulette/RouletteBtn"));
             AssertShopsClean();
 
             game.Restart();

@@ -166,6 +166,7 @@ public class ScrollRectHelper : MonoBehaviour, IBeginDragHandler, IEndDragHandle
                 PageList[i].SetActive(false);
             }
         }
+        RotaryTable.Instance.gameObject.SetActive(nowindex <= 3);
 
         if(nowindex <= 3)
         {
