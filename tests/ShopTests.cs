@@ -82,7 +82,13 @@ namespace Tests
             Assert.Equal(47, UserData._instance.chooseBallID);
             Assert.Subset(new HashSet<int> { 0, 9, 30 }, picked);
             Assert.True(picked.Count > 1);
+            game.Do("press " + Cell(1));
             AssertShopsClean();
+
+            // the random ball stays chosen and the next start boots with it
+            game.Restart();
+            Assert.Equal(47, UserData._instance.chooseBallID);
+            Assert.DoesNotContain(Engine.Errors, e => e.StackTrace.Contains("PlayerTrigger."));
         }
 
         [Fact]
@@ -167,6 +173,10 @@ namespace Tests
             int second = UserData._instance.reallyBallID;
             Assert.InRange(second, 11, 22);
             Assert.Equal(GameObject.Find(Cell(second)).GetComponent<TypeBallBtn>().current.transform.position, RotaryTable.Instance.Marquee.position);
+
+            // the props page has no ball cells to turn over
+            game.Do("drag " + Shop + "Scroll/Content/Page4 " + Shop + "Scroll/Content/Page0", "wait 1");
+            Assert.False(Game.Shown(Shop + "Roulette/RouletteBtn"));
             AssertShopsClean();
 
             game.Restart();
