@@ -468,6 +468,13 @@ public class UserData : MonoBehaviour
         AppData.Instance.CoinNum = this.CoinNum;
         AppData.Instance.DiamondNum = this.DiamondNum;
         GameData._instance.SetInt("Skin", SkinNum);
+        AppData.Instance.SaveData();
+    }
+
+    //切到后台时也存档（设备可能不再回到前台）
+    private void OnApplicationPause(bool pause)
+    {
+        OnDisable();
     }
 
     private void Update()
