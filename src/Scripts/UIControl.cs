@@ -92,7 +92,6 @@ public class UIControl : MonoBehaviour
     void Start()
     {
         _time = GameData._instance.GetFloat("OnlineTime", 0f);
-        MyName.text = GameData._instance.GetString("PlayerID", string.Empty);
         MyTouxiang.sprite = UserData._instance._touxiangSprites[GameData._instance.GetInt("TouxiangID", 0)];
         foreach (GameObject dlg in dlgList)
         {
@@ -113,6 +112,7 @@ public class UIControl : MonoBehaviour
         coinNumT.text = UserData._instance.SetNumGUI(UserData._instance.CoinNum);
         diamondNumT.text = UserData._instance.SetNumGUI(UserData._instance.DiamondNum);
         xinNumT.text = UserData._instance._xinNum.ToString();
+        MyName.text = GameData._instance.GetString("PlayerID", string.Empty);
     }
 
     /// <summary>
