@@ -20,6 +20,11 @@ namespace Tests
             var saved = File.ReadAllText(Path.Combine(game.DataDir, "PlayerPrefs.json"));
             Assert.DoesNotContain("MaxPointID", saved);
             Assert.DoesNotContain("4321", saved);
+
+            game.Do("press Canvas_UI/Info/MainBtn");
+            UserData._instance.CoinNum = 1234;
+            game.Restart();
+            Assert.Equal(1234, AppData.Instance.CoinNum);
         }
 
         [Fact]
@@ -29,6 +34,7 @@ namespace Tests
             Assert.Equal(0, GameData._instance.GetInt("MaxPointID"));
             Assert.Equal(1, AppData.Instance.curTank);
             Assert.Equal(new[] { 1, 1, 0, 0 }, AppData.Instance.ballLv);
+            Assert.StartsWith("User_", Game.Get<UnityEngine.UI.Text>("Canvas_UI/CoinObj/MyName").text);
             Assert.Equal("", StringEncryption.DecryptDES(null, "12345678"));
         }
     }
