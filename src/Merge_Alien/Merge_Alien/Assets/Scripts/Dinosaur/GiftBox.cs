@@ -51,6 +51,7 @@ public class GiftBox : MonoBehaviour
             temPic.id = AppData.Instance.MaxBallLv/2 == 0 ? 1 : AppData.Instance.MaxBallLv/2;
             temPic.Refresh();
             AppData.Instance.ballLv[_index] = temPic.id;
+            MergeDlg._instance.RefreshGetSpeed();
             //生成方块动画
             if (!isScale)
             {
@@ -93,6 +94,7 @@ public class GiftBox : MonoBehaviour
         temPic.id = AppData.Instance.MaxBallLv / 2 == 0 ? 1 : AppData.Instance.MaxBallLv / 2;
         temPic.Refresh();
         AppData.Instance.ballLv[_index] = temPic.id;
+        MergeDlg._instance.RefreshGetSpeed();
         //生成方块动画
         if (!isScale)
         {
