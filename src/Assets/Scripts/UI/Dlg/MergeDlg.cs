@@ -95,6 +95,8 @@ public class MergeDlg : MonoBehaviour
     public GameObject SpeedEffect;
     [Header("5倍金币特效")]
     public GameObject AddEffect;
+    [Header("看视频得到的双倍速度、5倍金币时长（秒）")]
+    public float boostTime;
     [Header("每日任务红点数量")]
     public Text dailyMaskNum;
     [Header("成就红点数量")]
@@ -500,6 +502,32 @@ public class MergeDlg : MonoBehaviour
                 break;
             case "LvUpBtn":
                 GetLvUpReward();
+                break;
+            case "SpeedBtn":
+                SDKTool._instan.ShowAd(AdType.Video.ToString(), "1", () =>
+                {
+                    AppData.Instance.getADTimes_5++;
+                    RefreshDailyMaskNum();
+                    RefreshAchieveNum();
+                    AppData.Instance._GetADTimes++;
+                    UserData._instance.isDoubleSpeed = true;
+                    UserData._instance._endTimer = boostTime;
+                });
+                break;
+            case "AddBtn":
+                SDKTool._instan.ShowAd(AdType.Video.ToString(), "1", () =>
+                {
+                    AppData.Instance.getADTimes_5++;
+                    RefreshDailyMaskNum();
+                    RefreshAchieveNum();
+                    AppData.Instance._GetADTimes++;
+                    UserData._instance.isFiveCoin = true;
+                    UserData._instance.F_cointimer = boostTime;
+                    foreach (DragOnPic pic in drags)
+                    {
+                        pic.Refresh();
+                    }
+                });
                 break;
         }
     }
