@@ -127,6 +127,11 @@ namespace Tests
             game.Do($"press {Result}RestartBtn");
             Assert.Equal(coins + 300d * AppData.Instance.getSpeed / 2d - Fee, UserData._instance.CoinNum);
             Assert.True(Game.Shown("MatchDlg"));
+
+            // the rematch is timed on its own: won as the first race was
+            Race(game, toWin: true);
+            game.Do("wait 3", "press Canvas_UI/RunDlg/resultUI/ToResultBtn", "wait 2.5");
+            Assert.Equal(1, MatchResultDlg._instance.MyRankNum);
         }
 
         [Fact]

@@ -249,6 +249,8 @@ public class UIControl : MonoBehaviour
     public void StartGame()
     {
         isGame = true;
+        //每局重新计时（Player只在Start里清零）
+        Player._instance.myUseTimes = 0;
         Player._instance.StartPlayerGame();
     }
 
