@@ -105,6 +105,8 @@ namespace Tests
         {
             using var game = InTheLobby();
             SetCoins(5000);
+            // a look into the endless run hides the race's ball rig; the race shows it again
+            game.Do("press Canvas_UI/Info/MainBtn", "press Canvas_UI/MainDlg/EndlessBtn", "press Canvas_UI/RunIngDlg2/BackMainBtn", "press Canvas_UI/MainDlg/WarBtn");
             Assert.True(Race(game, toWin: true).taunted);
             AIPlayer ai1 = UIControl._instance.AIPlayers[0], ai2 = UIControl._instance.AIPlayers[1];
             Assert.True(Player._instance.player.isFnish);

@@ -256,6 +256,8 @@ public class UIControl : MonoBehaviour
 
     public void ShowAIPlayer()
     {
+        //关卡、对战的玩家（无尽等模式隐藏了它）
+        GameInfo._instance.ShowGameTypeInfn();
         foreach (AIPlayer ai in AIPlayers)
         {
             ai.des = false;
