@@ -52,6 +52,7 @@ namespace Tests
             var row = GameObject.Find("Canvas_UI/RankingsDlg/warRankView/warRankParent").GetComponentInChildren<WarRankInfo>();
             Assert.Equal(me.StartNum.ToString(), row.starsNum.text);
             Assert.Same(UserData._instance._touxiangSprites[5], row.rankTouxiang.sprite);
+            Assert.Equal("1", Text("Canvas_UI/RankingsDlg/warRankObj/myWarRankT"));
             Assert.Empty(Engine.Errors);
         }
 

@@ -518,6 +518,11 @@ public class RankingsDlg : MonoBehaviour
         JsonData rankLists = datas["msgs"]["rankLists"];
         if (int.Parse(type.ToString()) == 0)
         {
+            if (myRank != null)
+            {
+                GameData._instance.SetInt("myrankIndex", int.Parse(myRank.ToString()) + 1);
+                RefreshMyInfo();
+            }
             if (rankLists != null)
             {
                 if (rankLists.Count == 0)
