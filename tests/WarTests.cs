@@ -105,6 +105,8 @@ namespace Tests
         {
             using var game = InTheLobby();
             SetCoins(5000);
+            // a look into the endless run hides the race's ball rig; the race shows it again
+            game.Do("press Canvas_UI/Info/MainBtn", "press Canvas_UI/MainDlg/EndlessBtn", "press Canvas_UI/RunIngDlg2/BackMainBtn", "press Canvas_UI/MainDlg/WarBtn");
             Assert.True(Race(game, toWin: true).taunted);
             AIPlayer ai1 = UIControl._instance.AIPlayers[0], ai2 = UIControl._instance.AIPlayers[1];
             Assert.True(Player._instance.player.isFnish);
@@ -127,6 +129,11 @@ namespace Tests
             game.Do($"press {Result}RestartBtn");
             Assert.Equal(coins + 300d * AppData.Instance.getSpeed / 2d - Fee, UserData._instance.CoinNum);
             Assert.True(Game.Shown("MatchDlg"));
+
+            // the rematch is timed on its own: won as the first race was
+            Race(game, toWin: true);
+            game.Do("wait 3", "press Canvas_UI/RunDlg/resultUI/ToResultBtn", "wait 2.5");
+            Assert.Equal(1, MatchResultDlg._instance.MyRankNum);
         }
 
         [Fact]

@@ -249,11 +249,15 @@ public class UIControl : MonoBehaviour
     public void StartGame()
     {
         isGame = true;
+        //每局重新计时（Player只在Start里清零）
+        Player._instance.myUseTimes = 0;
         Player._instance.StartPlayerGame();
     }
 
     public void ShowAIPlayer()
     {
+        //关卡、对战的玩家（无尽等模式隐藏了它）
+        GameInfo._instance.ShowGameTypeInfn();
         foreach (AIPlayer ai in AIPlayers)
         {
             ai.des = false;
