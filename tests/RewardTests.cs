@@ -80,6 +80,20 @@ namespace Tests
             Assert.Equal(0, Clips());
         }
 
+        // the two-part track of a run, as the revive in the run starts it: the second part follows as the first (1 s) ends
+        [Fact]
+        public void TheSecondPartOfTheRunsTrackStartsAsTheFirstEnds()
+        {
+            using var game = new Game();
+            var music = AudioManager._instance.GetComponent<AudioSource>();
+            AudioManager._instance.PlayBg();
+            game.Do("wait 0.9");
+            Assert.Equal("BG001_1", music.clip.name);
+            game.Do("wait 0.2");
+            Assert.Equal("BG001_2", music.clip.name);
+            Assert.True(music.isPlaying);
+        }
+
         [Fact]
         public void TheAvatarChoiceIsSaved()
         {

@@ -67,7 +67,7 @@ public class AudioManager : MonoBehaviour
         if (playBg2 && bg1 != null)
         {
             string bgName2 = "BG001_2";
-            playTime += Time.fixedDeltaTime;
+            playTime += Time.unscaledDeltaTime;
             if (playTime>= bg1.clip.length)
             {
                 switch (BgSoundID)
