@@ -56,6 +56,24 @@ namespace Tests
             Assert.Empty(Engine.Errors);
         }
 
+        // SetTip (the name offered after a few games) takes the server's answer as it is sent
+        [Fact]
+        public void ANicknameTheServerRefusesIsNotKeptAndASuccessWithNoErrorIsKept()
+        {
+            using var game = new Game();
+            string name = GameData._instance.GetString("PlayerID", "");
+            game.Server.Stop(); // the answers are handed to SetTip below
+            UIControl._instance.ShowTips(TipsId.SetTip);
+            game.Do("type Canvas_UI/SetTip/InputField Lucky", "press Canvas_UI/SetTip/UploadNameBtn", "wait 1");
+            var tip = Game.Get<SetTip>("Canvas_UI/SetTip");
+            tip.UpLoadNameReciver("{\"msgs\":{\"result\":0,\"error\":\"昵称已存在\"}}");
+            Assert.Equal("昵称已存在", Text("Canvas_UI/SetTip/Tip/tipMsg"));
+            Assert.Equal(name, GameData._instance.GetString("PlayerID", ""));
+            tip.UpLoadNameReciver("{\"msgs\":{\"result\":1}}");
+            Assert.Equal("修改成功！", Text("Canvas_UI/SetTip/Tip/tipMsg"));
+            Assert.Equal("Lucky", GameData._instance.GetString("PlayerID", ""));
+        }
+
         [Fact]
         public void AnEmptyOrTooLongNicknameOrFeedbackIsRefusedWithItsMessage()
         {

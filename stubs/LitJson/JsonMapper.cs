@@ -40,6 +40,8 @@ namespace LitJson
             }
         }
 
+        public bool ContainsKey(string key) => token is JObject obj && obj.ContainsKey(key);
+
         public JsonData this[int index]
         {
             get

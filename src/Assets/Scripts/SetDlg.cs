@@ -187,8 +187,8 @@ public class SetDlg : MonoBehaviour
         {
             JsonData msgdata = JsonMapper.ToObject(str);
             JsonData msgs = msgdata["msgs"];
-            JsonData result = msgdata["msgs"]["result"];
-            JsonData jsonerror = msgdata["msgs"]["error"];
+            JsonData result = msgs.ContainsKey("result") ? msgs["result"] : null;
+            JsonData jsonerror = msgs.ContainsKey("error") ? msgs["error"] : null;
             if (msgs != null)
             {
                 if (result != null)
@@ -243,7 +243,7 @@ public class SetDlg : MonoBehaviour
         {
             JsonData msgdata = JsonMapper.ToObject(str);
             JsonData msgs = msgdata["msgs"];
-            JsonData result = msgdata["msgs"]["result"];
+            JsonData result = msgs.ContainsKey("result") ? msgs["result"] : null;
             if (msgs != null)
             {
                 if (result != null)

@@ -110,13 +110,12 @@ public class SetTip : MonoBehaviour
         {
             JsonData msgdata = JsonMapper.ToObject(str);
             JsonData msgs = msgdata["msgs"];
-            JsonData result = msgdata["msgs"]["result"];
-            JsonData jsonerror = msgdata["msgs"]["error"];
+            JsonData result = msgs.ContainsKey("result") ? msgs["result"] : null;
+            JsonData jsonerror = msgs.ContainsKey("error") ? msgs["error"] : null;
             if (msgs != null)
             {
                 if (result != null)
                 {
-                    result = (JsonData)"1";
                     if (result.ToString() == "1" )
                     {
                         tipMsg.text = "修改成功！";
