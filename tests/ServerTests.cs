@@ -74,6 +74,26 @@ namespace Tests
             Assert.Equal("Lucky", GameData._instance.GetString("PlayerID", ""));
         }
 
+        // other players' records: two on board 1 (the one the dialog opens on), one on level 2, three on level 3, none on 4
+        [Fact]
+        public void EachLevelsRankingShowsItsOwnEntries()
+        {
+            using var game = new Game();
+            foreach (var (device, board, score) in new[] { ("a", 1, 50), ("b", 1, 40), ("c", 2, 30), ("d", 3, 20), ("e", 3, 10), ("f", 3, 5) })
+                Net._Instance.StartCoroutine(Net._Instance.Send($"{{\"data\":{{\"rpc\":102,\"deviceID\":\"{device}\",\"type\":{board},\"score\":{score}}}}}", s => { }));
+            Engine.Errors.Clear();
+            game.Do("wait 1", "press Canvas_UI/Info/MainBtn", "press Canvas_UI/MainDlg/RankBtn", "wait 1");
+            string[] Rows() => GameObject.Find("Canvas_UI/RankingsDlg/pointRankView/pointRankParent").GetComponentsInChildren<PointRankInfo>().Select(r => r.rankScore.text).ToArray();
+            Assert.Equal(new[] { "50M", "40M" }, Rows());
+            game.Do("press Canvas_UI/RankingsDlg/NextLvBtn", "wait 1", "press Canvas_UI/RankingsDlg/NextLvBtn", "wait 1");
+            Assert.Equal(new[] { "30M" }, Rows());
+            game.Do("press Canvas_UI/RankingsDlg/NextLvBtn", "wait 1");
+            Assert.Equal(new[] { "20M", "10M", "5M" }, Rows());
+            game.Do("press Canvas_UI/RankingsDlg/NextLvBtn", "wait 1");
+            Assert.Empty(Rows());
+            Assert.Empty(Engine.Errors);
+        }
+
         [Fact]
         public void AnEmptyOrTooLongNicknameOrFeedbackIsRefusedWithItsMessage()
         {

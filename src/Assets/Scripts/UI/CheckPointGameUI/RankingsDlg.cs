@@ -227,7 +227,7 @@ public class RankingsDlg : MonoBehaviour
     /// </summary>
     private void CreatePointItem()
     {
-        for (int i = 0; i < _PointRankList.Count; i++)
+        for (int i = pointItemList.Count; i < _PointRankList.Count; i++)
         {
             GameObject itemTemp = Instantiate(pointRankItem);
             PointRankInfo pointInfo = itemTemp.GetComponent<PointRankInfo>();
@@ -251,6 +251,9 @@ public class RankingsDlg : MonoBehaviour
     {
         for (int i = 0; i < pointItemList.Count; i++)
         {
+            pointItemList[i].SetActive(i < _PointRankList.Count);
+            if (i >= _PointRankList.Count)
+                continue;
             PointRankInfo pointInfo = pointItemList[i].GetComponent<PointRankInfo>();
 
             pointInfo.rankT.text = (_PointRankList[i].rankIndex + 1).ToString();
@@ -258,6 +261,7 @@ public class RankingsDlg : MonoBehaviour
             pointInfo.rankTouxiang.sprite = UserData._instance._touxiangSprites[_PointRankList[i].avatarID];
             pointInfo.rankScore.text = _PointRankList[i].score.ToString() + "M";
         }
+        CreatePointItem();
     }
 
     /// <summary>
@@ -266,7 +270,7 @@ public class RankingsDlg : MonoBehaviour
     private void CreateWarItem()
     {
 
-        for (int i = 0; i < _WarRankList.Count; i++)
+        for (int i = warItemList.Count; i < _WarRankList.Count; i++)
         {
             GameObject itemTemp = Instantiate(warRankItem);
             WarRankInfo warInfo = itemTemp.GetComponent<WarRankInfo>();
@@ -296,6 +300,9 @@ public class RankingsDlg : MonoBehaviour
     {
         for (int i = 0; i < warItemList.Count; i++)
         {
+            warItemList[i].SetActive(i < _WarRankList.Count);
+            if (i >= _WarRankList.Count)
+                continue;
             WarRankInfo warInfo = warItemList[i].GetComponent<WarRankInfo>();
 
             warInfo.rankT.text = (_WarRankList[i].rankIndex).ToString();
@@ -306,6 +313,7 @@ public class RankingsDlg : MonoBehaviour
             warInfo.levelImage.sprite = UserData._instance._LevelSprites[UserData._instance._LevelInfoList[_WarRankList[i].level + 1].LevelIndex];
             warInfo.starsNum.text = _WarRankList[i].starsNum.ToString();
         }
+        CreateWarItem();
     }
 
     void Update()
@@ -615,6 +623,8 @@ public class RankingsDlg : MonoBehaviour
             {
                 if (rankLists.Count == 0)
                 {
+                    _PointRankList = new List<RankData>();
+                    RefreshPointItem();
                     return;
                 }
                 _PointRankList = new List<RankData>();
