@@ -177,7 +177,7 @@ namespace SDK
         public void IsBanner(string str)
         {
             UnityEngine.Debug.Log("IsBanner----> str :" + str);
-            if (str == "ture")
+            if (str == "true")
             {
                 SDKTool._instan.isBanner = true;
             }
@@ -190,7 +190,7 @@ namespace SDK
         public void IsInterstitial(string str)
         {
             UnityEngine.Debug.Log("IsInterstitial----> str :" + str);
-            if (str == "ture")
+            if (str == "true")
             {
                 SDKTool._instan.isInterstitial = true;
             }
@@ -203,7 +203,7 @@ namespace SDK
         public void IsVideo(string str)
         {
             UnityEngine.Debug.Log("IsVideo----> str :" + str);
-            if (str == "ture")
+            if (str == "true")
             {
                 SDKTool._instan.isVideo = true;
             }
@@ -216,7 +216,7 @@ namespace SDK
         public void IsScreenVide(string str)
         {
             UnityEngine.Debug.Log("IsScreenVide----> str :" + str);
-            if (str == "ture")
+            if (str == "true")
             {
                 SDKTool._instan.isScreenVide = true;
             }
@@ -229,7 +229,7 @@ namespace SDK
         public void IsFPS(string str)
         {
             UnityEngine.Debug.Log("IsFPS----> str :" + str);
-            if (str == "ture")
+            if (str == "true")
             {
                 SDKTool._instan.isFPS = true;
             }
@@ -242,7 +242,7 @@ namespace SDK
         public void IsNetwork(string str)
         {
             UnityEngine.Debug.Log("IsNetwork----> str :" + str);
-            if (str == "ture")
+            if (str == "true")
             {
                 SDKTool._instan.isNetwork = true;
             }
