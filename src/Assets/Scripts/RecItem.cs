@@ -16,7 +16,7 @@ public class RecItem : MonoBehaviour
 
     private void OnEnable()
     {
-        if (img.texture == null)
+        if (img.texture == null && imgURL != string.Empty)
         {
             StartCoroutine(loadNetwork());
         }
@@ -43,8 +43,12 @@ public class RecItem : MonoBehaviour
     {
         WWW date = new WWW(imgURL);
         yield return date;
-        this.img.texture = date.texture;
-        this.img.color = color;
+        if (string.IsNullOrEmpty(date.error))
+        {
+            this.img.texture = date.texture;
+            this.img.color = color;
+        }
+        date.Dispose();
 
     }
 }

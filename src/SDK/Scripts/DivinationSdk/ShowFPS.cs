@@ -16,6 +16,7 @@ public class ShowFPS : MonoBehaviour
     void Start()
     {
         _frames = 0;
+        _lastInterval = Time.realtimeSinceStartup;
     }
 
     void Update()
