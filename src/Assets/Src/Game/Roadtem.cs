@@ -32,6 +32,7 @@ public class Roadtem : Pooled_BehaviorUnit
             obsList[i].restore();
         }
         obsTransList = new List<Transform>();
+        obsList = new List<Obstem>();
         base.restore();
     }
     
