@@ -201,7 +201,7 @@ public class PlayerCollision : MonoBehaviour
         {
             List<GameObject> roadList = new List<GameObject>();
 
-            roadList = Road.Instance.road5List;
+            roadList.AddRange(Road.Instance.road5List);
 
             for (int i = 0; i < Road.Instance.roadList.Count; i++)
             {
