@@ -107,6 +107,7 @@ public class RoadMove : MonoBehaviour
                     }
                     
                 }
+                break;
             }
         }
 	}
