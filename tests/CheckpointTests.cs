@@ -1,3 +1,4 @@
+using System.Linq;
 using StandIn;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,12 +11,12 @@ namespace Tests
     {
         const string Choose = "Canvas_UI/ChoosePointDlg";
 
-        /// <summary>A game where level 1 is open, at the level chooser of the checkpoint mode.</summary>
-        static Game AtTheChooser()
+        /// <summary>A game where the levels up to maxPoint are open, at the level chooser of the checkpoint mode.</summary>
+        static Game AtTheChooser(int maxPoint = 1)
         {
             var game = new Game();
             GameData._instance.SetInt("Jiesuo2", 1);
-            GameData._instance.SetInt("MaxPointID", 1);
+            GameData._instance.SetInt("MaxPointID", maxPoint);
             game.Do("press Canvas_UI/Info/MainBtn", "press Canvas_UI/MainDlg/CheckpointBtn");
             Engine.Errors.Clear();
             return game;
@@ -71,6 +72,10 @@ namespace Tests
             Assert.Equal(coins + reward, UserData._instance.CoinNum);
             Assert.True(Game.Shown("ChoosePointDlg"));
 
+            // the level again: its road pieces come back from their pools with their own obstacles only
+            StartLevelOne(game);
+            Assert.All(RoadControl._instance.createRoadList.Select(r => r.GetComponent<Roadtem>()), r => Assert.Equal(r.obsTransList.Count, r.obsList.Count));
+
             game.Restart();
             Assert.Equal(2, GameData._instance.GetInt("MaxPointID", 0));
             Assert.Equal(coins + reward, AppData.Instance.CoinNum);
@@ -113,6 +118,19 @@ namespace Tests
             game.Do("wait 2");
             Assert.True(Game.Shown("Canvas_UI/ResultDlg2/noInfo"));
             Assert.Equal(1, GameData._instance.GetInt("MaxPointID", 0));
+        }
+
+        [Fact]
+        public void ASinkingRoadFlashesForASecondAfterTheBallComesNear()
+        {
+            using var game = AtTheChooser(4);   // level 4 ends in a sinking piece
+            game.Do($"press {Choose}/content/Point4", "press Canvas_UI/CheckpointRunDlg/passCondition", "wait 4", "swipe left");
+            var ground = RoadControl._instance.createRoadList.Select(r => r.GetComponentInChildren<RoadMove>()).Single(m => m != null).transform;
+            while (ground.position.z - Player._instance.transform.position.z > 65f) game.Do("wait 0.05");
+            game.Do("wait 0.8");
+            Assert.Equal(0f, ground.localPosition.y);
+            game.Do("wait 0.4");
+            Assert.True(ground.localPosition.y < 0f);
         }
 
         [Fact]

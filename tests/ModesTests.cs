@@ -121,6 +121,7 @@ namespace Tests
             Assert.False(PlayerControl._instance.death);
             Assert.Equal(hearts - 1, UserData._instance._xinNum);
             Assert.Equal(hearts - 1, AppData.Instance._xinNum);
+            Assert.Empty(Road.Instance.road5List);   // the endless run's start pieces: none here
             game.Do("wait 6");   // still beside the line: the next obstacle ends the run, with no second revive
             Assert.False(Game.Shown("InSituReviveDlg"));
             Assert.True(Game.Shown("ResultDlg2"));
