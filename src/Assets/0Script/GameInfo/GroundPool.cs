@@ -73,6 +73,7 @@ public class GroundPool : BaseBehavior
         {
             return;
         }
+        id = 0;
         switch (UserData._instance.themeId)
         {
             case 1:

@@ -67,6 +67,7 @@ public class ThemeWallPool: JalveTia.Comp.BaseBehavior {
         {
             return;
         }
+        this.id = 0;
         switch (UserData._instance.themeId)
         {
 
