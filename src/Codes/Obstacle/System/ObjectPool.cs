@@ -6,7 +6,7 @@ public class ObjectPool : MonoBehaviour
 {
     public static ObjectPool Instance;
 
-    private static Dictionary<string, ArrayList> pool = new Dictionary<string, ArrayList>();
+    private Dictionary<string, ArrayList> pool = new Dictionary<string, ArrayList>();
 
     void Awake()
     {
