@@ -250,6 +250,10 @@ public class Obstacles : MonoBehaviour
             if (moveOpen)
             {
                 //双边缩进
+                if (Mathf.Abs(this.transform.position.z - PlayerControl._instance.Ball.transform.position.z) <= distance)
+                {
+                    _moveOpen = true;
+                }
                 if (openObjList.Count != 0 && _moveOpen)
                 {
                     Vector3 tem0 = openObjList[0].localPosition;
