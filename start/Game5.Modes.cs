@@ -159,6 +159,7 @@ namespace Start
             // endless: five start pieces of 50 m, then pieces of 100 m; a big-jump piece every 600 m, then a reward piece
             var start = Piece("RoadStart", 50, end: false);
             Eggs(start, -10, 10);
+            Done(start);
             foreach (var n in Enumerable.Range(2, 10)) Register("Prefab/Road/RoadStart/RoadStart" + n.ToString("00"), start);
             var ordinary = new[] { Ordinary(0), Ordinary(1), Ordinary(2) };
             var names = new[] { 3, 29, 32, 34, 35, 36, 101, 102, 103, 104, 105, 106, 107, 201, 202, 203, 204,
