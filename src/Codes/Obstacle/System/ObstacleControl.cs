@@ -206,7 +206,7 @@ public class ObstacleControl : BaseBehavior
 
         obstem.transform.localPosition = new Vector3(0, 0, 0);
 
-        obstem.transform.localRotation = new Quaternion(0, 0, 0, 0);
+        obstem.transform.localRotation = Quaternion.identity;
         if (type == ObstacleType.dianchi)
         {
             DianchiList.Add(obstem.gameObject);
