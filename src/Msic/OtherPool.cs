@@ -75,13 +75,13 @@ public class OtherPool : BaseBehavior
         {
             Create(0, null, true);
         }
-        for (int i = 0; i < otherList2.Count; i++)
-        {
-            otherList2[i].restore();
-        }
         for (int i = 0; i < 3; i++)
         {
             Create(2, null,true);
+        }
+        for (int i = 0; i < otherList2.Count; i++)
+        {
+            otherList2[i].restore();
         }
         otherList2 = new List<OtherItem>();
     }
