@@ -100,14 +100,14 @@ public class Rebound : MonoBehaviour
             speed3 -= reduce2;//逐渐减少
             if (ballObj)
             {
-                if (speed != 0)
+                if (speed3 != 0)
                 {
                     this.transform.Translate((Vector3.forward * speed3) * Time.deltaTime);
                 }
             }
             else
             {
-                if (speed != 0)
+                if (speed3 != 0)
                 {
                     this.transform.Translate((-Vector3.forward * speed3) * Time.deltaTime);
                 }
