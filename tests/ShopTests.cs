@@ -158,6 +158,31 @@ namespace Tests
         }
 
         [Fact]
+        public void WithEveryBallOwnedTheWheelDrawsTheOtherPrizes()
+        {
+            using var game = new Game();
+            for (int i = 0; i < 47; i++) GameData._instance.SetBool("Player" + i, true);
+            var drawn = new HashSet<int>();
+            for (int spin = 0; spin < 4; spin++)
+            {
+                UIControl._instance._time = 0; // the free spin's cooldown is over
+                game.Do("press Canvas_UI/Info/TableTipToggle", "press Canvas_UI/TableTip/LuckBtn", "wait 7");
+                drawn.Add(TableTip._intance._index);
+                game.Do("wait 3", "press Canvas_UI/OpenBoxTip/CloseBtn", "wait 3");
+            }
+            Assert.True(drawn.Count > 1);
+            Assert.DoesNotContain(3, drawn);
+            Assert.DoesNotContain(7, drawn);
+
+            // a spin after a video whose first draw is the ball prize and whose second is the other ball prize
+            UnityEngine.Random.InitState(413);
+            game.Do("press Canvas_UI/Info/TableTipToggle", "press Canvas_UI/TableTip/WatchBtn", "wait 7");
+            Assert.NotEqual(7, TableTip._intance._index);
+            Assert.True(Game.Shown("Canvas_UI/OpenBoxTip"));
+            AssertShopsClean();
+        }
+
+        [Fact]
         public void TheRouletteAddsTheBallItStopsOnAndItCountsAsOwned()
         {
             using var game = new Game();

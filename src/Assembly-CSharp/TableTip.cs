@@ -361,8 +361,8 @@ public class TableTip : MonoBehaviour
                 }
                 else
                 {
-
-                    while (_index == 3)
+                    _index = UnityEngine.Random.Range(0, 7);
+                    while (_index == 3 || _index == 7)
                     {
                         num = UnityEngine.Random.Range(0, 100);
                         if (num < 20)
@@ -463,7 +463,7 @@ public class TableTip : MonoBehaviour
                     else
                     {
                         _index = UnityEngine.Random.Range(0, 7);
-                        while (_index == 3)
+                        while (_index == 3 || _index == 7)
                         {
                             num = UnityEngine.Random.Range(0, 100);
                             if (num < 20)
@@ -567,7 +567,7 @@ public class TableTip : MonoBehaviour
                         else
                         {
                             _index = UnityEngine.Random.Range(0, 7);
-                            while (_index == 3)
+                            while (_index == 3 || _index == 7)
                             {
                                 num = UnityEngine.Random.Range(0, 100);
                                 if (num < 20)
