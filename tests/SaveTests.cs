@@ -28,6 +28,18 @@ namespace Tests
         }
 
         [Fact]
+        public void ClearedDataIsNotWrittenBackByTheNextSave()
+        {
+            using var game = new Game();
+            GameData._instance.SetInt("MaxPointID", 7);
+            GameData._instance.ClearData();
+            GameData._instance.SetInt("Music", 1);
+            Assert.Equal(0, GameData._instance.GetInt("MaxPointID"));
+            game.Restart();
+            Assert.Equal(0, GameData._instance.GetInt("MaxPointID"));
+        }
+
+        [Fact]
         public void AFirstRunStartsFromTheDefaults()
         {
             using var game = new Game();

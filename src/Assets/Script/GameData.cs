@@ -191,6 +191,9 @@ public class GameData
 
     public void ClearData()
     {
+        _dictIntData.Clear();
+        _dictFloatData.Clear();
+        _dictStrData.Clear();
         PlayerPrefs.DeleteAll();
         PlayerPrefs.Save();
     }
