@@ -362,7 +362,7 @@ public class UserData : MonoBehaviour
 
         MyLevel = AppData.Instance.MyLevel;
         currentExp = AppData.Instance.currentExp;
-        upExp = (int)(6f * Mathf.Pow(2.2f, MyLevel - 1));
+        upExp = (long)(6f * Mathf.Pow(2.2f, MyLevel - 1));
 
         MaxPointID = GameData._instance.GetInt("MaxPointID", 0);
         currentPointID = GameData._instance.GetInt("currentPointID", 0);

@@ -427,7 +427,7 @@ public class DragOnPic : BaseImage, IBeginDragHandler, IDragHandler, IEndDragHan
                                                 UserData._instance.MyLevel += 1;
                                                 double a = UserData._instance.currentExp - UserData._instance.upExp;
 
-                                                UserData._instance.upExp = (int)((6) * Mathf.Pow(2.2f, UserData._instance.MyLevel - 1));
+                                                UserData._instance.upExp = (long)((6) * Mathf.Pow(2.2f, UserData._instance.MyLevel - 1));
                                                 UserData._instance.currentExp = a;
                                                 MergeDlg._instance.myLevel.text = UserData._instance.MyLevel.ToString();
                                                 MergeDlg._instance.GashaponLv.text = UserData._instance.MyLevel.ToString();

@@ -421,7 +421,7 @@ public class MergeDlg : MonoBehaviour
         UserData user = UserData._instance;
         user.MyLevel += 1;
         user.currentExp -= user.upExp;
-        user.upExp = (int)(6 * Mathf.Pow(2.2f, user.MyLevel - 1));
+        user.upExp = (long)(6 * Mathf.Pow(2.2f, user.MyLevel - 1));
         RefreshLevel();
         if (AppData.Instance.ballLv.Count < 12)
         {
