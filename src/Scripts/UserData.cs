@@ -481,7 +481,10 @@ public class UserData : MonoBehaviour
     {
         if (isDoubleSpeed)
         {
-            MergeDlg._instance.SpeedEffect.SetActive(true);
+            if (MergeDlg._instance != null)
+            {
+                MergeDlg._instance.SpeedEffect.SetActive(true);
+            }
             _endTimer -= Time.unscaledDeltaTime;
             if (_endTimer <= 0)
             {
@@ -489,26 +492,32 @@ public class UserData : MonoBehaviour
                 isDoubleSpeed = false;
             }
         }
-        else
+        else if (MergeDlg._instance != null)
         {
             MergeDlg._instance.SpeedEffect.SetActive(false);
         }
 
         if (isFiveCoin)
         {
-            MergeDlg._instance.AddEffect.SetActive(true);
+            if (MergeDlg._instance != null)
+            {
+                MergeDlg._instance.AddEffect.SetActive(true);
+            }
             F_cointimer -= Time.unscaledDeltaTime;
             if (F_cointimer <= 0)
             {
                 F_cointimer = 0f;
                 isFiveCoin = false;
-                foreach (DragOnPic pic in MergeDlg._instance.drags)
+                if (MergeDlg._instance != null)
                 {
-                    pic.Refresh();
+                    foreach (DragOnPic pic in MergeDlg._instance.drags)
+                    {
+                        pic.Refresh();
+                    }
                 }
             }
         }
-        else
+        else if (MergeDlg._instance != null)
         {
             MergeDlg._instance.AddEffect.SetActive(false);
         }
