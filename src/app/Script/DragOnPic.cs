@@ -177,6 +177,7 @@ public class DragOnPic : BaseImage, IBeginDragHandler, IDragHandler, IEndDragHan
         MergeDlg._instance.offScaleDes();
         if (id == -1)
         {
+            MergeDlg._instance.PayBtn.enabled = true;
             return;
         }
         
