@@ -63,7 +63,8 @@ public class ScrollRectHelper1 : MonoBehaviour, IBeginDragHandler, IEndDragHandl
 
     public IEnumerator ToTarPage(int tarIndex)
     {
-        m_targetPos = tarIndex;
+        m_targetPos = listPageValue[tarIndex];
+        nowindex = tarIndex;
         smooting = highSpeed;
 
         yield return null;
