@@ -281,7 +281,7 @@ public class TypeDlg : MonoBehaviour
         else
         {
             ShowPlayer.transform.localPosition = new Vector3(0, 540, 0);
-            ShowPlayer.transform.localRotation = new Quaternion(0f, 0f, 0f, 0f);
+            ShowPlayer.transform.localRotation = Quaternion.identity;
             isRotate = false;
         }
     }
