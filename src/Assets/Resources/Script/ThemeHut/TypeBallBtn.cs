@@ -384,7 +384,7 @@ public class TypeBallBtn : MonoBehaviour {
         TypeDlg._instance.NoSkinTip.SetActive(false);
         payJiesuoBtn.enabled = false;
         coinMengban.SetActive(true);
-        AudioManager._instance.PlayAudioEffect("Byn", false);
+        AudioManager._instance.PlayAudioEffect("Btn", false);
         if (UserData._instance.currentBallID != ballID)
         {
             return;
