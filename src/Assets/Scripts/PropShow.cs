@@ -33,6 +33,6 @@ public class PropShow : MonoBehaviour
         {
             index = 0;
         }
-        propImage.sprite = propSprites[index++];
+        propImage.sprite = propSprites[index];
     }
 }
