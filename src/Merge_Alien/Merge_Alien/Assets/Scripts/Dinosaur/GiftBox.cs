@@ -40,8 +40,7 @@ public class GiftBox : MonoBehaviour
             //  生成效果
             Effecttem collect_effecttem = EffectControl._instance.CreateOne(this.transform, 4);
             collect_effecttem.transform.parent = this.transform;
-            collect_effecttem.transform.localPosition = new Vector3(this.transform.localPosition.x,
-                this.transform.localPosition.y + 10, -500f);
+            collect_effecttem.transform.localPosition = new Vector3(0, 10, -500f);
             collect_effecttem.GetComponent<ParticleSystem>().Play();
 
             isCreate = true;
@@ -83,8 +82,7 @@ public class GiftBox : MonoBehaviour
         //  生成效果
         Effecttem collect_effecttem = EffectControl._instance.CreateOne(this.transform, 4);
         collect_effecttem.transform.parent = this.transform;
-        collect_effecttem.transform.localPosition = new Vector3(this.transform.localPosition.x,
-            this.transform.localPosition.y + 10, -500f);
+        collect_effecttem.transform.localPosition = new Vector3(0, 10, -500f);
         collect_effecttem.GetComponent<ParticleSystem>().Play();
 
         isCreate = true;
