@@ -548,7 +548,7 @@ public class DragOnPic : BaseImage, IBeginDragHandler, IDragHandler, IEndDragHan
             MergeDlg._instance.RefreshGetSpeed();
             MergeDlg._instance.CreateOrRefresh();
             AppData.Instance.SaveData();
-            Destroy(this);
+            Destroy(gameObject);
         }
         else if (target.tag == "AirportMain")
         {
