@@ -95,6 +95,10 @@ public class ScrollRectHelper1 : MonoBehaviour, IBeginDragHandler, IEndDragHandl
 
     public void OnEndDrag(PointerEventData eventData)
     {
+        if (!isDrag)
+        {
+            return;
+        }
         isDrag = false;
 
         endDragPos = sRect.horizontalNormalizedPosition;
