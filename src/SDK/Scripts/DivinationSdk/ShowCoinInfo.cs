@@ -77,6 +77,7 @@ public class ShowCoinInfo : MonoBehaviour
             OpenBoxTip._instance.Prop_Hudun.SetActive(false);
             OpenBoxTip._instance.Ball.SetActive(false);
             OpenBoxTip._instance.Coin.SetActive(false);
+            OpenBoxTip._instance.Diamond.SetActive(false);
             OpenBoxTip._instance.Xin.SetActive(true);
             OpenBoxTip._instance.R_prop.SetActive(false);
         });
