@@ -63,7 +63,8 @@ public class ScrollRectHelper1 : MonoBehaviour, IBeginDragHandler, IEndDragHandl
 
     public IEnumerator ToTarPage(int tarIndex)
     {
-        m_targetPos = tarIndex;
+        m_targetPos = listPageValue[tarIndex];
+        nowindex = tarIndex;
         smooting = highSpeed;
 
         yield return null;
@@ -94,6 +95,10 @@ public class ScrollRectHelper1 : MonoBehaviour, IBeginDragHandler, IEndDragHandl
 
     public void OnEndDrag(PointerEventData eventData)
     {
+        if (!isDrag)
+        {
+            return;
+        }
         isDrag = false;
 
         endDragPos = sRect.horizontalNormalizedPosition;
