@@ -161,6 +161,15 @@ namespace Tests
             Assert.Equal(10, UserData._instance.MyLevelInfo.Score);
             Assert.Empty(Engine.Errors);
 
+            // an AI's rematch invitation costs the same fee: with too few coins it is not taken
+            WaitFor(game, () => Game.Shown(Result + "AcceptBtn"));
+            SetCoins(Fee - 1);
+            game.Do($"press {Result}AcceptBtn");
+            Assert.Equal(Fee - 1, UserData._instance.CoinNum);
+            Assert.True(Game.Shown("CoinTip"));
+            Assert.False(Game.Shown("RunDlg") || Game.Shown("MatchDlg"));
+            game.Do("press Canvas_UI/CoinTip/ReturnBtn");
+
             game.Do($"press {Result}ReturnBtn");
             Assert.True(Game.Shown("MainDlg"));
             Assert.False(UIControl._instance.AIPlayers[0].gameObject.activeSelf);

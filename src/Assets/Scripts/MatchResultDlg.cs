@@ -788,6 +788,12 @@ public class MatchResultDlg : MonoBehaviour
             case "CloseBtn":
                 break;
             case "AcceptBtn":
+                if (UserData._instance.CoinNum < 200d * AppData.Instance.getSpeed / 2d)
+                {
+                    Debug.LogError("金币不足...");
+                    UIControl._instance.ShowTips(TipsId.CoinTip);
+                    return;
+                }
                 AgainBtn.enabled = false;
                 if (AI1.isAgain && AI2.isAgain)
                 {
