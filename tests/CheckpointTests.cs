@@ -67,7 +67,8 @@ namespace Tests
             Assert.Empty(Engine.Errors);
 
             double coins = UserData._instance.CoinNum;
-            game.Do("wait 2", "press Canvas_UI/ResultDlg2/GetBtn", "wait 2");
+            // the reward is taken once: the triple button is off after the plain one
+            game.Do("wait 2", "press Canvas_UI/ResultDlg2/GetBtn", "press Canvas_UI/ResultDlg2/ThreeGetBtn", "wait 2");
             Assert.Equal(coins + reward, UserData._instance.CoinNum);
             Assert.True(Game.Shown("ChoosePointDlg"));
 

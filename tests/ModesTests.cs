@@ -50,7 +50,10 @@ namespace Tests
             // the ultimate used before 100 m: the player knows it, no tutorial stops the run later
             game.Do("press Canvas_UI/Info/MainBtn", "press Canvas_UI/MainDlg/EndlessBtn", "tap", "wait 1", "press Canvas_UI/RunIngDlg2/endlessInfo/R_propBtn", "wait 21", "swipe right", "wait 20");
             Assert.True(UserData._instance.getCoinNumOnce > 0);
-            game.Do("wait 2", "press Canvas_UI/ResultDlg2/GetBtn", "wait 2");
+            // the tripled reward after the video, and the plain button is off after it
+            double coins = UserData._instance.CoinNum, reward = UserData._instance.getCoinNumOnce;
+            game.Do("wait 2", "press Canvas_UI/ResultDlg2/ThreeGetBtn", "press Canvas_UI/ResultDlg2/GetBtn", "wait 2");
+            Assert.Equal(coins + 3 * reward, UserData._instance.CoinNum);
             Assert.True(Game.Shown("MainDlg"));
             Assert.Equal(5000, GameData._instance.GetInt("EndlessMaxScore"));
 

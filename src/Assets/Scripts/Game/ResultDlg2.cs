@@ -376,6 +376,8 @@ public class ResultDlg2 : MonoBehaviour
                 openEffect.SetActive(true);
                 GetBtn.enabled = false;
                 _GetBtn.enabled = false;
+                ThreeGetBtn.enabled = false;
+                _ThreeGetBtn.enabled = false;
                 UIControl._instance.CollectCoin(startCoinPos, UIControl._instance.coinEnd, 10,EndCoinNum, 0);
                 StartCoroutine(UserData._instance.WaitCoinOver(()=> 
                 {
@@ -431,6 +433,8 @@ public class ResultDlg2 : MonoBehaviour
                     coin_lighting.SetActive(false);
                     openEffect.SetActive(true);
                     UserData._instance.isThreeGet = true;
+                    GetBtn.enabled = false;
+                    _GetBtn.enabled = false;
                     UIControl._instance.CollectCoin(startCoinPos, UIControl._instance.coinEnd, 10, EndCoinNum * 3, 0);
                     StartCoroutine(UserData._instance.WaitCoinOver(() =>
                     {
@@ -468,6 +472,8 @@ public class ResultDlg2 : MonoBehaviour
                         coin_lighting.SetActive(false);
                         openEffect.SetActive(true);
                         UserData._instance.isThreeGet = true;
+                        GetBtn.enabled = false;
+                        _GetBtn.enabled = false;
                         UIControl._instance.CollectCoin(startCoinPos, UIControl._instance.coinEnd, 10, EndCoinNum * 3, 0);
                         StartCoroutine(UserData._instance.WaitCoinOver(() =>
                         {
