@@ -379,8 +379,11 @@ GetloadRank(0, 3, currentPointID);
 
                 UIControl._instance.ShowDlg(DlgId.checkpointRunDlg);
 
-                CheckpointRunDlg._instance.skinWordsT.text = UserData._instance.trySkinWordsList[UIControl._instance.noHaveWords[_ss]];
-                Debug.LogError(UserData._instance.trySkinWordsList[UIControl._instance.noHaveWords[_ss]]);
+                if (UIControl._instance.noHaveWords.Count > 0)
+                {
+                    CheckpointRunDlg._instance.skinWordsT.text = UserData._instance.trySkinWordsList[UIControl._instance.noHaveWords[_ss]];
+                    Debug.LogError(UserData._instance.trySkinWordsList[UIControl._instance.noHaveWords[_ss]]);
+                }
                 CheckpointRunDlg._instance.timer = 0;
                 CheckpointRunDlg._instance.num0 = 0;
                 CheckpointRunDlg._instance._fNum = 0;
@@ -452,8 +455,11 @@ GetloadRank(0, 3, currentPointID);
 
                 UIControl._instance.ShowDlg(DlgId.checkpointRunDlg);
 
-                CheckpointRunDlg._instance.skinWordsT.text = UserData._instance.trySkinWordsList[UIControl._instance.noHaveWords[num]];
-                Debug.LogError(UserData._instance.trySkinWordsList[UIControl._instance.noHaveWords[num]]);
+                if (UIControl._instance.noHaveWords.Count > 0)
+                {
+                    CheckpointRunDlg._instance.skinWordsT.text = UserData._instance.trySkinWordsList[UIControl._instance.noHaveWords[num]];
+                    Debug.LogError(UserData._instance.trySkinWordsList[UIControl._instance.noHaveWords[num]]);
+                }
                 CheckpointRunDlg._instance.timer = 0;
                 CheckpointRunDlg._instance.num0 = 0;
                 CheckpointRunDlg._instance._fNum = 0;
