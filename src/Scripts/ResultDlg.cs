@@ -814,12 +814,18 @@ GetloadRank(0, 3, currentPointID);
             FirstT.sprite = UserData._instance._touxiangSprites[_rankList[0].avatarID];
             FirstName.text = _rankList[0].nickName;
             FirstScore.text = _rankList[0].score.ToString() + "M";
-            SecondT.sprite = UserData._instance._touxiangSprites[_rankList[1].avatarID];
-            SecondName.text = _rankList[1].nickName;
-            SecondScore.text = _rankList[1].score.ToString() + "M";
-            ThirdT.sprite = UserData._instance._touxiangSprites[_rankList[2].avatarID];
-            ThirdName.text = _rankList[2].nickName;
-            ThirdScore.text = _rankList[2].score.ToString() + "M";
+            if (_rankList.Count > 1)
+            {
+                SecondT.sprite = UserData._instance._touxiangSprites[_rankList[1].avatarID];
+                SecondName.text = _rankList[1].nickName;
+                SecondScore.text = _rankList[1].score.ToString() + "M";
+            }
+            if (_rankList.Count > 2)
+            {
+                ThirdT.sprite = UserData._instance._touxiangSprites[_rankList[2].avatarID];
+                ThirdName.text = _rankList[2].nickName;
+                ThirdScore.text = _rankList[2].score.ToString() + "M";
+            }
         }
 
     }
