@@ -24,6 +24,13 @@ namespace Tests
         static void StartLevelOne(Game game) =>
             game.Do($"press {Choose}/content/Point1", "press Canvas_UI/CheckpointRunDlg/passCondition");
 
+        /// <summary>The run's clock as shown, "seconds:hundredths", in seconds.</summary>
+        static float Clock()
+        {
+            var shown = CheckpointRunDlg._instance.gameTime.text.Split(':');
+            return int.Parse(shown[0]) + int.Parse(shown[1]) / 100f;
+        }
+
 
         [Fact]
         public void LevelOneRunsAfterTheCountdownAndTheBallFollowsTheFinger()
@@ -50,6 +57,9 @@ namespace Tests
             var hud = CheckpointRunDlg._instance;
             Assert.NotEqual("00:00", hud.gameTime.text);
             Assert.True(hud.slider.value > 0.2f);
+            float clock = Clock();
+            game.Do("wait 1");
+            Assert.InRange(Clock() - clock, 0.95f, 1.05f);
             Assert.Empty(Engine.Errors);
         }
 

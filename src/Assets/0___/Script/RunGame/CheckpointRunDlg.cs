@@ -482,15 +482,15 @@ public class CheckpointRunDlg :  MonoBehaviour
         if (!Player._instance.des && !UIControl._instance.isEnd &&!UIControl._instance.isStart && UnityEngine.Time.timeScale == 1)
         {
 
-            timer += step;
-            num0 = (int)(timer / 60);
-            if (timer % 100 < 10)
+            timer += step * UnityEngine.Time.deltaTime;
+            num0 = (int)timer;
+            if ((int)(timer * 100) % 100 < 10)
             {
-                str2 = "0" + (timer % 100).ToString();
+                str2 = "0" + ((int)(timer * 100) % 100).ToString();
             }
             else
             {
-                str2 = (timer % 100).ToString();
+                str2 = ((int)(timer * 100) % 100).ToString();
             }
             if (num0 < 10)
             {
