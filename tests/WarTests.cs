@@ -94,6 +94,7 @@ namespace Tests
 
             WaitFor(game, () => UIControl._instance.isGame);
             game.Do("wait 4");
+            Assert.Equal("00:04", run.gameTime.text);   // minutes:seconds of the race
             foreach (var bar in new[] { run.MyValue, run.AI1value, run.AI2value })
                 Assert.InRange(bar.slider.value, 0.05f, 0.9f);
             Assert.Equal(ai1.transform.localPosition.z / run.Distance, run.AI1value.slider.value, 2);

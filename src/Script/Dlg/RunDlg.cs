@@ -443,15 +443,15 @@ public class RunDlg : MonoBehaviour
         {
             if(UIControl._instance.isStart == false)
             {
-                timer += step;
+                timer += step * Time.deltaTime;
                 num0 = (int)(timer / 60);
-                if(timer % 100 < 10)
+                if((int)timer % 60 < 10)
                 {
-                    str2 = "0" + (timer % 100).ToString();
+                    str2 = "0" + ((int)timer % 60).ToString();
                 }
                 else
                 {
-                    str2 = (timer % 100).ToString();
+                    str2 = ((int)timer % 60).ToString();
                 }
                 if(num0 < 10)
                 {
