@@ -10,12 +10,11 @@ namespace Start
     {
         static readonly Vector2 Centre = new Vector2(540, 960);
 
-        /// <summary>A touch down and up; the screen area under it takes the press.</summary>
+        /// <summary>A touch down and up; the screen area under it (the topmost, the last made) takes the press.</summary>
         public static void Tap()
         {
             Frame(TouchPhase.Began, Centre, Vector2.zero);
-            foreach (var g in Engine.AllObjects.Where(g => g.activeInHierarchy && g.GetComponent<IPointerDownHandler>() != null && g.GetComponent<IDragHandler>() == null).ToList())
-                Pointer.Click(g);
+            Pointer.Click(Engine.AllObjects.LastOrDefault(g => g.activeInHierarchy && g.GetComponent<IPointerDownHandler>() != null && g.GetComponent<IDragHandler>() == null));
             Frame(TouchPhase.Ended, Centre, Vector2.zero);
         }
 
