@@ -480,7 +480,7 @@ public class Player : MonoBehaviour
             }
         }
         //每秒速度
-        int num = (int)(transform.localPosition.z / myUseTimes * 10);
+        int num = myUseTimes > 0 ? (int)(transform.localPosition.z / myUseTimes * 10) : 0;
         MySpeed = num / 10 + num % 10 * 0.1f;
 
         if (des)
