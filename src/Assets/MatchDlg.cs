@@ -104,6 +104,11 @@ public class MatchDlg : MonoBehaviour
             AI1._AIInfo._IDIndex = AI2._AIInfo._IDIndex;
             AI1._AIInfo._LevelIndex = AI2._AIInfo._LevelIndex;
             AI1._AIInfo._TouxiangIndex = AI2._AIInfo._TouxiangIndex;
+            for (int i = 0; i < _players1.Count; i++)
+            {
+                _players1[i].SetActive(i == AI1._AIInfo._BallID);
+            }
+            AI1.AIplayer.ballBoom.GetComponentInChildren<ParticleSystem>().startColor = UserData._instance.ballBoomColors[AI1._AIInfo._BallID];
             AI1.isAgain = true;
             AI2.isAgain = false;
         }
