@@ -787,6 +787,8 @@ public class RunDlg : MonoBehaviour
                             else
                             {
                                 Debug.LogError("升一段...");
+                                UserData._instance.CoinNum += 500d * AppData.Instance.getSpeed / 2d;
+                                AppData.Instance.CoinNum = UserData._instance.CoinNum;
                                 UserData._instance.currentScore = 0;
                                 UserData._instance.maxScore = UserData._instance._LevelInfoList[UserData._instance.currentLevel + 2].Score;
                                 UserData._instance.maxStarNum = UserData._instance._LevelInfoList[UserData._instance.currentLevel + 2].StartNum;
