@@ -563,6 +563,8 @@ GetloadRank(0, 3, currentPointID);
                            OpenBoxTip._instance.addNum = Player._instance.GetCoinNum * 3;
                            OpenBoxTip._instance.RewardT.text = "金币X" + (Player._instance.GetCoinNum * 3).ToString();
                            OpenBoxTip._instance.Skin.SetActive(false);
+                           OpenBoxTip._instance.Prop_Feidie.SetActive(false);
+                           OpenBoxTip._instance.Prop_Hudun.SetActive(false);
                            OpenBoxTip._instance.Ball.SetActive(false);
                            OpenBoxTip._instance.Coin.SetActive(true);
                            OpenBoxTip._instance.Xin.SetActive(false);
