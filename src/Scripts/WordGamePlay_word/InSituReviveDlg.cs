@@ -61,6 +61,7 @@ public class InSituReviveDlg : MonoBehaviour
         }
         CloseBtn.SetActive(false);
         time2 = 8;
+        time1 = 0;
         time3 = 0;
         numText.text = time2 + "";
         startCountDown = true;
