@@ -332,6 +332,7 @@ public class ResultDlg2 : MonoBehaviour
                     GameData._instance.SetInt("EndlessMaxScore", PlayerControl._instance.score);
                     Xinjilu.SetActive(true);
                     Net._Instance.UploadTime(PlayerControl._instance.score);
+                    maxIndex = PlayerControl._instance.score;
                 }
                 currentScore.text = PlayerControl._instance.score.ToString() + "M";
                 AppData.Instance.maxDis_5000 += PlayerControl._instance.score;
