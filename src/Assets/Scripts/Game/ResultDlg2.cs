@@ -420,7 +420,7 @@ public class ResultDlg2 : MonoBehaviour
                     case GameMode.Checkpoint:
                         SDKTool._instan.UMStatistics(155, "球球向前冲结算广告翻倍次数");
                         break;
-                    case GameMode.WordGame: SDKTool._instan.UMStatistics(155, "滑球记单词结算广告翻倍次数");
+                    case GameMode.WordGame: SDKTool._instan.UMStatistics(167, "滑球记单词结算广告翻倍次数");
                         break;
                 }
                 SDKTool._instan.UMStatistics(65, "金币三倍获取广告点击次数");
