@@ -94,6 +94,7 @@ namespace Tests
 
             WaitFor(game, () => UIControl._instance.isGame);
             game.Do("wait 4");
+            Assert.Equal("00:04", run.gameTime.text);   // minutes:seconds of the race
             foreach (var bar in new[] { run.MyValue, run.AI1value, run.AI2value })
                 Assert.InRange(bar.slider.value, 0.05f, 0.9f);
             Assert.Equal(ai1.transform.localPosition.z / run.Distance, run.AI1value.slider.value, 2);
@@ -160,6 +161,15 @@ namespace Tests
             Assert.Equal(coins - Fee, UserData._instance.CoinNum);
             Assert.Equal(10, UserData._instance.MyLevelInfo.Score);
             Assert.Empty(Engine.Errors);
+
+            // an AI's rematch invitation costs the same fee: with too few coins it is not taken
+            WaitFor(game, () => Game.Shown(Result + "AcceptBtn"));
+            SetCoins(Fee - 1);
+            game.Do($"press {Result}AcceptBtn");
+            Assert.Equal(Fee - 1, UserData._instance.CoinNum);
+            Assert.True(Game.Shown("CoinTip"));
+            Assert.False(Game.Shown("RunDlg") || Game.Shown("MatchDlg"));
+            game.Do("press Canvas_UI/CoinTip/ReturnBtn");
 
             game.Do($"press {Result}ReturnBtn");
             Assert.True(Game.Shown("MainDlg"));

@@ -379,8 +379,11 @@ GetloadRank(0, 3, currentPointID);
 
                 UIControl._instance.ShowDlg(DlgId.checkpointRunDlg);
 
-                CheckpointRunDlg._instance.skinWordsT.text = UserData._instance.trySkinWordsList[UIControl._instance.noHaveWords[_ss]];
-                Debug.LogError(UserData._instance.trySkinWordsList[UIControl._instance.noHaveWords[_ss]]);
+                if (UIControl._instance.noHaveWords.Count > 0)
+                {
+                    CheckpointRunDlg._instance.skinWordsT.text = UserData._instance.trySkinWordsList[UIControl._instance.noHaveWords[_ss]];
+                    Debug.LogError(UserData._instance.trySkinWordsList[UIControl._instance.noHaveWords[_ss]]);
+                }
                 CheckpointRunDlg._instance.timer = 0;
                 CheckpointRunDlg._instance.num0 = 0;
                 CheckpointRunDlg._instance._fNum = 0;
@@ -452,8 +455,11 @@ GetloadRank(0, 3, currentPointID);
 
                 UIControl._instance.ShowDlg(DlgId.checkpointRunDlg);
 
-                CheckpointRunDlg._instance.skinWordsT.text = UserData._instance.trySkinWordsList[UIControl._instance.noHaveWords[num]];
-                Debug.LogError(UserData._instance.trySkinWordsList[UIControl._instance.noHaveWords[num]]);
+                if (UIControl._instance.noHaveWords.Count > 0)
+                {
+                    CheckpointRunDlg._instance.skinWordsT.text = UserData._instance.trySkinWordsList[UIControl._instance.noHaveWords[num]];
+                    Debug.LogError(UserData._instance.trySkinWordsList[UIControl._instance.noHaveWords[num]]);
+                }
                 CheckpointRunDlg._instance.timer = 0;
                 CheckpointRunDlg._instance.num0 = 0;
                 CheckpointRunDlg._instance._fNum = 0;
@@ -557,6 +563,8 @@ GetloadRank(0, 3, currentPointID);
                            OpenBoxTip._instance.addNum = Player._instance.GetCoinNum * 3;
                            OpenBoxTip._instance.RewardT.text = "金币X" + (Player._instance.GetCoinNum * 3).ToString();
                            OpenBoxTip._instance.Skin.SetActive(false);
+                           OpenBoxTip._instance.Prop_Feidie.SetActive(false);
+                           OpenBoxTip._instance.Prop_Hudun.SetActive(false);
                            OpenBoxTip._instance.Ball.SetActive(false);
                            OpenBoxTip._instance.Coin.SetActive(true);
                            OpenBoxTip._instance.Xin.SetActive(false);
@@ -808,12 +816,18 @@ GetloadRank(0, 3, currentPointID);
             FirstT.sprite = UserData._instance._touxiangSprites[_rankList[0].avatarID];
             FirstName.text = _rankList[0].nickName;
             FirstScore.text = _rankList[0].score.ToString() + "M";
-            SecondT.sprite = UserData._instance._touxiangSprites[_rankList[1].avatarID];
-            SecondName.text = _rankList[1].nickName;
-            SecondScore.text = _rankList[1].score.ToString() + "M";
-            ThirdT.sprite = UserData._instance._touxiangSprites[_rankList[2].avatarID];
-            ThirdName.text = _rankList[2].nickName;
-            ThirdScore.text = _rankList[2].score.ToString() + "M";
+            if (_rankList.Count > 1)
+            {
+                SecondT.sprite = UserData._instance._touxiangSprites[_rankList[1].avatarID];
+                SecondName.text = _rankList[1].nickName;
+                SecondScore.text = _rankList[1].score.ToString() + "M";
+            }
+            if (_rankList.Count > 2)
+            {
+                ThirdT.sprite = UserData._instance._touxiangSprites[_rankList[2].avatarID];
+                ThirdName.text = _rankList[2].nickName;
+                ThirdScore.text = _rankList[2].score.ToString() + "M";
+            }
         }
 
     }

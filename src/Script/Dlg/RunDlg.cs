@@ -443,15 +443,15 @@ public class RunDlg : MonoBehaviour
         {
             if(UIControl._instance.isStart == false)
             {
-                timer += step;
+                timer += step * Time.deltaTime;
                 num0 = (int)(timer / 60);
-                if(timer % 100 < 10)
+                if((int)timer % 60 < 10)
                 {
-                    str2 = "0" + (timer % 100).ToString();
+                    str2 = "0" + ((int)timer % 60).ToString();
                 }
                 else
                 {
-                    str2 = (timer % 100).ToString();
+                    str2 = ((int)timer % 60).ToString();
                 }
                 if(num0 < 10)
                 {
@@ -787,6 +787,8 @@ public class RunDlg : MonoBehaviour
                             else
                             {
                                 Debug.LogError("升一段...");
+                                UserData._instance.CoinNum += 500d * AppData.Instance.getSpeed / 2d;
+                                AppData.Instance.CoinNum = UserData._instance.CoinNum;
                                 UserData._instance.currentScore = 0;
                                 UserData._instance.maxScore = UserData._instance._LevelInfoList[UserData._instance.currentLevel + 2].Score;
                                 UserData._instance.maxStarNum = UserData._instance._LevelInfoList[UserData._instance.currentLevel + 2].StartNum;

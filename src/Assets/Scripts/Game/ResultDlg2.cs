@@ -332,6 +332,7 @@ public class ResultDlg2 : MonoBehaviour
                     GameData._instance.SetInt("EndlessMaxScore", PlayerControl._instance.score);
                     Xinjilu.SetActive(true);
                     Net._Instance.UploadTime(PlayerControl._instance.score);
+                    maxIndex = PlayerControl._instance.score;
                 }
                 currentScore.text = PlayerControl._instance.score.ToString() + "M";
                 AppData.Instance.maxDis_5000 += PlayerControl._instance.score;
@@ -376,6 +377,8 @@ public class ResultDlg2 : MonoBehaviour
                 openEffect.SetActive(true);
                 GetBtn.enabled = false;
                 _GetBtn.enabled = false;
+                ThreeGetBtn.enabled = false;
+                _ThreeGetBtn.enabled = false;
                 UIControl._instance.CollectCoin(startCoinPos, UIControl._instance.coinEnd, 10,EndCoinNum, 0);
                 StartCoroutine(UserData._instance.WaitCoinOver(()=> 
                 {
@@ -417,7 +420,7 @@ public class ResultDlg2 : MonoBehaviour
                     case GameMode.Checkpoint:
                         SDKTool._instan.UMStatistics(155, "球球向前冲结算广告翻倍次数");
                         break;
-                    case GameMode.WordGame: SDKTool._instan.UMStatistics(155, "滑球记单词结算广告翻倍次数");
+                    case GameMode.WordGame: SDKTool._instan.UMStatistics(167, "滑球记单词结算广告翻倍次数");
                         break;
                 }
                 SDKTool._instan.UMStatistics(65, "金币三倍获取广告点击次数");
@@ -431,6 +434,8 @@ public class ResultDlg2 : MonoBehaviour
                     coin_lighting.SetActive(false);
                     openEffect.SetActive(true);
                     UserData._instance.isThreeGet = true;
+                    GetBtn.enabled = false;
+                    _GetBtn.enabled = false;
                     UIControl._instance.CollectCoin(startCoinPos, UIControl._instance.coinEnd, 10, EndCoinNum * 3, 0);
                     StartCoroutine(UserData._instance.WaitCoinOver(() =>
                     {
@@ -468,6 +473,8 @@ public class ResultDlg2 : MonoBehaviour
                         coin_lighting.SetActive(false);
                         openEffect.SetActive(true);
                         UserData._instance.isThreeGet = true;
+                        GetBtn.enabled = false;
+                        _GetBtn.enabled = false;
                         UIControl._instance.CollectCoin(startCoinPos, UIControl._instance.coinEnd, 10, EndCoinNum * 3, 0);
                         StartCoroutine(UserData._instance.WaitCoinOver(() =>
                         {
