@@ -101,6 +101,33 @@ namespace Tests
         }
 
         [Fact]
+        public void AWrongColouredEggBlowsTheBallUpAndItRunsOnAfterTheCountdown()
+        {
+            using var game = InTheLobby();
+            SetCoins(5000);
+            game.Do("press Canvas_UI/ReadyDlg/startRankBtn");
+            WaitFor(game, () => UIControl._instance.isGame);
+            var ball = Player._instance.player;
+            foreach (var egg in new[] { ObstacleType.redBall, ObstacleType.greenBall })
+            {
+                game.Do("swipe left", "wait 6");   // in the free lane, past the shield of the start or the relive
+                WaitFor(game, () => ball.transform.position.y == 0f);   // not over a jump board
+                var ahead = new GameObject("ahead").transform;
+                ahead.position = ball.transform.position + new Vector3(0f, -0.85f, 8f);
+                ObstacleControl._instance.CreateObs(ahead, egg);
+                game.Do("wait 0.5");
+                Assert.True(Player._instance.des && ball.ballBoom.activeSelf);
+                game.Do("wait 5");
+                Assert.False(Player._instance.des);
+                Assert.True(ball.gameObject.activeSelf && ball._rotateControlBall.gameObject.activeSelf);
+                float z = Player._instance.transform.position.z;
+                game.Do("wait 0.5");
+                Assert.True(Player._instance.transform.position.z > z);
+            }
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
         public void TheFastestBallWinsAndTheWinnerIsPaid()
         {
             using var game = InTheLobby();

@@ -1162,7 +1162,7 @@ public class PlayerTrigger : MonoBehaviour
                 jiasuEffect.SetActive(false);
                 ballBoom.SetActive(true);
                 StartCoroutine(PlayBoom());
-                gameObject.SetActive(false);
+                _rotateControlBall.gameObject.SetActive(false);
                 Player._instance.FeidieJiasu_Xian.SetActive(false);
                 Feidie.gameObject.SetActive(false);
                 Player._instance.zhaozi.SetActive(false);
@@ -1202,7 +1202,7 @@ public class PlayerTrigger : MonoBehaviour
                 jiasuEffect.SetActive(false);
                 ballBoom.SetActive(true);
                 StartCoroutine(PlayBoom());
-                gameObject.SetActive(false);
+                _rotateControlBall.gameObject.SetActive(false);
                 Player._instance.FeidieJiasu_Xian.SetActive(false);
                 Feidie.gameObject.SetActive(false);
                 Player._instance.zhaozi.SetActive(false);
@@ -1242,7 +1242,7 @@ public class PlayerTrigger : MonoBehaviour
                 jiasuEffect.SetActive(false);
                 ballBoom.SetActive(true);
                 StartCoroutine(PlayBoom());
-                gameObject.SetActive(false);
+                _rotateControlBall.gameObject.SetActive(false);
                 Player._instance.FeidieJiasu_Xian.SetActive(false);
                 Feidie.gameObject.SetActive(false);
                 Player._instance.zhaozi.SetActive(false);
