@@ -10,12 +10,12 @@ namespace Tests
     {
         const string Choose = "Canvas_UI/ChoosePointDlg";
 
-        /// <summary>A game where level 1 is open, at the level chooser of the checkpoint mode.</summary>
-        static Game AtTheChooser()
+        /// <summary>A game where the levels up to `max` are open, at the level chooser of the checkpoint mode.</summary>
+        static Game AtTheChooser(int max = 1)
         {
             var game = new Game();
             GameData._instance.SetInt("Jiesuo2", 1);
-            GameData._instance.SetInt("MaxPointID", 1);
+            GameData._instance.SetInt("MaxPointID", max);
             game.Do("press Canvas_UI/Info/MainBtn", "press Canvas_UI/MainDlg/CheckpointBtn");
             Engine.Errors.Clear();
             return game;
@@ -51,6 +51,20 @@ namespace Tests
             Assert.NotEqual("00:00", hud.gameTime.text);
             Assert.True(hud.slider.value > 0.2f);
             Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void PastSixHundredMetresTheRoadTheGlowAndTheSceneTakeANewColour()
+        {
+            using var game = AtTheChooser(6);
+            game.Do($"press {Choose}/content/Point6", "press Canvas_UI/CheckpointRunDlg/passCondition", "wait 4", "swipe left", "wait 28");
+            Assert.True(Player._instance.transform.localPosition.z > 650f);
+            var colours = MaterialControl._instance;
+            var road = colours.roadMaterial.color;
+            Assert.False(colours.isChangeColor);
+            Assert.Contains(road, colours.colorList);
+            Assert.Equal(road, colours.roadMaterial.GetColor("_EmissionColor"));   // the scene data's glows are its colours
+            Assert.Equal(road, colours.mainCamera.backgroundColor);
         }
 
         [Fact]

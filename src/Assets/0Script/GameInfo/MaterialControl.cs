@@ -108,11 +108,11 @@ public class MaterialControl : MonoBehaviour
             {
                 if (currentSceneColor.r < changeSceneColor.r)
                 {
-                    currentSceneColor.r += changeValue;
+                    currentSceneColor.r = Mathf.Min(currentSceneColor.r + changeValue, changeSceneColor.r);
                 }
                 else if (currentSceneColor.r > changeSceneColor.r)
                 {
-                    currentSceneColor.r -= changeValue;
+                    currentSceneColor.r = Mathf.Max(currentSceneColor.r - changeValue, changeSceneColor.r);
                 }
                 else
                 {
@@ -121,11 +121,11 @@ public class MaterialControl : MonoBehaviour
 
                 if (currentSceneColor.g < changeSceneColor.g)
                 {
-                    currentSceneColor.g += changeValue;
+                    currentSceneColor.g = Mathf.Min(currentSceneColor.g + changeValue, changeSceneColor.g);
                 }
                 else if (currentSceneColor.g > changeSceneColor.g)
                 {
-                    currentSceneColor.g -= changeValue;
+                    currentSceneColor.g = Mathf.Max(currentSceneColor.g - changeValue, changeSceneColor.g);
                 }
                 else
                 {
@@ -134,11 +134,11 @@ public class MaterialControl : MonoBehaviour
 
                 if (currentSceneColor.b < changeSceneColor.b)
                 {
-                    currentSceneColor.b += changeValue;
+                    currentSceneColor.b = Mathf.Min(currentSceneColor.b + changeValue, changeSceneColor.b);
                 }
                 else if (currentSceneColor.b > changeSceneColor.b)
                 {
-                    currentSceneColor.b -= changeValue;
+                    currentSceneColor.b = Mathf.Max(currentSceneColor.b - changeValue, changeSceneColor.b);
                 }
                 else
                 {
@@ -154,11 +154,11 @@ public class MaterialControl : MonoBehaviour
             {
                 if (currentColor.r < changeColor.r)
                 {
-                    currentColor.r += changeValue;
+                    currentColor.r = Mathf.Min(currentColor.r + changeValue, changeColor.r);
                 }
                 else if (currentColor.r > changeColor.r)
                 {
-                    currentColor.r -= changeValue;
+                    currentColor.r = Mathf.Max(currentColor.r - changeValue, changeColor.r);
                 }
                 else
                 {
@@ -167,11 +167,11 @@ public class MaterialControl : MonoBehaviour
 
                 if (currentColor.g < changeColor.g)
                 {
-                    currentColor.g += changeValue;
+                    currentColor.g = Mathf.Min(currentColor.g + changeValue, changeColor.g);
                 }
                 else if (currentColor.g > changeColor.g)
                 {
-                    currentColor.g -= changeValue;
+                    currentColor.g = Mathf.Max(currentColor.g - changeValue, changeColor.g);
                 }
                 else
                 {
@@ -180,11 +180,11 @@ public class MaterialControl : MonoBehaviour
 
                 if (currentColor.b < changeColor.b)
                 {
-                    currentColor.b += changeValue;
+                    currentColor.b = Mathf.Min(currentColor.b + changeValue, changeColor.b);
                 }
                 else if (currentColor.b > changeColor.b)
                 {
-                    currentColor.b -= changeValue;
+                    currentColor.b = Mathf.Max(currentColor.b - changeValue, changeColor.b);
                 }
                 else
                 {
@@ -200,11 +200,11 @@ public class MaterialControl : MonoBehaviour
             {
                 if (currentEmission.r < changeEmission.r)
                 {
-                    currentEmission.r += changeValue;
+                    currentEmission.r = Mathf.Min(currentEmission.r + changeValue, changeEmission.r);
                 }
                 else if (currentEmission.r > changeEmission.r)
                 {
-                    currentEmission.r -= changeValue;
+                    currentEmission.r = Mathf.Max(currentEmission.r - changeValue, changeEmission.r);
                 }
                 else
                 {
@@ -213,11 +213,11 @@ public class MaterialControl : MonoBehaviour
 
                 if (currentEmission.g < changeEmission.g)
                 {
-                    currentEmission.g += changeValue;
+                    currentEmission.g = Mathf.Min(currentEmission.g + changeValue, changeEmission.g);
                 }
                 else if (currentEmission.g > changeEmission.g)
                 {
-                    currentEmission.g -= changeValue;
+                    currentEmission.g = Mathf.Max(currentEmission.g - changeValue, changeEmission.g);
                 }
                 else
                 {
@@ -226,19 +226,19 @@ public class MaterialControl : MonoBehaviour
 
                 if (currentEmission.b < changeEmission.b)
                 {
-                    currentEmission.b += changeValue;
+                    currentEmission.b = Mathf.Min(currentEmission.b + changeValue, changeEmission.b);
                 }
                 else if (currentEmission.b > changeEmission.b)
                 {
-                    currentEmission.b -= changeValue;
+                    currentEmission.b = Mathf.Max(currentEmission.b - changeValue, changeEmission.b);
                 }
                 else
                 {
                     currentEmission.b = changeEmission.b;
                 }
-                roadMaterial.SetColor("_Emission", currentEmission);
-                pianMaterial.SetColor("_Emission", currentEmission);
-                taxianMaterial.SetColor("_Emission", currentEmission);
+                roadMaterial.SetColor("_EmissionColor", currentEmission);
+                pianMaterial.SetColor("_EmissionColor", currentEmission);
+                taxianMaterial.SetColor("_EmissionColor", currentEmission);
             }
 
             if (currentSceneColor == changeSceneColor && currentColor == changeColor && currentEmission == changeEmission)
