@@ -248,7 +248,7 @@ namespace Start
             {
                 var same = Node(collect, "same", 0, 0.5f, z, "SamePlayerObj");
                 same.AddComponent<SphereCollider>();
-                same.AddComponent<MeshRenderer>();
+                same.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null) { name = "sameBall" };
             }
             foreach (var z in new[] { -30f, -10f, 10f, 30f })
             {

@@ -81,6 +81,10 @@ namespace Tests
             using var game = Level("Jiesuo4", "SameBallBtn");
             Assert.Equal("10", RunIngDlg2._instance.RunIngCheckpointInfo.collectAllNum.text);
             game.Do("tap", "wait 8");
+            var skin = UserData._instance.ballTexture[UserData._instance.reallyBallID];
+            var sameBalls = Object.FindObjectsOfType<CollectObj>().SelectMany(c => c.GetComponentsInChildren<MeshRenderer>(true)).Where(r => r.CompareTag("SamePlayerObj")).ToList();
+            Assert.NotEmpty(sameBalls);
+            Assert.All(sameBalls, r => Assert.Same(skin, r.sharedMaterial.mainTexture));   // the road's balls wear the player's skin
             Assert.InRange(RunIngDlg2._instance.collectHaveNum, 1, 9);
             Assert.Equal(RunIngDlg2._instance.collectHaveNum.ToString(), RunIngDlg2._instance.RunIngCheckpointInfo.collectHaveNum.text);
             game.Do("wait 12");

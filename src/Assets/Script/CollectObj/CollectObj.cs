@@ -25,8 +25,8 @@ public class CollectObj : MonoBehaviour
             {
                 if (transform.GetChild(i).gameObject.tag == "SamePlayerObj")
                 {
+                    samePlayer.Add(transform.GetChild(i).gameObject);
                     transform.GetChild(i).gameObject.SetActive(true);
-                    
                 }
                 if (transform.GetChild(i).gameObject.tag == "Item_Obs")
                 {
