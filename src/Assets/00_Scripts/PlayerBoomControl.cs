@@ -8,6 +8,7 @@ public class PlayerBoomControl : MonoBehaviour
 
     void OnEnable()
     {
+        StartCoroutine(PlayBoom());
     }
     IEnumerator PlayBoom()
     {
