@@ -723,11 +723,10 @@ public class PlayerControl : MonoBehaviour
     }
     public void btnJum()
     {
-        jumpSpeed2 = jumpSpeed1;
-
         vv1 = this.transform.localPosition.z;
         if (Ball.transform.localPosition.y <= 0.2f)
         {
+            jumpSpeed2 = jumpSpeed1;
             AudioManager._instance.PlayAudioEffect("Jump");
             groundedDown = false;
             grounded = false;
