@@ -26,6 +26,7 @@ public class Effecttem : Pooled_BehaviorUnit
 
     public override void restore()
     {
+        t = 0;
         base.restore();
     }
 
