@@ -15,7 +15,7 @@ public class Bezier
     public Bezier(Vector3 p0,Vector3 p1,Vector3 p2,float vertexCount)
     {
         vertexs = new List<Vector3>();
-        float temp = 1 / vertexCount;
+        float temp = 1 / (vertexCount - 1);
 
         for (int i=0;i<vertexCount;i++)
         {
@@ -35,7 +35,7 @@ public class Bezier
     public Bezier(Vector3 p0, Vector3 p1, Vector3 p2,Vector3 p3, float vertexCount)
     {
         vertexs = new List<Vector3>();
-        float temp = 1 / vertexCount;
+        float temp = 1 / (vertexCount - 1);
 
         for (int i = 0; i < vertexCount; i++)
         {
