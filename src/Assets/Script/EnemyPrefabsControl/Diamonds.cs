@@ -28,6 +28,6 @@ public class Diamonds : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Obj.transform.Rotate(new Vector3(0, -1, 0) * (100 * 0.03f));
+        Obj.transform.Rotate(new Vector3(0, -1, 0) * (100 * Time.deltaTime));
     }
 }
