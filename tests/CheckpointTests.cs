@@ -65,6 +65,20 @@ namespace Tests
         }
 
         [Fact]
+        public void PastSixHundredMetresTheRoadTheGlowAndTheSceneTakeANewColour()
+        {
+            using var game = AtTheChooser(6);
+            game.Do($"press {Choose}/content/Point6", "press Canvas_UI/CheckpointRunDlg/passCondition", "wait 4", "swipe left", "wait 28");
+            Assert.True(Player._instance.transform.localPosition.z > 650f);
+            var colours = MaterialControl._instance;
+            var road = colours.roadMaterial.color;
+            Assert.False(colours.isChangeColor);
+            Assert.Contains(road, colours.colorList);
+            Assert.Equal(road, colours.roadMaterial.GetColor("_EmissionColor"));   // the scene data's glows are its colours
+            Assert.Equal(road, colours.mainCamera.backgroundColor);
+        }
+
+        [Fact]
         public void ReachingTheEndPaysTheRewardAndUnlocksTheNextLevel()
         {
             using var game = AtTheChooser();
