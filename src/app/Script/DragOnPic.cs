@@ -446,7 +446,7 @@ public class DragOnPic : BaseImage, IBeginDragHandler, IDragHandler, IEndDragHan
                                                 else                                                                                  //第九个前
                                                 {
                                                     MergeDlg._instance.upPark.text = "球坪+0";
-                                                    MergeDlg._instance.getCoin = (int)(400000 * Mathf.Pow(3.3f, UserData._instance.MyLevel - 10));
+                                                    MergeDlg._instance.getCoin = (long)(400000 * Mathf.Pow(3.3f, UserData._instance.MyLevel - 10));
                                                     MergeDlg._instance.upCoin.text = "金币+" + UserData._instance.SetNumGUI(MergeDlg._instance.getCoin);
                                                     MergeDlg._instance.upCoin.gameObject.SetActive(true);
                                                     MergeDlg._instance.upPark.gameObject.SetActive(false);
