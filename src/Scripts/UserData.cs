@@ -664,7 +664,7 @@ public class UserData : MonoBehaviour
         {
             double tempNum = num / 1000.0;
             bool isSpot = false;
-            foreach (char c in tempNum.ToString())
+            foreach (char c in tempNum.ToString(System.Globalization.CultureInfo.InvariantCulture))
             {
                 if (isSpot == true)
                 {
@@ -683,7 +683,7 @@ public class UserData : MonoBehaviour
         {
             double tempNum = num / 1000000.0;
             bool isSpot = false;
-            foreach (char c in tempNum.ToString())
+            foreach (char c in tempNum.ToString(System.Globalization.CultureInfo.InvariantCulture))
             {
                 if (isSpot == true)
                 {
@@ -702,7 +702,7 @@ public class UserData : MonoBehaviour
         {
             double tempNum = num / 1000000000.0;
             bool isSpot = false;
-            foreach (char c in tempNum.ToString())
+            foreach (char c in tempNum.ToString(System.Globalization.CultureInfo.InvariantCulture))
             {
                 if (isSpot == true)
                 {
@@ -721,7 +721,7 @@ public class UserData : MonoBehaviour
         {
             double tempNum = num / 1000000000000f;
             bool isSpot = false;
-            foreach (char c in tempNum.ToString())
+            foreach (char c in tempNum.ToString(System.Globalization.CultureInfo.InvariantCulture))
             {
                 if (isSpot == true)
                 {
@@ -740,7 +740,7 @@ public class UserData : MonoBehaviour
         {
             double tempNum = num / 1000000000000000f;
             bool isSpot = false;
-            foreach (char c in tempNum.ToString())
+            foreach (char c in tempNum.ToString(System.Globalization.CultureInfo.InvariantCulture))
             {
                 if (isSpot == true)
                 {
@@ -759,7 +759,7 @@ public class UserData : MonoBehaviour
         {
             double tempNum = num / 1000000000000000000f;
             bool isSpot = false;
-            foreach (char c in tempNum.ToString())
+            foreach (char c in tempNum.ToString(System.Globalization.CultureInfo.InvariantCulture))
             {
                 if (isSpot == true)
                 {
@@ -778,7 +778,7 @@ public class UserData : MonoBehaviour
         {
             double tempNum = num / 1000000000000000000000f;
             bool isSpot = false;
-            foreach (char c in tempNum.ToString())
+            foreach (char c in tempNum.ToString(System.Globalization.CultureInfo.InvariantCulture))
             {
                 if (isSpot == true)
                 {
@@ -797,7 +797,7 @@ public class UserData : MonoBehaviour
         {
             double tempNum = num / 1000000000000000000000000f;
             bool isSpot = false;
-            foreach (char c in tempNum.ToString())
+            foreach (char c in tempNum.ToString(System.Globalization.CultureInfo.InvariantCulture))
             {
                 if (isSpot == true)
                 {
@@ -816,7 +816,7 @@ public class UserData : MonoBehaviour
         {
             double tempNum = num / 1000000000000000000000000000f;
             bool isSpot = false;
-            foreach (char c in tempNum.ToString())
+            foreach (char c in tempNum.ToString(System.Globalization.CultureInfo.InvariantCulture))
             {
                 if (isSpot == true)
                 {
