@@ -359,7 +359,7 @@ public class NewRewardShow : MonoBehaviour
                 break;
             case "FreeDiamondBtn":
                 SDKTool._instan.UMStatistics(147, "钻石不足广告获取次数");
-                SDKTool._instan.UMStatistics(139, "拖尾商店广告获取钻石点击次数");
+                SDKTool._instan.UMStatistics(140, "拖尾商店广告获取钻石点击次数");
                 if (AppData.Instance.getDiamondNum>=3)
                 {
                     showParent.gameObject.SetActive(true);
