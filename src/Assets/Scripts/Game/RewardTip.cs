@@ -148,7 +148,7 @@ public class RewardTip : MonoBehaviour
             MergeDlg._instance.RefreshAchieveNum();
             AppData.Instance._GetADTimes++;
             MergeDlg._instance.CloseSliderBarUI();
-            SDKTool._instan.UMStatistics(111, "签到直接领取");
+            SDKTool._instan.UMStatistics(112, "签到看视频领取");
             UIControl._instance.ResetToggles();
             List<RoleInfo> RoleInfo = ConfigList._instance.RoleConfig._RoleInfo;
             bool isAdd = false;
