@@ -18,14 +18,14 @@ public class InSituReviveDlg : MonoBehaviour
     public Image slider;
     [Header("复活显示与终点距离")]
     public Text toEnd;
-    private int time1;
-    private int time3;
+    private float time1;
+    private float time3;
     public Text numText;
     public Animation CountDownAnim;
     [Header("跳过按钮")]
     public GameObject CloseBtn;
     private int num;
-    private int s_num = 540;
+    private float s_num = 540;
     private bool startCountDown = true;
     private int time2 = 8;
 
@@ -76,15 +76,15 @@ public class InSituReviveDlg : MonoBehaviour
     {
         if (Time.timeScale == 1 && startCountDown)
         {
-            time3++;
-            if (time3 % 120 == 0)
+            time3 += Time.deltaTime * 60;
+            if (time3 >= 120)
             {
                 CloseBtn.SetActive(true);
             }
-            time1++;
-            s_num--;
+            time1 += Time.deltaTime * 60;
+            s_num -= Time.deltaTime * 60;
             slider.fillAmount = s_num / 540f;
-            if (time1 % 60 == 0)
+            if (time1 >= 60)
             {
                 time2 -= 1;
                 time1 = 0;
