@@ -11,12 +11,6 @@ public enum GameMode
     WordGame,           //滑球记单词
     Practice,           //练习
     FreeMode,           //自由模式（无AI）
-
-    //关卡模式的旧名字
-    CheckPoint = Checkpoint,
-    CheckpointMode = Checkpoint,
-    LevelMode = Checkpoint,
-    SimpleMode = Checkpoint,
 }
 
 /// 界面ID，对应UIControl.dlgList的下标

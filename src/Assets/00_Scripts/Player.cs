@@ -152,7 +152,7 @@ public class Player : MonoBehaviour
         isDangong = false;
         backTimer = 0;
         //------------开始游戏后将球上是否使用飞碟道具等于道具拥有状态----------
-        if (UIControl._instance.gameMode == GameMode.LevelMode)
+        if (UIControl._instance.gameMode == GameMode.Checkpoint)
         {
             if (isChooseFeidie)
                 isUse = true;
@@ -219,7 +219,7 @@ public class Player : MonoBehaviour
         player.gameObject.SetActive(true);
         //-----------------激活人物--------------
         des = false;
-        if (UIControl._instance.gameMode == GameMode.LevelMode)
+        if (UIControl._instance.gameMode == GameMode.Checkpoint)
         {
             if (isChooseHuzhao)
             {
@@ -463,7 +463,7 @@ public class Player : MonoBehaviour
 
         //--------------------------------------玩家达到终点相关---------------------------
         //到达终点时锁计时，使得终点为"0"秒,对战模式走完这段路程消耗的时间，显示在ui的“时间”中
-        if (UIControl._instance.gameMode == GameMode.LevelMode)
+        if (UIControl._instance.gameMode == GameMode.Checkpoint)
         {
             if (!isMyEnd)
             {

@@ -64,7 +64,7 @@ public class GameInfo : MonoBehaviour
         wordBg.SetActive(false);
         endlessBeiJing.SetActive(false);
         jumpBg.gameObject.SetActive(false);
-        if (UIControl._instance.gameMode == GameMode.SimpleMode || UIControl._instance.gameMode == GameMode.WarMode)
+        if (UIControl._instance.gameMode == GameMode.Checkpoint || UIControl._instance.gameMode == GameMode.WarMode)
         {
             player.SetActive(true);
             player2.SetActive(false);

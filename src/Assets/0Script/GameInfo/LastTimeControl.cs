@@ -105,7 +105,7 @@ public class LastTimeControl : MonoBehaviour
                 else
                 {
                     Player._instance.des = true;
-                    if (UIControl._instance.gameMode == GameMode.SimpleMode)
+                    if (UIControl._instance.gameMode == GameMode.Checkpoint)
                     {
                         CheckpointRunDlg._instance.praise.gameObject.SetActive(false);
                     }

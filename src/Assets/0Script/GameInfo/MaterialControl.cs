@@ -251,7 +251,7 @@ public class MaterialControl : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (isChangeColor && UIControl._instance.gameMode == GameMode.SimpleMode)
+        if (isChangeColor && UIControl._instance.gameMode == GameMode.Checkpoint)
         {
             ChangeColor();
         }

@@ -13,7 +13,7 @@ public class DaojishiControl : MonoBehaviour
         {
             StartCoroutine(UserData._instance.AnimListener(daojishiAnima, "daojishi", () =>
             {
-                if (UIControl._instance.gameMode == GameMode.CheckpointMode)
+                if (UIControl._instance.gameMode == GameMode.Checkpoint)
                 {
                     CheckpointRunDlg._instance.Tips.SetActive(false);
                     CheckpointRunDlg._instance.timeGo.speed = 1;
@@ -36,7 +36,7 @@ public class DaojishiControl : MonoBehaviour
                     }));
                     UIControl._instance.starsAnima.gameObject.SetActive(true);
                 }
-                if (UIControl._instance.gameMode == GameMode.CheckpointMode)
+                if (UIControl._instance.gameMode == GameMode.Checkpoint)
                 {
                     CheckpointRunDlg._instance.PauseBtn.SetActive(true);
                 }

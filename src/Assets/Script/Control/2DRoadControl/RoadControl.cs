@@ -85,7 +85,7 @@ public class RoadControl : BaseBehavior
     /// </summary>
     public void CreateStart()
     {
-        if(UIControl._instance.gameMode == GameMode.CheckPoint || UIControl._instance.gameMode == GameMode.WarMode)
+        if(UIControl._instance.gameMode == GameMode.Checkpoint || UIControl._instance.gameMode == GameMode.WarMode)
         {
             if (UIControl._instance.gameMode == GameMode.WarMode)
             {
@@ -122,7 +122,7 @@ public class RoadControl : BaseBehavior
     /// </summary>
     public void CreateTeach()
     {
-        if (UIControl._instance.gameMode == GameMode.CheckPoint || UIControl._instance.gameMode == GameMode.WarMode)
+        if (UIControl._instance.gameMode == GameMode.Checkpoint || UIControl._instance.gameMode == GameMode.WarMode)
         {
             string name = "Pool_" + teachRoadtem.name;
             roadPool = Singletons.Get<Pool_Comp>(name);
@@ -151,7 +151,7 @@ public class RoadControl : BaseBehavior
     /// </summary>
     public void CreateEnd()
     {
-        if (UIControl._instance.gameMode == GameMode.CheckPoint||UIControl._instance.gameMode == GameMode.WarMode)
+        if (UIControl._instance.gameMode == GameMode.Checkpoint||UIControl._instance.gameMode == GameMode.WarMode)
         {
             string name = "Pool_" + roadtemEnd.name;
             roadPool = Singletons.Get<Pool_Comp>(name);
@@ -382,7 +382,7 @@ public class RoadControl : BaseBehavior
     }
     public void CreateCheckpoint()
     {
-        if (UIControl._instance.gameMode == GameMode.CheckPoint || UIControl._instance.gameMode == GameMode.WarMode)
+        if (UIControl._instance.gameMode == GameMode.Checkpoint || UIControl._instance.gameMode == GameMode.WarMode)
         {
             CheckRoad();
         }
@@ -392,7 +392,7 @@ public class RoadControl : BaseBehavior
     /// </summary>
     public void CreateWarMode()
     {
-        if (UIControl._instance.gameMode == GameMode.CheckPoint || UIControl._instance.gameMode == GameMode.WarMode)
+        if (UIControl._instance.gameMode == GameMode.Checkpoint || UIControl._instance.gameMode == GameMode.WarMode)
         {
             int levelInx = UserData._instance.MyLevelInfo.LevelIndex;
             if (levelInx <= 1)
@@ -596,7 +596,7 @@ public class RoadControl : BaseBehavior
     }
     public void CreateEasy()
     {
-        if (UIControl._instance.gameMode == GameMode.CheckPoint || UIControl._instance.gameMode == GameMode.WarMode)
+        if (UIControl._instance.gameMode == GameMode.Checkpoint || UIControl._instance.gameMode == GameMode.WarMode)
         {
             string name = "Pool_" + WarModeRoadtemList[0].name;
             roadPool = Singletons.Get<Pool_Comp>(name);
