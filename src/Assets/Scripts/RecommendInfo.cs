@@ -45,7 +45,7 @@ public class RecommendInfo : MonoBehaviour
                 {
                     if (i == showID)
                     {
-                        showTime = (int)Net._Instance.tJGame[i].showTime * 60;
+                        showTime = Net._Instance.tJGame[i].showTime * 60;
                         recItemList[i].gameObject.SetActive(true);
                     }
                     else
@@ -89,7 +89,7 @@ public class RecommendInfo : MonoBehaviour
             {
                 if (i == showID)
                 {
-                    showTime = (int)Net._Instance.tJGame[i].showTime * 60;
+                    showTime = Net._Instance.tJGame[i].showTime * 60;
                     recItemList[i].gameObject.SetActive(true);
                 }
                 else
