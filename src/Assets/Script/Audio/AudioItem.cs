@@ -30,9 +30,9 @@ public class AudioItem : Pooled_BehaviorUnit
         base.restore();
     }
 
-    public void Info(AudioClip clipName,bool isLoop = false)
+    public void Info(AudioClip clip,bool isLoop = false)
     {
-        audioSource.clip = clipName;
+        audioSource.clip = clip;
         audioSource.Play();
         audioSource.loop = isLoop;
     }

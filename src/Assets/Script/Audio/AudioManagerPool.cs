@@ -32,7 +32,7 @@ public class AudioManagerPool : BaseBehavior
     {
     }
 
-    public void Create(AudioClip clipName,bool isLoop = false)
+    public void Create(AudioClip clip,bool isLoop = false)
     {
         if (UserData._instance.soundBool)
         {
@@ -43,7 +43,7 @@ public class AudioManagerPool : BaseBehavior
         audioManagerPool.getList<AudioItem>().setTemplate(audioItem);
         audioManagerPool.transform.parent = transform;
         AudioItem obj = audioManagerPool.takeUnit<AudioItem>();
-        obj.GetComponent<AudioItem>().Info(clipName, isLoop);
+        obj.GetComponent<AudioItem>().Info(clip, isLoop);
         obj.gameObject.SetActive(true);
         if (pitchValue<2.6)
         {
