@@ -38,8 +38,7 @@ public class AudioManagerPool : BaseBehavior
         {
             return;
         }
-        string name = "Pool_Shooting";
-        audioManagerPool = Singletons.Get<Pool_Comp>(name);
+        audioManagerPool = Singletons.Get<Pool_Comp>("Pool_Shooting");
         audioManagerPool.getList<AudioItem>().setTemplate(audioItem);
         audioManagerPool.transform.parent = transform;
         AudioItem obj = audioManagerPool.takeUnit<AudioItem>();
