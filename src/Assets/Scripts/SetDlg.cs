@@ -268,10 +268,10 @@ public class SetDlg : MonoBehaviour
     public bool CheckLastProposal()
     {
         string str = GameData._instance.GetString(lastProposal, string.Empty);
-        bool myb = false;
+        bool canSend = false;
         if (str.CompareTo(string.Empty) == 0)
         {
-            myb = true;
+            canSend = true;
         }
         else
         {
@@ -288,19 +288,19 @@ public class SetDlg : MonoBehaviour
             {
                 if ((CurrentDateTime - dateStart).Hours < 3)
                 {
-                    myb = false;
+                    canSend = false;
                 }
                 else
                 {
-                    myb = true;
+                    canSend = true;
                 }
             }
             else
             {
-                myb = true;
+                canSend = true;
             }
         }
-        return myb;
+        return canSend;
     }
 
     //判断是否点中输入框
