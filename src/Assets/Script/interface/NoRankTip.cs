@@ -11,7 +11,6 @@ public class NoRankTip : MonoBehaviour {
 
     void OnEnable()
     {
-        int currentPointID = GameData._instance.GetInt("currentPointID", 0);
         int MaxPointID = GameData._instance.GetInt("MaxPointID", 0);
         if (MaxPointID == 0)
         {
