@@ -32,18 +32,17 @@ public class AudioManagerPool : BaseBehavior
     {
     }
 
-    public void Create(AudioClip clipName,bool isLoop = false)
+    public void Create(AudioClip clip,bool isLoop = false)
     {
         if (UserData._instance.soundBool)
         {
             return;
         }
-        string name = "Pool_Shooting";
-        audioManagerPool = Singletons.Get<Pool_Comp>(name);
+        audioManagerPool = Singletons.Get<Pool_Comp>("Pool_Shooting");
         audioManagerPool.getList<AudioItem>().setTemplate(audioItem);
         audioManagerPool.transform.parent = transform;
         AudioItem obj = audioManagerPool.takeUnit<AudioItem>();
-        obj.GetComponent<AudioItem>().Info(clipName, isLoop);
+        obj.GetComponent<AudioItem>().Info(clip, isLoop);
         obj.gameObject.SetActive(true);
         if (pitchValue<2.6)
         {
