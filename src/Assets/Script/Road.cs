@@ -5,7 +5,6 @@ using Debug = UnityEngine.Debug;
 using System.Collections;
 using System.Collections.Generic;
 using AndrewBox.Comp;
-using JalveTia = AndrewBox;
 using System.IO;
 using UnityEngine.Networking;
 using UnityEngine.UI;
@@ -94,7 +93,7 @@ public class Road : BaseBehavior
 
     public int num = 0;
     [Tooltip("组件对象池")]
-    private JalveTia.Pool.Pool_Comp m_compPool;
+    private AndrewBox.Pool.Pool_Comp m_compPool;
     private string part = string.Empty;
     string _name = string.Empty;
 

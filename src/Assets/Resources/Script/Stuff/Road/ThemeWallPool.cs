@@ -5,11 +5,10 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using AndrewBox.Pool;
-using JalveTia = AndrewBox;
 
 #endregion
 
-public class ThemeWallPool: JalveTia.Comp.BaseBehavior {
+public class ThemeWallPool: AndrewBox.Comp.BaseBehavior {
     public static ThemeWallPool _instance = null;
 
     [Tooltip("组件对象池")]
@@ -108,13 +107,13 @@ public class ThemeWallPool: JalveTia.Comp.BaseBehavior {
         if (startRoad)
         {
             this._name = this.themeWallStart.wallsType[UserData._instance.themeId - 1].wallObj[this.id].name;
-            themeWallPool = JalveTia.Comp.Singletons.Get<Pool_Comp>(this._name);
+            themeWallPool = AndrewBox.Comp.Singletons.Get<Pool_Comp>(this._name);
             themeWallPool.getList<ThemeWallItem>().setTemplate(this.themeWallStart.wallsType[UserData._instance.themeId - 1].wallObj[this.id]);
         }
         else
         {
             this._name = this.themeWall.wallsType[UserData._instance.themeId - 1].wallObj[this.id].name;
-            themeWallPool = JalveTia.Comp.Singletons.Get<Pool_Comp>(this._name);
+            themeWallPool = AndrewBox.Comp.Singletons.Get<Pool_Comp>(this._name);
             themeWallPool.getList<ThemeWallItem>().setTemplate(this.themeWall.wallsType[UserData._instance.themeId-1].wallObj[this.id]);
         }
         this.themeWallPool.transform.parent = this.transform;
