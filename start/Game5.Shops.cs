@@ -1,4 +1,4 @@
-// The shops (issue 13): the skin and prop page TypeDlg (a pager of four pages of ball cells, the random ball first,
+// The shops: the skin and prop page TypeDlg (a pager of four pages of ball cells, the random ball first,
 // and a props page; the shared buy buttons; the roulette), the lucky wheel TableTip, and the trail shop
 // NewRewardShow inside SkinTip.
 using UnityEngine;
