@@ -36,10 +36,10 @@ public class TableTip : MonoBehaviour
 
     public GameObject Audio;
 
-    private int num1;
-    private int num2;
-    private int num3;
-    private int num4;
+    private int turns;
+    private int targetAngle;
+    private int prizeAngle;
+    private int angle;
 
     void Awake()
     {
@@ -250,14 +250,14 @@ public class TableTip : MonoBehaviour
         }
         if (isRotate1)
         {
-            num4 += speed;
-            if (num4 >= num2 / 3)
+            angle += speed;
+            if (angle >= targetAngle / 3)
             {
-                num4 = num2 / 3;
+                angle = targetAngle / 3;
                 isRotate1 = false;
                 isRotate2 = true;
             }
-            table.localRotation = Quaternion.Euler(0.0f, 0.0f, num4);
+            table.localRotation = Quaternion.Euler(0.0f, 0.0f, angle);
 
         }
         if (isRotate2)
@@ -267,10 +267,10 @@ public class TableTip : MonoBehaviour
             {
                 speed = 5;
             }
-            num4 += speed;
-            if (num4 >= num2)
+            angle += speed;
+            if (angle >= targetAngle)
             {
-                num4 = num2;
+                angle = targetAngle;
                 isRotate1 = false;
                 isRotate2 = false;
                 isHave = false;
@@ -278,23 +278,23 @@ public class TableTip : MonoBehaviour
                 Audio.SetActive(false);
                 AudioManager._instance.PlayAudioEffect("LuckDrawEnd", false);
             }
-            table.localRotation = Quaternion.Euler(0.0f, 0.0f, num4);
+            table.localRotation = Quaternion.Euler(0.0f, 0.0f, angle);
         }
     }
     void ChangeNum()
     {
-        num1 = 0;
-        num2 = 0;
-        num3 = 0;
-        num4 = 0;
-        num1 = UnityEngine.Random.Range(4, 6);
-        num2 = 360 * num1;
-        num3 = _index * 45;
-        num2 += num3;
-        Debug.Log("num2..." + num2);
-        Debug.Log("num3..." + num3);
+        turns = 0;
+        targetAngle = 0;
+        prizeAngle = 0;
+        angle = 0;
+        turns = UnityEngine.Random.Range(4, 6);
+        targetAngle = 360 * turns;
+        prizeAngle = _index * 45;
+        targetAngle += prizeAngle;
+        Debug.Log("targetAngle..." + targetAngle);
+        Debug.Log("prizeAngle..." + prizeAngle);
         Debug.LogError("随机到的奖品..." + _index);
-        table.localRotation = Quaternion.Euler(0.0f, 0.0f, num4);
+        table.localRotation = Quaternion.Euler(0.0f, 0.0f, angle);
         speed = 10;
     }
     public void onBtnLisenter(Button btn)
