@@ -49,8 +49,8 @@ public class MainDlg : MonoBehaviour
 
     static Action wh;
 
-    string _name2 = "";
-    int _id2 = 0;
+    string adUnlockKey = "";
+    int adUnlockIndex = 0;
 
     private void Awake()
     {
@@ -71,32 +71,32 @@ public class MainDlg : MonoBehaviour
     {
         if (obj.name == "AdBtn1")
         {
-            _name2 = "Jiesuo1";
-            _id2 = 0;
+            adUnlockKey = "Jiesuo1";
+            adUnlockIndex = 0;
             SDKTool._instan.UMStatistics(174, "高空弹球广告解锁次数");
         }
         if (obj.name == "AdBtn2")
         {
-            _name2 = "Jiesuo2";
-            _id2 = 1;
+            adUnlockKey = "Jiesuo2";
+            adUnlockIndex = 1;
             SDKTool._instan.UMStatistics(175, "球球向前冲广告解锁次数");
         }
         if (obj.name == "AdBtn3")
         {
-            _name2 = "Jiesuo3";
-            _id2 = 2;
+            adUnlockKey = "Jiesuo3";
+            adUnlockIndex = 2;
             SDKTool._instan.UMStatistics(176, "球球休闲对战广告解锁次数");
         }
         if (obj.name == "AdBtn4")
         {
-            _name2 = "Jiesuo4";
-            _id2 = 3;
+            adUnlockKey = "Jiesuo4";
+            adUnlockIndex = 3;
             SDKTool._instan.UMStatistics(177, "撞击保龄球广告解锁次数");
         }
         if (obj.name == "AdBtn5")
         {
-            _name2 = "Jiesuo5";
-            _id2 = 4;
+            adUnlockKey = "Jiesuo5";
+            adUnlockIndex = 4;
             SDKTool._instan.UMStatistics(178, "滑球记单词广告解锁次数");
         }
         SDKTool._instan.ShowAd(AdType.Video.ToString(), "1", () =>
@@ -105,7 +105,7 @@ public class MainDlg : MonoBehaviour
             MergeDlg._instance.RefreshDailyMaskNum();
             MergeDlg._instance.RefreshAchieveNum();
             AppData.Instance._GetADTimes++;
-            AdBack(_name2, _id2);
+            AdBack(adUnlockKey, adUnlockIndex);
         });
     }
 
