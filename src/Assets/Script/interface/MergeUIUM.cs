@@ -2,15 +2,15 @@ using UnityEngine;
 
 public class MergeUIUM : MonoBehaviour
 {
-    private int id1; // 记录的事件1ID
-    private int id2; // 记录的事件2ID
-    private string _name = string.Empty;
+    private int ballLv; // 解锁的球的等级
+    private int statId; // 统计事件ID
+    private string statName = string.Empty;
     void OnEnable()
     {
-        id1 = AppData.Instance.MaxBallLv + 1;
-        id2 = id1 + 79;
-        _name = "解锁等级" + id1 + "球";
-        SDKTool._instan.UMStatistics(id2, _name);
+        ballLv = AppData.Instance.MaxBallLv + 1;
+        statId = ballLv + 79;
+        statName = "解锁等级" + ballLv + "球";
+        SDKTool._instan.UMStatistics(statId, statName);
     }
     void Update()
     {
