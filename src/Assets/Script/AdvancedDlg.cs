@@ -44,7 +44,7 @@ public class AdvancedDlg : MonoBehaviour
     {
         if (obj.name == "HideBtn")
         {
-            MergeDlg._instance.CreateBall2();
+            MergeDlg._instance.CreateBuyableBall();
             this.gameObject.SetActive(false);
         }
         if (obj.name == "AdReceiveBtn")
@@ -64,7 +64,7 @@ public class AdvancedDlg : MonoBehaviour
 
     void AdBack()
     {
-        MergeDlg._instance.CreateBall3();
+        MergeDlg._instance.CreateBestBall();
         this.gameObject.SetActive(false);
 
     }

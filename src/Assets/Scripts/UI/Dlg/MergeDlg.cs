@@ -280,7 +280,7 @@ public class MergeDlg : MonoBehaviour
     /// <summary>
     /// 升级获得高级球界面：不看广告，得到现在能买的球
     /// </summary>
-    public void CreateBall2()
+    public void CreateBuyableBall()
     {
         Park park = FreePark();
         if (park != null)
@@ -292,7 +292,7 @@ public class MergeDlg : MonoBehaviour
     /// <summary>
     /// 升级获得高级球界面：看完广告，得到最高等级的球
     /// </summary>
-    public void CreateBall3()
+    public void CreateBestBall()
     {
         Park park = FreePark();
         if (park != null)
