@@ -109,7 +109,7 @@ public class ResultDlg : MonoBehaviour
 
     private void OnEnable()
     {
-        if (UIControl._instance.t2 >= 100 && UIControl._instance.isAD == false)
+        if (UIControl._instance.playTime >= 100 && UIControl._instance.isAD == false)
         {
             UIControl._instance.isAD = true;
             SDKTool._instan.ShowAd(AdType.Interstitial.ToString(), "1",

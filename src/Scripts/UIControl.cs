@@ -30,7 +30,7 @@ public class UIControl : MonoBehaviour
     [Header("是否已经播放过插屏广告")]
     public bool isAD;
     [Header("游戏时长，用于插屏广告")]
-    public float t2;
+    public float playTime;
     [Header("转盘免费倒计时")]
     public float _time;
     [Header("模拟箭头指向")]
@@ -104,7 +104,7 @@ public class UIControl : MonoBehaviour
 
     void Update()
     {
-        t2 += Time.unscaledDeltaTime;
+        playTime += Time.unscaledDeltaTime;
         if (_time > 0)
         {
             _time = Mathf.Max(0f, _time - Time.unscaledDeltaTime);

@@ -115,7 +115,7 @@ public class MatchResultDlg : MonoBehaviour
 
     private void OnEnable()
     {
-        if (UIControl._instance.t2 >= 100 && !UIControl._instance.isAD)
+        if (UIControl._instance.playTime >= 100 && !UIControl._instance.isAD)
         {
             UIControl._instance.isAD = true;
             SDKTool._instan.ShowAd(AdType.Interstitial.ToString(), "1", () =>

@@ -599,7 +599,7 @@ public class CheckpointRunDlg :  MonoBehaviour
                 Player._instance.des = true;
                 PauseBtn.SetActive(false);
                 PauseUI.SetActive(true);
-                if (UIControl._instance.t2 >= 100 && !UIControl._instance.isAD)
+                if (UIControl._instance.playTime >= 100 && !UIControl._instance.isAD)
                 {
                     UIControl._instance.isAD = true;
                     SDKTool._instan.ShowAd(AdType.Interstitial.ToString(), "1", () => { });

@@ -270,7 +270,7 @@ public class RunIngDlg2 : MonoBehaviour
                 Time.timeScale = 0;
                 PauseBtn.SetActive(false);
                 PauseUI.SetActive(true);
-                if (UIControl._instance.t2 >= 100 && !UIControl._instance.isAD)
+                if (UIControl._instance.playTime >= 100 && !UIControl._instance.isAD)
                 {
                     UIControl._instance.isAD = true;
                     SDKTool._instan.ShowAd(AdType.Interstitial.ToString(), "1", () => { });
