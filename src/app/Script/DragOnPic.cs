@@ -625,16 +625,16 @@ public class DragOnPic : BaseImage, IBeginDragHandler, IDragHandler, IEndDragHan
             _id.text = id.ToString();
             ballImage.sprite = UserData._instance.ballInfoSprites[id - 1];
             addCoinNum = Mathf.Pow(2, id - 1)*25;
-            var aa = 0d; 
+            var coinNum = 0d; 
             if (UserData._instance.isFiveCoin)
             {
-                aa = addCoinNum * 5;
+                coinNum = addCoinNum * 5;
             }
             else
             {
-                aa = addCoinNum;
+                coinNum = addCoinNum;
             }
-            addCoinNumT.text = "+" + UserData._instance.SetNumGUI(aa);
+            addCoinNumT.text = "+" + UserData._instance.SetNumGUI(coinNum);
         }
     }
 

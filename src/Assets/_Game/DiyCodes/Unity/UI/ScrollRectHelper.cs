@@ -206,8 +206,8 @@ public class ScrollRectHelper : MonoBehaviour, IBeginDragHandler, IEndDragHandle
             UserData._instance.chooseBallID = UserData._instance.reallyBallID;
             if(UserData._instance.reallyBallID < 11)
             {
-                TypeBallBtn bRoleNoAdsView = TypeDlg._instance.LeveList[nowindex].GetChild(UserData._instance.reallyBallID + 1).GetComponent<TypeBallBtn>();
-                bRoleNoAdsView.BtnClick();
+                TypeBallBtn ballBtn = TypeDlg._instance.LeveList[nowindex].GetChild(UserData._instance.reallyBallID + 1).GetComponent<TypeBallBtn>();
+                ballBtn.BtnClick();
             }
         }
 
