@@ -241,8 +241,7 @@ public class GameData
     {
         get
         {
-            string B = PlayerPrefs.GetString(myTime);
-            return B;
+            return PlayerPrefs.GetString(myTime);
         }
     }
 }

@@ -63,8 +63,7 @@ public class LocalData : MonoBehaviour
         {
             //读取本地保存
             localLevelInfoData = new List<LevelInfo>();
-            JsonData jsonData = JsonMapper.ToObject(levelInfoStr);  //解析
-            JsonData jsonDataInfo = jsonData;   //对象也完成
+            JsonData jsonDataInfo = JsonMapper.ToObject(levelInfoStr);  //解析
 
             for (int i = 0; i < jsonDataInfo.Count; i++)
             {

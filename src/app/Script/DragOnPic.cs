@@ -101,7 +101,6 @@ public class DragOnPic : BaseImage, IBeginDragHandler, IDragHandler, IEndDragHan
         MergeDlg._instance.PayBtn.enabled = false;
         touYing.color = new Color(1, 1, 1, 0f);
         index = transform.parent.parent.GetComponent<Park>().index;
-        GameObject targetObj = eventData.pointerEnter;//停留的物体
         if (id == -1)
         {
             return;

@@ -150,15 +150,12 @@ public class RewardTip : MonoBehaviour
             MergeDlg._instance.CloseSliderBarUI();
             SDKTool._instan.UMStatistics(112, "签到看视频领取");
             UIControl._instance.ResetToggles();
-            List<RoleInfo> RoleInfo = ConfigList._instance.RoleConfig._RoleInfo;
-            bool isAdd = false;
             getReward = 1;
             GameData._instance.SetInt("getReward", getReward);
             yiling[currentNum].SetActive(true);
             current[currentNum].SetActive(false);
             notyet[currentNum].SetActive(false);
 
-            List<int> roleID = new List<int>();
             switch ((_logInNum - 1) % 7 + 1)
             {
                 case 1:                    
@@ -278,15 +275,12 @@ public class RewardTip : MonoBehaviour
         MergeDlg._instance.CloseSliderBarUI();
         SDKTool._instan.UMStatistics(111, "签到直接领取");
         UIControl._instance.ResetToggles();
-        List<RoleInfo> RoleInfo = ConfigList._instance.RoleConfig._RoleInfo;
-        bool isAdd = false;
         getReward = 1;
         GameData._instance.SetInt("getReward", getReward);
         yiling[currentNum].SetActive(true);
         current[currentNum].SetActive(false);
         notyet[currentNum].SetActive(false);
 
-        List<int> roleID = new List<int>();
         switch ((_logInNum - 1) % 7 + 1)
         {
             case 1:

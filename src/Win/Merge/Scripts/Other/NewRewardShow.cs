@@ -142,8 +142,6 @@ public class NewRewardShow : MonoBehaviour
         else
         {
             transform.Translate(Vector3.forward * 10 * Time.unscaledDeltaTime);
-            float max = endPos.localPosition.x + dis;
-            float min = endPos.localPosition.x - dis;
             radian += speed / 100;
             float x = Mathf.Sin(radian)*dis;
             if (speed <= 0)
