@@ -36,7 +36,6 @@ public class TypeBallBtn : MonoBehaviour {
     public Button payWatchBtn;
     [Header("视频解锁按钮蒙版")]
     public GameObject watchMengban;
-    static System.Action vg;
 
     private void OnEnable()
     {

@@ -47,8 +47,6 @@ public class MainDlg : MonoBehaviour
     [Header("视频按钮")]
     public List<GameObject> adListBtn;
 
-    static Action wh;
-
     string adUnlockKey = "";
     int adUnlockIndex = 0;
 
