@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using AndrewBox.Pool;
 using AndrewBox.Comp;
-using JalveTia = AndrewBox;
 
 //障碍物等类型
 public enum ObstacleType
@@ -43,7 +42,7 @@ public class ObstacleControl : BaseBehavior
     public List<GameObject> obsPrefabList;
 
     [Tooltip("组件对象池")]
-    JalveTia.Pool.Pool_Comp obsPool;
+    AndrewBox.Pool.Pool_Comp obsPool;
 
     [Header("生产的障碍物列表")]
     public List<GameObject> createObsList;
