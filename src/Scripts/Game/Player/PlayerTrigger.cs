@@ -382,7 +382,7 @@ public class PlayerTrigger : MonoBehaviour
         {
             UseFeidie();
         }
-        if ((int)UIControl._instance.gameMode == 0)
+        if (UIControl._instance.gameMode == GameMode.Checkpoint)
         {
             if (!isEndShow && Player._instance.myUseTimes >= UserData._instance.TimeLimits[GameData._instance.GetInt("currentPointID", 0)] - 5)
             {
@@ -929,7 +929,7 @@ public class PlayerTrigger : MonoBehaviour
         //赞叹语
         if (other.gameObject.layer == Layer.prop && other.tag == "praise")
         {
-            if ((int)UIControl._instance.gameMode == 0)
+            if (UIControl._instance.gameMode == GameMode.Checkpoint)
             {
                 {
                     if (!CheckpointRunDlg._instance.praise.gameObject.activeInHierarchy)
@@ -1116,7 +1116,7 @@ public class PlayerTrigger : MonoBehaviour
         //碰到金币
         if (other.gameObject.layer == Layer.coin)
         {
-            if ((int)UIControl._instance.gameMode == 0)
+            if (UIControl._instance.gameMode == GameMode.Checkpoint)
             {
                 Player._instance.GetCoinNum += (int)AppData.Instance.getSpeed / 2;
             }
@@ -1259,7 +1259,7 @@ public class PlayerTrigger : MonoBehaviour
             jiasuEffect.SetActive(false);
             Player._instance.isMyEnd = true;
             Player._instance.des = true;
-            if ((int)UIControl._instance.gameMode == 0)
+            if (UIControl._instance.gameMode == GameMode.Checkpoint)
             {
                 CheckpointRunDlg._instance.praise.gameObject.SetActive(false);
             }
@@ -1268,7 +1268,7 @@ public class PlayerTrigger : MonoBehaviour
             Player._instance.caidaiEffect1.SetActive(true);
             AudioManager._instance.PlayAudioEffect("caidai");
             int currentPointID = GameData._instance.GetInt("currentPointID", 0);
-            if ((int)UIControl._instance.gameMode == 0)
+            if (UIControl._instance.gameMode == GameMode.Checkpoint)
             {
                 if (currentPointID == 0)
                 {
@@ -1286,7 +1286,7 @@ public class PlayerTrigger : MonoBehaviour
             Animation anim = GetComponent<Animation>();
             anim.Play("FlattenBall");
             End.SetActive(true);
-            if ((int)UIControl._instance.gameMode == 0)
+            if (UIControl._instance.gameMode == GameMode.Checkpoint)
             {
                 StartCoroutine(LoadEndinpoint());
             }
