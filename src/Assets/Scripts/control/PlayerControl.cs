@@ -904,9 +904,9 @@ public class PlayerControl : MonoBehaviour
         if (UserData._instance.ReviveTime > 0)
         {
             if (UIControl._instance.gameMode == GameMode.JumpGame)
-                UIControl._instance.dlgList[12].SetActive(true);
+                UIControl._instance.dlgList[(int)DlgId.InSituReviveDlg].SetActive(true);
             else
-                UIControl._instance.dlgList[12].SetActive(true);
+                UIControl._instance.dlgList[(int)DlgId.InSituReviveDlg].SetActive(true);
         }
         else
         {
