@@ -1008,7 +1008,7 @@ public class PlayerControl : MonoBehaviour
     #region 加速
     public void IncreaseSpeed()
     {
-        IncreaseSpeedConfig IS = (IncreaseSpeedConfig)ConfigList._instance.IncreaseSpeedConfig;
+        IncreaseSpeedConfig IS = ConfigList._instance.IncreaseSpeedConfig;
         if (UserData._instance.speedId == 0)//类型1
         {
             if (gearPosition >= 0 && gearPosition < IS.GetInfo(0).Distance)
@@ -1294,7 +1294,7 @@ public class PlayerControl : MonoBehaviour
     #region 三个临时变量赋值
     private void Assignment()
     {
-        IncreaseSpeedConfig IS = (IncreaseSpeedConfig)ConfigList._instance.IncreaseSpeedConfig;
+        IncreaseSpeedConfig IS = ConfigList._instance.IncreaseSpeedConfig;
         int num = 0;
         switch ((int)playerSpeed)
         {
@@ -1351,7 +1351,7 @@ public class PlayerControl : MonoBehaviour
 
     public void BallJump2()
     {
-        IncreaseSpeedConfig IS = (IncreaseSpeedConfig)ConfigList._instance.IncreaseSpeedConfig;
+        IncreaseSpeedConfig IS = ConfigList._instance.IncreaseSpeedConfig;
         string a = IS.GetInfo(increaseId).PlayerSpeed.ToString();
         animName = "BallJump" + a;
         rotationSpeed = 10;
