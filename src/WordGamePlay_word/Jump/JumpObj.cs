@@ -88,7 +88,7 @@ public class JumpObj : Pooled_BehaviorUnit
             {
                 moveBool = false;
                 tiaoBanObj.transform.localPosition = endPoint;
-                num = (int)Random.Range(0, 100);
+                num = Random.Range(0, 100);
                 randomNum = data.GetInfo(checkpointId).RandomNum;
                 if (num < randomNum)
                 {
@@ -113,7 +113,7 @@ public class JumpObj : Pooled_BehaviorUnit
             moveInfo.obj.transform.localPosition = startPosition;
         }
         radian = 0;
-        int num = (int)Random.Range(0, 100);
+        int num = Random.Range(0, 100);
         if (num < 25)
         {
             objList[0].SetActive(true);
