@@ -781,7 +781,7 @@ public class Player : MonoBehaviour
             //跳板向上
             if (player.isTiaobanJump || player.isTiaobanDown)
             {
-                float adf = tTimer += Time.deltaTime * 5 / 3;
+                tTimer += Time.deltaTime * 5 / 3;
                 Vector3 to = new Vector3(player.tiaodianTransf.position.x, player.tiaodianTransf.position.y, player.tiaodianTransf.position.z + 24);
                 transform.localPosition = Vector3.MoveTowards(transform.localPosition, new Vector3(transform.localPosition.x, transform.localPosition.y, to.z), 0.71f);    
             }

@@ -16,7 +16,6 @@ public class PlayerBoomControl : MonoBehaviour
 
         if (UIControl._instance.gameMode == GameMode.WarMode)
         {
-            Vector3 tempV3 = Player._instance.gameObject.transform.position; //人物当前位置
             Vector3 obj = Player._instance.nearPos;
             Player._instance.gameObject.transform.localPosition = new Vector3(0, obj.y + 0.85f, obj.z);
             Player._instance.player._slideControlObj.localPosition = new Vector3(obj.x, 0, 0);  //有偏移就加上偏移，没偏移则为0

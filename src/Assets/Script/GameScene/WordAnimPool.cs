@@ -71,8 +71,6 @@ public class WordAnimPool : BaseBehavior
         m_compPool.transform.localScale = scale;
         wordsMove.transform.localScale = scale;
         
-        Vector3 v = wordsMove.transform.position;
-        
         Vector3 end = RunIngDlg2._instance.RunIngCheckpointInfo.wordsList[id].transform.position;
         Vector3 lastPos = wordsMove.transform.position;
         wordsMove.GetComponent<WordsMove>().Info(str, lastPos, end, topPoint.position);
