@@ -16,9 +16,9 @@ public class PlayerBoomControl : MonoBehaviour
 
         if (UIControl._instance.gameMode == GameMode.WarMode)
         {
-            Vector3 obj = Player._instance.nearPos;
-            Player._instance.gameObject.transform.localPosition = new Vector3(0, obj.y + 0.85f, obj.z);
-            Player._instance.player._slideControlObj.localPosition = new Vector3(obj.x, 0, 0);  //有偏移就加上偏移，没偏移则为0
+            Vector3 nearPos = Player._instance.nearPos;
+            Player._instance.gameObject.transform.localPosition = new Vector3(0, nearPos.y + 0.85f, nearPos.z);
+            Player._instance.player._slideControlObj.localPosition = new Vector3(nearPos.x, 0, 0);  //有偏移就加上偏移，没偏移则为0
             Player._instance.player.transform.localPosition = Vector3.zero;
             Player._instance.player.gameObject.SetActive(true);
             Player._instance.daojishi.SetActive(true);

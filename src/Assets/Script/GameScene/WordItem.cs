@@ -21,7 +21,7 @@ public class WordItem : MonoBehaviour
 
     public void info(string str)
     {
-        int t = 0;
+        int index = 0;
         if (str == "I")
         {
             Img.enabled = false;
@@ -34,12 +34,12 @@ public class WordItem : MonoBehaviour
             {
                 if (RunIngCheckpointInfo.wordsImg[i].name == str)
                 {
-                    t = i;
+                    index = i;
                     break;
                 }
             }
 
-            Img.sprite = RunIngCheckpointInfo.wordsImg[t];
+            Img.sprite = RunIngCheckpointInfo.wordsImg[index];
             Img.enabled = true;
             i_Obj.SetActive(false);
         }

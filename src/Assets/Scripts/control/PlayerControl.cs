@@ -1367,9 +1367,9 @@ public class PlayerControl : MonoBehaviour
     /// <summary>
     /// 跳跃关卡是否开始的开关
     /// </summary>
-    public void ShowJumpInfo(bool str)
+    public void ShowJumpInfo(bool show)
     {
-        if (str)
+        if (show)
         {
             _speed = 0.008f;
             jumpBall.SetActive(true);

@@ -204,13 +204,13 @@ public class Obstacles : MonoBehaviour
                 }
                 if (moveUpOrDown)
                 {
-                    float BallV3 = this.transform.position.z;     //自己的位置
+                    float selfZ = this.transform.position.z;     //自己的位置
                     float z = 0;
                     if (PlayerControl._instance != null)
                     {
                         z = PlayerControl._instance.Ball.transform.position.z;    //玩家的位置
                     }
-                    float a = BallV3 - z;
+                    float a = selfZ - z;
                     if (Mathf.Abs(a) <= distance || distance == 0)
                     {
                         //开始上下移动
@@ -348,9 +348,9 @@ public class Obstacles : MonoBehaviour
                 float _x = OneMove.obj.localScale.x;
                 float _y = OneMove.obj.localScale.y;
                 float _z = OneMove.obj.localScale.z;
-                float BallV3 = this.transform.position.z;     //自己的位置
+                float selfZ = this.transform.position.z;     //自己的位置
                 float z = PlayerControl._instance.Ball.transform.position.z;    //玩家的位置
-                float a = Mathf.Abs(BallV3 - z);
+                float a = Mathf.Abs(selfZ - z);
                 if (a <= OneMove.distance)
                 {
                     oneMoveOpen = true;
