@@ -106,7 +106,7 @@ public class PlayerControl : MonoBehaviour
 
     [Header("速度特效")]
     public List<ParticleSystem> suDuXian;
-    private bool sp3 = false;
+    private bool isGearSpeedUp = false;
     public float increaseNum3;
     private int increaseNum5 = 12;
     private float increaseNum6;
@@ -119,7 +119,7 @@ public class PlayerControl : MonoBehaviour
     public Text testaa;
     [Header("加速")]
     public int IncreaseNum = 20;
-    private bool sp4;
+    private bool isSpeedUp;
     [Header("减速每针")]
     public float DecelerationNum = 0.15f;
 
@@ -246,7 +246,7 @@ public class PlayerControl : MonoBehaviour
                     if (SwitchMove)
                     {
                         CheckTeaching();
-                        if (!sp4 && !daTiaoInfo.daTiao)
+                        if (!isSpeedUp && !daTiaoInfo.daTiao)
                         {
                             IncreaseSpeed();
                         }
@@ -1063,7 +1063,7 @@ public class PlayerControl : MonoBehaviour
             {
                 increaseId = 12;
             }
-            sp3 = true;
+            isGearSpeedUp = true;
             increaseNum5 = IS.GetInfo(increaseId).PlayerSpeed;
         }
         if (UserData._instance.speedId == 1)//类型2
@@ -1108,7 +1108,7 @@ public class PlayerControl : MonoBehaviour
             {
                 increaseId = 12;
             }
-            sp3 = true;
+            isGearSpeedUp = true;
             increaseNum5 = IS.GetInfo(increaseId).PlayerSpeed;
         }
         if (UserData._instance.speedId == 2)//类型3
@@ -1145,7 +1145,7 @@ public class PlayerControl : MonoBehaviour
             {
                 increaseId = 12;
             }
-            sp3 = true;
+            isGearSpeedUp = true;
             increaseNum5 = IS.GetInfo(increaseId).PlayerSpeed;
         }
         if (UIControl._instance.gameMode != GameMode.EndlessGame)
@@ -1153,7 +1153,7 @@ public class PlayerControl : MonoBehaviour
         else
         {
             increaseNum4 = IS.GetInfo(increaseId).PlayerSpeed;
-            if (sp3)
+            if (isGearSpeedUp)
             {
                 increaseNum3 += 0.25f;
 
@@ -1166,7 +1166,7 @@ public class PlayerControl : MonoBehaviour
                 else
                 {
                     increaseNum3 = increaseNum4;
-                    sp3 = false;
+                    isGearSpeedUp = false;
                 }
             }
         }
@@ -1188,7 +1188,7 @@ public class PlayerControl : MonoBehaviour
     {
         xian_liuguang.SetActive(false);
         xian_liuguang.SetActive(true);
-        sp4 = true;
+        isSpeedUp = true;
         increaseNum3 = playerSpeed + IncreaseNum;
         if (increaseNum3 > 50)
         {
@@ -1198,7 +1198,7 @@ public class PlayerControl : MonoBehaviour
 
     public void Deceleration()
     {
-        if (sp4)
+        if (isSpeedUp)
         {
             increaseNum3 -= DecelerationNum;
 
@@ -1230,7 +1230,7 @@ public class PlayerControl : MonoBehaviour
                 {
                     rotationSpeed = increaseNum3;
                 }
-                sp4 = false;
+                isSpeedUp = false;
             }
         }
         else
