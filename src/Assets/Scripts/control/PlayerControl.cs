@@ -106,7 +106,7 @@ public class PlayerControl : MonoBehaviour
 
     [Header("速度特效")]
     public List<ParticleSystem> suDuXian;
-    private bool sp3 = false;
+    private bool isGearSpeedUp = false;
     public float increaseNum3;
     private int increaseNum5 = 12;
     private float increaseNum6;
@@ -119,7 +119,7 @@ public class PlayerControl : MonoBehaviour
     public Text testaa;
     [Header("加速")]
     public int IncreaseNum = 20;
-    private bool sp4;
+    private bool isSpeedUp;
     [Header("减速每针")]
     public float DecelerationNum = 0.15f;
 
@@ -246,7 +246,7 @@ public class PlayerControl : MonoBehaviour
                     if (SwitchMove)
                     {
                         CheckTeaching();
-                        if (!sp4 && !daTiaoInfo.daTiao)
+                        if (!isSpeedUp && !daTiaoInfo.daTiao)
                         {
                             IncreaseSpeed();
                         }
@@ -904,9 +904,9 @@ public class PlayerControl : MonoBehaviour
         if (UserData._instance.ReviveTime > 0)
         {
             if (UIControl._instance.gameMode == GameMode.JumpGame)
-                UIControl._instance.dlgList[12].SetActive(true);
+                UIControl._instance.dlgList[(int)DlgId.InSituReviveDlg].SetActive(true);
             else
-                UIControl._instance.dlgList[12].SetActive(true);
+                UIControl._instance.dlgList[(int)DlgId.InSituReviveDlg].SetActive(true);
         }
         else
         {
@@ -1008,7 +1008,7 @@ public class PlayerControl : MonoBehaviour
     #region 加速
     public void IncreaseSpeed()
     {
-        IncreaseSpeedConfig IS = (IncreaseSpeedConfig)ConfigList._instance.IncreaseSpeedConfig;
+        IncreaseSpeedConfig IS = ConfigList._instance.IncreaseSpeedConfig;
         if (UserData._instance.speedId == 0)//类型1
         {
             if (gearPosition >= 0 && gearPosition < IS.GetInfo(0).Distance)
@@ -1063,7 +1063,7 @@ public class PlayerControl : MonoBehaviour
             {
                 increaseId = 12;
             }
-            sp3 = true;
+            isGearSpeedUp = true;
             increaseNum5 = IS.GetInfo(increaseId).PlayerSpeed;
         }
         if (UserData._instance.speedId == 1)//类型2
@@ -1108,7 +1108,7 @@ public class PlayerControl : MonoBehaviour
             {
                 increaseId = 12;
             }
-            sp3 = true;
+            isGearSpeedUp = true;
             increaseNum5 = IS.GetInfo(increaseId).PlayerSpeed;
         }
         if (UserData._instance.speedId == 2)//类型3
@@ -1145,7 +1145,7 @@ public class PlayerControl : MonoBehaviour
             {
                 increaseId = 12;
             }
-            sp3 = true;
+            isGearSpeedUp = true;
             increaseNum5 = IS.GetInfo(increaseId).PlayerSpeed;
         }
         if (UIControl._instance.gameMode != GameMode.EndlessGame)
@@ -1153,7 +1153,7 @@ public class PlayerControl : MonoBehaviour
         else
         {
             increaseNum4 = IS.GetInfo(increaseId).PlayerSpeed;
-            if (sp3)
+            if (isGearSpeedUp)
             {
                 increaseNum3 += 0.25f;
 
@@ -1166,7 +1166,7 @@ public class PlayerControl : MonoBehaviour
                 else
                 {
                     increaseNum3 = increaseNum4;
-                    sp3 = false;
+                    isGearSpeedUp = false;
                 }
             }
         }
@@ -1188,7 +1188,7 @@ public class PlayerControl : MonoBehaviour
     {
         xian_liuguang.SetActive(false);
         xian_liuguang.SetActive(true);
-        sp4 = true;
+        isSpeedUp = true;
         increaseNum3 = playerSpeed + IncreaseNum;
         if (increaseNum3 > 50)
         {
@@ -1198,7 +1198,7 @@ public class PlayerControl : MonoBehaviour
 
     public void Deceleration()
     {
-        if (sp4)
+        if (isSpeedUp)
         {
             increaseNum3 -= DecelerationNum;
 
@@ -1230,7 +1230,7 @@ public class PlayerControl : MonoBehaviour
                 {
                     rotationSpeed = increaseNum3;
                 }
-                sp4 = false;
+                isSpeedUp = false;
             }
         }
         else
@@ -1294,7 +1294,7 @@ public class PlayerControl : MonoBehaviour
     #region 三个临时变量赋值
     private void Assignment()
     {
-        IncreaseSpeedConfig IS = (IncreaseSpeedConfig)ConfigList._instance.IncreaseSpeedConfig;
+        IncreaseSpeedConfig IS = ConfigList._instance.IncreaseSpeedConfig;
         int num = 0;
         switch ((int)playerSpeed)
         {
@@ -1351,7 +1351,7 @@ public class PlayerControl : MonoBehaviour
 
     public void BallJump2()
     {
-        IncreaseSpeedConfig IS = (IncreaseSpeedConfig)ConfigList._instance.IncreaseSpeedConfig;
+        IncreaseSpeedConfig IS = ConfigList._instance.IncreaseSpeedConfig;
         string a = IS.GetInfo(increaseId).PlayerSpeed.ToString();
         animName = "BallJump" + a;
         rotationSpeed = 10;
@@ -1367,9 +1367,9 @@ public class PlayerControl : MonoBehaviour
     /// <summary>
     /// 跳跃关卡是否开始的开关
     /// </summary>
-    public void ShowJumpInfo(bool str)
+    public void ShowJumpInfo(bool show)
     {
-        if (str)
+        if (show)
         {
             _speed = 0.008f;
             jumpBall.SetActive(true);
