@@ -164,8 +164,8 @@ public class ResultDlg : MonoBehaviour
         CoinNumT.text = UserData._instance.SetNumGUI(Player._instance.GetCoinNum);
         BeishuCoinNum = Player._instance.GetCoinNum; beishu = 0;
         CheckpointRunDlg._instance.timer = 0;
-        CheckpointRunDlg._instance.num0 = 0;
-        CheckpointRunDlg._instance._fNum = 0;
+        CheckpointRunDlg._instance.seconds = 0;
+        CheckpointRunDlg._instance.useTime = 0;
 
         ball.gameObject.SetActive(false);
         UIControl._instance.timerAnim.gameObject.SetActive(false);
@@ -385,8 +385,8 @@ GetloadRank(0, 3, currentPointID);
                     Debug.LogError(UserData._instance.trySkinWordsList[UIControl._instance.noHaveWords[_ss]]);
                 }
                 CheckpointRunDlg._instance.timer = 0;
-                CheckpointRunDlg._instance.num0 = 0;
-                CheckpointRunDlg._instance._fNum = 0;
+                CheckpointRunDlg._instance.seconds = 0;
+                CheckpointRunDlg._instance.useTime = 0;
                 CheckpointRunDlg._instance.gameTime.text = "00:00";
 
                 UIControl._instance.HideAIPlayer();
@@ -461,8 +461,8 @@ GetloadRank(0, 3, currentPointID);
                     Debug.LogError(UserData._instance.trySkinWordsList[UIControl._instance.noHaveWords[num]]);
                 }
                 CheckpointRunDlg._instance.timer = 0;
-                CheckpointRunDlg._instance.num0 = 0;
-                CheckpointRunDlg._instance._fNum = 0;
+                CheckpointRunDlg._instance.seconds = 0;
+                CheckpointRunDlg._instance.useTime = 0;
                 CheckpointRunDlg._instance.gameTime.text = "00:00";
                 UIControl._instance.HideAIPlayer();
                 break;

@@ -468,7 +468,7 @@ public class Player : MonoBehaviour
             if (!isMyEnd)
             {
                 if (!UIControl._instance.isStart)
-                    myUseTimes = CheckpointRunDlg._instance._fNum;
+                    myUseTimes = CheckpointRunDlg._instance.useTime;
             }
         }
         else

@@ -157,8 +157,8 @@ public class CheckpointRunDlg :  MonoBehaviour
             RoadControl._instance.CreateEnd();
             UIControl._instance.ShowDlg(DlgId.checkpointRunDlg);
             timer = 0;
-            num0 = 0;
-            _fNum = 0;
+            seconds = 0;
+            useTime = 0;
             gameTime.text = "00:00";
             UIControl._instance.HideAIPlayer();
         }
@@ -226,7 +226,7 @@ public class CheckpointRunDlg :  MonoBehaviour
         UIControl._instance.timerAnim.gameObject.transform.localScale = new Vector3(1, 1, 1);
         passTeachUI.SetActive(false);
 
-        lastNum = UserData._instance.TimeLimits[currentPointID] - num0;
+        lastNum = UserData._instance.TimeLimits[currentPointID] - seconds;
         lastTime.text = lastNum.ToString();
         passTimeT.text = lastNum.ToString();
         if (currentPointID == 0)
@@ -483,7 +483,7 @@ public class CheckpointRunDlg :  MonoBehaviour
         {
 
             timer += step * UnityEngine.Time.deltaTime;
-            num0 = (int)timer;
+            seconds = (int)timer;
             if ((int)(timer * 100) % 100 < 10)
             {
                 str2 = "0" + ((int)(timer * 100) % 100).ToString();
@@ -492,17 +492,17 @@ public class CheckpointRunDlg :  MonoBehaviour
             {
                 str2 = ((int)(timer * 100) % 100).ToString();
             }
-            if (num0 < 10)
+            if (seconds < 10)
             {
-                str1 = "0" + num0.ToString();
+                str1 = "0" + seconds.ToString();
             }
             else
             {
-                str1 = num0.ToString();
+                str1 = seconds.ToString();
             }
             gameTime.text = str1 + ":" + str2;
-            _fNum = (num0 + float.Parse(str2) * 0.01f);
-            lastNum = UserData._instance.TimeLimits[currentPointID] - num0;
+            useTime = (seconds + float.Parse(str2) * 0.01f);
+            lastNum = UserData._instance.TimeLimits[currentPointID] - seconds;
             lastTime.text = lastNum.ToString();
             passTimeT.text = lastNum.ToString();
             if (lastNum <= 10)
@@ -832,8 +832,8 @@ public class CheckpointRunDlg :  MonoBehaviour
     [Header("整段道路的长度")]
     public float Distance;
     private float step;
-    public int num0;
-    public float _fNum;
+    public int seconds;
+    public float useTime;
     int lastNum;
     private int currentPointID;
     private int currentMaxPointID;

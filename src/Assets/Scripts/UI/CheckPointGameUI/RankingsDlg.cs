@@ -487,8 +487,8 @@ public class RankingsDlg : MonoBehaviour
                     Debug.LogError(UserData._instance.trySkinWordsList[UIControl._instance.noHaveWords[randomIndex]]);
                 }
                 CheckpointRunDlg._instance.timer = 0f;
-                CheckpointRunDlg._instance.num0 = 0;
-                CheckpointRunDlg._instance._fNum = 0f;
+                CheckpointRunDlg._instance.seconds = 0;
+                CheckpointRunDlg._instance.useTime = 0f;
                 CheckpointRunDlg._instance.gameTime.text = "00:00";
                 UIControl._instance.HideAIPlayer();
                 break;

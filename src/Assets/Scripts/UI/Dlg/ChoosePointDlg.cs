@@ -308,9 +308,9 @@ public class ChoosePointDlg : MonoBehaviour
         //暂停计时
         CheckpointRunDlg._instance.timer = 0;
         //设置90位秒数为0
-        CheckpointRunDlg._instance.num0 = 0;
-        //设置Fnum从0开始
-        CheckpointRunDlg._instance._fNum = 0;
+        CheckpointRunDlg._instance.seconds = 0;
+        //设置useTime从0开始
+        CheckpointRunDlg._instance.useTime = 0;
         //时间显示为00：00
         CheckpointRunDlg._instance.gameTime.text = "00:00";
         //隐藏ai信息

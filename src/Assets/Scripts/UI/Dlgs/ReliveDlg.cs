@@ -210,8 +210,8 @@ public class ReliveDlg : MonoBehaviour
 
                 UIControl._instance.ShowDlg(DlgId.checkpointRunDlg);
                 CheckpointRunDlg._instance.timer = 0;
-                CheckpointRunDlg._instance.num0 = 0;
-                CheckpointRunDlg._instance._fNum = 0;
+                CheckpointRunDlg._instance.seconds = 0;
+                CheckpointRunDlg._instance.useTime = 0;
                 CheckpointRunDlg._instance.gameTime.text = "00:00";
                 UIControl._instance.HideAIPlayer();
                 break;
