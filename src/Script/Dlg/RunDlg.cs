@@ -212,7 +212,7 @@ public class RunDlg : MonoBehaviour
 
     private string str1 = string.Empty;
     private string str2 = string.Empty;
-    private int num0;
+    private int minutes;
     private void Awake()
     {
         _instance = this;
@@ -444,7 +444,7 @@ public class RunDlg : MonoBehaviour
             if(UIControl._instance.isStart == false)
             {
                 timer += step * Time.deltaTime;
-                num0 = (int)(timer / 60);
+                minutes = (int)(timer / 60);
                 if((int)timer % 60 < 10)
                 {
                     str2 = "0" + ((int)timer % 60).ToString();
@@ -453,13 +453,13 @@ public class RunDlg : MonoBehaviour
                 {
                     str2 = ((int)timer % 60).ToString();
                 }
-                if(num0 < 10)
+                if(minutes < 10)
                 {
-                    str1 = "0" + num0.ToString();
+                    str1 = "0" + minutes.ToString();
                 }
                 else
                 {
-                    str1 = num0.ToString();
+                    str1 = minutes.ToString();
                 }
                 gameTime.text = str1 + ":" + str2;
                 useTimes.text = str1 + ":" + str2;
