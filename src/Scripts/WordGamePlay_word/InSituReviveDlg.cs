@@ -18,16 +18,16 @@ public class InSituReviveDlg : MonoBehaviour
     public Image slider;
     [Header("复活显示与终点距离")]
     public Text toEnd;
-    private float time1;
-    private float time3;
+    private float secondFrames;
+    private float skipFrames;
     public Text numText;
     public Animation CountDownAnim;
     [Header("跳过按钮")]
     public GameObject CloseBtn;
-    private int num;
-    private float s_num = 540;
+    private int percent;
+    private float ringFrames = 540;
     private bool startCountDown = true;
-    private int time2 = 8;
+    private int countDown = 8;
 
     private void OnEnable()
     {
@@ -35,7 +35,7 @@ public class InSituReviveDlg : MonoBehaviour
         xinNumT.text = UserData._instance.SetNumGUI(UserData._instance._xinNum);
         UserData._instance.isClickRelive = false;
         Time.timeScale = 1;
-        s_num = 540;
+        ringFrames = 540;
         slider.fillAmount = 1;
         switch (UIControl._instance.gameMode)
         {
@@ -44,26 +44,26 @@ public class InSituReviveDlg : MonoBehaviour
                 break;
             case GameMode.JumpGame:
                 SDKTool._instan.UMStatistics(156, "高空弹球复活界面展示次数");
-                num = (int)(((float)(RunIngDlg2._instance.RunIngCheckpointInfo.jumpNum) / (float)(RunIngDlg2._instance.RunIngCheckpointInfo.jumpAllNum)) * 100);
-                toEnd.text = "还差" + (100 - num) + "%到达终点";
+                percent = (int)(((float)(RunIngDlg2._instance.RunIngCheckpointInfo.jumpNum) / (float)(RunIngDlg2._instance.RunIngCheckpointInfo.jumpAllNum)) * 100);
+                toEnd.text = "还差" + (100 - percent) + "%到达终点";
                 break;
             case GameMode.SameBallGame:
                 SDKTool._instan.UMStatistics(160, "撞击保龄球复活界面展示次数");
-                num = (int)(((float)(RunIngDlg2._instance.collectHaveNum) / (float)(ConfigList._instance.CollectRoadNameConfig._collectRoadNameInfo[UserData._instance.sameBallCheckPointId].Num)) * 100);
-                toEnd.text = "还差" + (100 - num) + "%到达终点";
+                percent = (int)(((float)(RunIngDlg2._instance.collectHaveNum) / (float)(ConfigList._instance.CollectRoadNameConfig._collectRoadNameInfo[UserData._instance.sameBallCheckPointId].Num)) * 100);
+                toEnd.text = "还差" + (100 - percent) + "%到达终点";
                 break;
             case GameMode.WordGame:
                 SDKTool._instan.UMStatistics(164, "滑球记单词复活界面展示次数");
-                num = (int)(((float)(RunIngDlg2._instance.allWord.Length) / (float)(RunIngDlg2._instance.words.Count)) * 100);
-                Debug.LogError(num);
-                toEnd.text = "还差" + (100 - num) + "%到达终点";
+                percent = (int)(((float)(RunIngDlg2._instance.allWord.Length) / (float)(RunIngDlg2._instance.words.Count)) * 100);
+                Debug.LogError(percent);
+                toEnd.text = "还差" + (100 - percent) + "%到达终点";
                 break;
         }
         CloseBtn.SetActive(false);
-        time2 = 8;
-        time1 = 0;
-        time3 = 0;
-        numText.text = time2 + "";
+        countDown = 8;
+        secondFrames = 0;
+        skipFrames = 0;
+        numText.text = countDown + "";
         startCountDown = true;
         CountDownAnim.Play("CountDown2");
     }
@@ -76,28 +76,28 @@ public class InSituReviveDlg : MonoBehaviour
     {
         if (Time.timeScale == 1 && startCountDown)
         {
-            time3 += Time.deltaTime * 60;
-            if (time3 >= 120)
+            skipFrames += Time.deltaTime * 60;
+            if (skipFrames >= 120)
             {
                 CloseBtn.SetActive(true);
             }
-            time1 += Time.deltaTime * 60;
-            s_num -= Time.deltaTime * 60;
-            slider.fillAmount = s_num / 540f;
-            if (time1 >= 60)
+            secondFrames += Time.deltaTime * 60;
+            ringFrames -= Time.deltaTime * 60;
+            slider.fillAmount = ringFrames / 540f;
+            if (secondFrames >= 60)
             {
-                time2 -= 1;
-                time1 = 0;
-                if (time2 >= 0)
+                countDown -= 1;
+                secondFrames = 0;
+                if (countDown >= 0)
                 {
                     CountDownAnim.Play("CountDown2");
-                    numText.text = time2 + "";
+                    numText.text = countDown + "";
                     AudioManager._instance.PlayAudioEffect("daojishi", false);
                 }               
-                if (time2 < 0)
+                if (countDown < 0)
                 {
-                    time1 = 0;
-                    time2 = 0;
+                    secondFrames = 0;
+                    countDown = 0;
                     Close();
                 }
             }

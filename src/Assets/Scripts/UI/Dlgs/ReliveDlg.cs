@@ -28,13 +28,13 @@ public class ReliveDlg : MonoBehaviour
 
     float distance;
 
-    int s_num = 540;
+    int ringFrames = 540;
     int _reliveTime = 5;
     public GameObject Coin;
-    int time1;
-    int time3;
+    int secondFrames;
+    int skipFrames;
     bool startCountDown = true;
-    int time2 = 8;
+    int countDown = 8;
     int num;
     // Use this for initialization
     void OnEnable()
@@ -45,7 +45,7 @@ public class ReliveDlg : MonoBehaviour
         xinNumT.text = UserData._instance._xinNum.ToString();
 
         slider.fillAmount = 1;
-        s_num = 540;
+        ringFrames = 540;
         currentUseTimes.gameObject.SetActive(false);
        
 		SkipBtn.gameObject.SetActive(false);
@@ -82,8 +82,8 @@ public class ReliveDlg : MonoBehaviour
 
         _reliveTime = 5;
         timeText.text = _reliveTime.ToString();
-        time2 = 8;
-        time3 = 0;
+        countDown = 8;
+        skipFrames = 0;
         startCountDown = true;
 
 
@@ -93,29 +93,29 @@ public class ReliveDlg : MonoBehaviour
     {
         if (Time.timeScale == 1 && startCountDown)
         {
-            time3++;
-            if (time3 % 120 == 0)
+            skipFrames++;
+            if (skipFrames % 120 == 0)
             {
                 //显示跳过按钮
                 SkipBtn.gameObject.SetActive(true);
             }
 
-            time1++;
-            s_num--;
-            slider.fillAmount = (float)s_num / 540.0f;
-            if (time1 % 60 == 0)
+            secondFrames++;
+            ringFrames--;
+            slider.fillAmount = (float)ringFrames / 540.0f;
+            if (secondFrames % 60 == 0)
             {
 
-                time2--;
-                time1 = 0;
-                if (time2 >= 0)
+                countDown--;
+                secondFrames = 0;
+                if (countDown >= 0)
                 {
                     AudioManager._instance.PlayAudioEffect("CountDown2", false);
                 }
-                if (time2 < 0)
+                if (countDown < 0)
                 {
-                    time1 = 0;
-                    time2 = 0;
+                    secondFrames = 0;
+                    countDown = 0;
                     //结算界面
                     Close();
 
