@@ -221,7 +221,7 @@ public class RunDlg : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        step = 1f * 1f;
+        step = 1f;
         PauseUI.SetActive(false);
         coinObj.SetActive(false);
         Info.SetActive(false);
@@ -390,7 +390,7 @@ public class RunDlg : MonoBehaviour
 
     public void CheckDianchiNum()
     {
-        float value = (float)Player._instance.player.dianchiNum;
+        float value = Player._instance.player.dianchiNum;
         FeidieSlider.fillAmount = value / 15f;
         isMoveFeidie = true;
         toPos = new Vector3(feidiePos.localPosition.x, -105f + 230f * FeidieSlider.fillAmount, feidiePos.localPosition.z);

@@ -188,12 +188,12 @@ public class ScrollRectPointControl : MonoBehaviour, IBeginDragHandler, IEndDrag
     public void BtnLeftGo()
     {
         nowindex = (int)Mathf.Clamp(nowindex - 1, 0, pageIndex);
-        this.m_targetPos = this.listPageValue[System.Convert.ToInt32(nowindex)];
+        this.m_targetPos = this.listPageValue[nowindex];
     }
     public void BtnRightGo()
     {
         nowindex = (int)Mathf.Clamp(nowindex + 1, 0, pageIndex);
-        this.m_targetPos = this.listPageValue[System.Convert.ToInt32(nowindex)];
+        this.m_targetPos = this.listPageValue[nowindex];
     }
 
     public void ShowNowPoint()

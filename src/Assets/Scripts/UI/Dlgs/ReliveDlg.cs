@@ -72,7 +72,7 @@ public class ReliveDlg : MonoBehaviour
         }
 
         string pointKey = "point_" + currentPointIndex;
-        float maxRecord = (float)GameData._instance.GetFloat(pointKey, 10000);
+        float maxRecord = GameData._instance.GetFloat(pointKey, 10000);
         currentPointTimes.text = maxRecord.ToString()+ "`S";
 
 
@@ -102,7 +102,7 @@ public class ReliveDlg : MonoBehaviour
 
             secondFrames++;
             ringFrames--;
-            slider.fillAmount = (float)ringFrames / 540.0f;
+            slider.fillAmount = ringFrames / 540.0f;
             if (secondFrames % 60 == 0)
             {
 
