@@ -339,7 +339,7 @@ public class ChoosePointDlg : MonoBehaviour
         GameInfo._instance.ShowGameTypeInfn();
 
         //隐藏选择关卡界面
-        UIControl._instance.dlgList[0].SetActive(false);
+        UIControl._instance.dlgList[(int)DlgId.ChoosePointDlg].SetActive(false);
 
         //重置道路
         RoadControl._instance.DesObjAll();
