@@ -325,20 +325,20 @@ public class ResultDlg2 : MonoBehaviour
             case GameMode.EndlessGame:
                 SDKTool._instan.UMStatistics(150, "疯狂左右滑球结算界面展示次数");
                 endlessInfo.SetActive(true);
-                int maxIndex = GameData._instance.GetInt("EndlessMaxScore", 0);
-                if (PlayerControl._instance.score > maxIndex)
+                int maxScore = GameData._instance.GetInt("EndlessMaxScore", 0);
+                if (PlayerControl._instance.score > maxScore)
                 {
                     Debug.Log("打破纪录..." + PlayerControl._instance.score);
                     GameData._instance.SetInt("EndlessMaxScore", PlayerControl._instance.score);
                     Xinjilu.SetActive(true);
                     Net._Instance.UploadTime(PlayerControl._instance.score);
-                    maxIndex = PlayerControl._instance.score;
+                    maxScore = PlayerControl._instance.score;
                 }
                 currentScore.text = PlayerControl._instance.score.ToString() + "M";
                 AppData.Instance.maxDis_5000 += PlayerControl._instance.score;
                 AppData.Instance._MaxDis += PlayerControl._instance.score;
-                AppData.Instance._BestDis = maxIndex;
-                bestScore.text = maxIndex + "M";
+                AppData.Instance._BestDis = maxScore;
+                bestScore.text = maxScore + "M";
                 EndCoinNum = UserData._instance.getCoinNumOnce;
                 if (UserData._instance.getCoinNumOnce <= 0)
                 {
