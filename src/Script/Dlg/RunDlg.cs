@@ -212,7 +212,7 @@ public class RunDlg : MonoBehaviour
 
     private string str1 = string.Empty;
     private string str2 = string.Empty;
-    private int num0;
+    private int minutes;
     private void Awake()
     {
         _instance = this;
@@ -221,7 +221,7 @@ public class RunDlg : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        step = 1f * 1f;
+        step = 1f;
         PauseUI.SetActive(false);
         coinObj.SetActive(false);
         Info.SetActive(false);
@@ -390,7 +390,7 @@ public class RunDlg : MonoBehaviour
 
     public void CheckDianchiNum()
     {
-        float value = (float)Player._instance.player.dianchiNum;
+        float value = Player._instance.player.dianchiNum;
         FeidieSlider.fillAmount = value / 15f;
         isMoveFeidie = true;
         toPos = new Vector3(feidiePos.localPosition.x, -105f + 230f * FeidieSlider.fillAmount, feidiePos.localPosition.z);
@@ -444,7 +444,7 @@ public class RunDlg : MonoBehaviour
             if(UIControl._instance.isStart == false)
             {
                 timer += step * Time.deltaTime;
-                num0 = (int)(timer / 60);
+                minutes = (int)(timer / 60);
                 if((int)timer % 60 < 10)
                 {
                     str2 = "0" + ((int)timer % 60).ToString();
@@ -453,13 +453,13 @@ public class RunDlg : MonoBehaviour
                 {
                     str2 = ((int)timer % 60).ToString();
                 }
-                if(num0 < 10)
+                if(minutes < 10)
                 {
-                    str1 = "0" + num0.ToString();
+                    str1 = "0" + minutes.ToString();
                 }
                 else
                 {
-                    str1 = num0.ToString();
+                    str1 = minutes.ToString();
                 }
                 gameTime.text = str1 + ":" + str2;
                 useTimes.text = str1 + ":" + str2;
